@@ -1,0 +1,9 @@
+/// <summary>
+/// The kind of a saved editor element.
+/// </summary>
+public enum EditObjType
+{
+    Text,
+    Image,
+    Video
+}
