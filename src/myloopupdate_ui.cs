@@ -6,6 +6,7 @@ public class myloopupdate_ui : MonoBehaviour {
     private float once = -1;
     public GameObject slider;
     void Start () {
+        StartCoroutine(go_loop());
     }
     /// <summary>
     /// Adds 100000 steps of 0.00001 (total 1.0), yielding every 1000 steps so the UI updates across

@@ -1,0 +1,10 @@
+// Stand-in of Unity's AsyncOperation (UnityEngine): what Resources.UnloadUnusedAssets returns;
+// the stand-in finishes such operations at once.
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get { return true; } }
+        public float progress { get { return 1f; } }
+    }
+}
