@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// The project editor: where projects live, which one is open, the server address and the mode.
+/// </summary>
+public class EditProjectUI : MonoBehaviour
+{
+    public static EditProjectUI Instance;
+
+    // Folder of projects (StreamingAssets, where templates are downloaded), ends in "/".
+    public static string filePath;
+    // The open project's folder, ends in "/", and its XML file.
+    public static string btn_path;
+    public static string btn_pathorname;
+    // Base address of the store server, from the game table.
+    public static string url_ip;
+    public static bool is_mr;
+    public static bool is_ar;
+
+    void Awake()
+    {
+        Instance = GetComponent<EditProjectUI>();
+        filePath = Application.streamingAssetsPath + "/";
+        url_ip = GetTable.GetGame("url_root");
+    }
+}

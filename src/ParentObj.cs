@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Places new scene objects: under the given parent, or under the editing root "ParentObj" (the
+/// templates sit under its copy, "ParentObjcopy").
+/// </summary>
+public class ParentObj : MonoBehaviour
+{
+    public static ParentObj Instance;
+
+    private GameObject root;
+
+    void Awake()
+    {
+        Instance = GetComponent<ParentObj>();
+        root = GameObject.Find("ParentObj");
+    }
+
+    public void SetParent(GameObject parent, GameObject go)
+    {
+        go.transform.SetParent(parent != null ? parent.transform : root.transform);
+    }
+}
