@@ -23,4 +23,29 @@ public class EditProjectUI : MonoBehaviour
         filePath = Application.streamingAssetsPath + "/";
         url_ip = GetTable.GetGame("url_root");
     }
+
+    /// <summary>
+    /// Reads the open project's XML (btn_pathorname) and hands each entry to the panel of its Type;
+    /// a vacancy (blank project) has none to read.
+    /// </summary>
+    public void OpenXml(bool isVacancy)
+    {
+        if (isVacancy)
+        {
+            return;
+        }
+        foreach (UICreateXml.xmlData data in UICreateXml.CreateInstance().ReadXml())
+        {
+            if (data.Type == "link")
+            {
+                LinkUI.Instance.SetOBJ(ARCompileUI.ARCompileUI.Instance.GetObj(data));
+                LinkUI.Instance.GetData(data);
+            }
+            else if (data.Type == "text")
+            {
+                TextUI.Instance.SetOBJ(ARCompileUI.ARCompileUI.Instance.GetObj(data));
+                TextUI.Instance.GetData(data);
+            }
+        }
+    }
 }

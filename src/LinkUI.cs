@@ -47,23 +47,23 @@ public class LinkUI : MonoBehaviour
         buttonTextureInputField.onValueChanged.AddListener(delegate (string var)
         {
             // Edits are written back only when the current object is a registered link button.
-            if (textureObj != null && ARCompileUI.Instance.linkButDic.ContainsKey(textureObj))
+            if (textureObj != null && ARCompileUI.ARCompileUI.Instance.linkButDic.ContainsKey(textureObj))
             {
                 if (buttonTextureInputField.transform.Find("Placeholder").GetComponent<Text>().text != "Enter text...")
                 {
-                    ARCompileUI.Instance.linkButDic[textureObj].BackName = var;
+                    ARCompileUI.ARCompileUI.Instance.linkButDic[textureObj].BackName = var;
                     // The project root is removed from the placeholder path so a relative path is
                     // stored.
-                    ARCompileUI.Instance.linkButDic[textureObj].BackPath = buttonTextureInputField.transform.Find("Placeholder").GetComponent<Text>().text.Replace(StartScript.WindowsToIOS(EditProjectUI.btn_path), string.Empty);
+                    ARCompileUI.ARCompileUI.Instance.linkButDic[textureObj].BackPath = buttonTextureInputField.transform.Find("Placeholder").GetComponent<Text>().text.Replace(StartScript.WindowsToIOS(EditProjectUI.btn_path), string.Empty);
                 }
             }
         });
 
         linkInputField.onValueChanged.AddListener(delegate (string var)
         {
-            if (textureObj != null && ARCompileUI.Instance.linkButDic.ContainsKey(textureObj))
+            if (textureObj != null && ARCompileUI.ARCompileUI.Instance.linkButDic.ContainsKey(textureObj))
             {
-                ARCompileUI.Instance.linkButDic[textureObj].Path = var;
+                ARCompileUI.ARCompileUI.Instance.linkButDic[textureObj].Path = var;
             }
         });
     }
@@ -132,17 +132,17 @@ public class LinkUI : MonoBehaviour
         textureObj = _textureObj;
         buttonTextureInputField.transform.Find("Placeholder").GetComponent<Text>().text = "Enter text...";
         // Throws if _textureObj is not a key of linkButDic; callers must pass a registered button.
-        if (ARCompileUI.Instance.linkButDic[_textureObj].BackName != null)
+        if (ARCompileUI.ARCompileUI.Instance.linkButDic[_textureObj].BackName != null)
         {
-            buttonTextureInputField.text = ARCompileUI.Instance.linkButDic[_textureObj].BackName;
+            buttonTextureInputField.text = ARCompileUI.ARCompileUI.Instance.linkButDic[_textureObj].BackName;
         }
         else
         {
             buttonTextureInputField.text = string.Empty;
         }
-        if (ARCompileUI.Instance.linkButDic[_textureObj].Path != null)
+        if (ARCompileUI.ARCompileUI.Instance.linkButDic[_textureObj].Path != null)
         {
-            linkInputField.text = ARCompileUI.Instance.linkButDic[_textureObj].Path;
+            linkInputField.text = ARCompileUI.ARCompileUI.Instance.linkButDic[_textureObj].Path;
         }
         else
         {

@@ -155,6 +155,11 @@ public class SelectSpritetUI : MonoBehaviour
                 targetField.transform.Find("Placeholder").GetComponent<Text>().text = path;
             }
         }
+        // A text button's page: the content page of that data file is linked to the button.
+        if (folder == "Data/" && buttonObj != null)
+        {
+            ARCompileUI.ARCompileUI.Instance.SetContent(buttonObj, name);
+        }
         // Set last: the fields' listeners read the texture and the Placeholder set above.
         if (targetField != null)
         {

@@ -172,7 +172,7 @@ public class TextAndTextureUI : MonoBehaviour
         if (key.ThisObj == null)
         {
             UICreateXml.CreateInstance().deleteXml(key.Type);
-            File.Delete(EditProjectUI.btn_path + "/" + "Data" + "/" + key.ThisObj.name);
+            File.Delete(EditProjectUI.btn_path + "/" + "Data" + "/" + key.Type);
             return;
         }
 

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace ARCompileUI
+{
+    /// <summary>
+    /// The AR page editor: keeps the link buttons, text buttons and content pages of Canvas/ARUI
+    /// (each marked "type:link", "type:text" or "type:Contenttext"), registered when found or made;
+    /// a click opens the panel of the element, SetData saves them all to the project XML.
+    /// </summary>
+    public class ARCompileUI : MonoBehaviour
+    {
+        public static ARCompileUI Instance;
+
+        public Dictionary<GameObject, LinkAttribute> linkButDic = new Dictionary<GameObject, LinkAttribute>();
+        public Dictionary<GameObject, TextAttribute> textButDic = new Dictionary<GameObject, TextAttribute>();
+        public Dictionary<GameObject, ContentTextAttribute> textContentDic = new Dictionary<GameObject, ContentTextAttribute>();
+
+        private Transform arUI;
+
+        void Awake()
+        {
+            Instance = GetComponent<ARCompileUI>();
+            arUI = GameObject.Find("Canvas/ARUI").transform;
+        }
+
+        void Start()
+        {
+            // The elements already on the page are registered as they are found.
+            List<GameObject> list = new List<GameObject>();
+            foreach (Transform child in arUI)
+            {
+                list.Add(child.gameObject);
+            }
+            foreach (GameObject go in list)
+            {
+                string type = GetMarker(go, "type");
+                if (type != string.Empty)
+                {
+                    Register(go, type);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The element of a saved entry: found by name on the page or made, placed as saved and
+        /// registered with the entry's values.
+        /// </summary>
+        public GameObject GetObj(UICreateXml.xmlData data)
+        {
+            GameObject go = Find(data.Name, data.Type, data.Uuid);
+            go.transform.localPosition = data.Position;
+            go.transform.localScale = data.Scale;
+            go.GetComponent<RectTransform>().sizeDelta = data.Size;
+            go.transform.SetSiblingIndex(data.SiblingIndex);
+            if (data.Type == "link")
+            {
+                LinkAttribute key = linkButDic[go];
+                key.Path = data.Path;
+                key.BackPath = data.ButtonPath;
+                key.BackName = FileName(data.ButtonPath);
+            }
+            else if (data.Type == "text")
+            {
+                TextAttribute key = textButDic[go];
+                key.BackPath = data.ButtonPath;
+                key.BackName = FileName(data.ButtonPath);
+                key.Volume = data.VolumeValue;
+                if (!string.IsNullOrEmpty(data.Path))
+                {
+                    SetContent(go, data.Path);
+                }
+            }
+            else
+            {
+                textContentDic[go].Volume = data.VolumeValue;
+            }
+            return go;
+        }
+
+        /// <summary>
+        /// Links the text button to the content page whose data file is name (the page is made if
+        /// the page has none yet).
+        /// </summary>
+        public void SetContent(GameObject button, string name)
+        {
+            TextAttribute key = textButDic[button];
+            key.ContentName = name;
+            key.ContentObj = Find(name, "Contenttext", null);
+            key.TextAttributeName = name;
+        }
+
+        /// <summary>
+        /// Removes an element from the page; its entry leaves the XML on the next save.
+        /// </summary>
+        public void DeleteObj(GameObject go)
+        {
+            Destroy(go);
+        }
+
+        /// <summary>
+        /// Saves every element (and the open page's contents); deleted ones lose their entry and
+        /// are dropped.
+        /// </summary>
+        public void SetData()
+        {
+            foreach (LinkAttribute key in new List<LinkAttribute>(linkButDic.Values))
+            {
+                LinkUI.Instance.SetData(key.ThisObj, key);
+            }
+            foreach (TextAttribute key in new List<TextAttribute>(textButDic.Values))
+            {
+                TextUI.Instance.SetData(key.ThisObj, key);
+            }
+            RemoveDeleted(linkButDic);
+            RemoveDeleted(textButDic);
+            RemoveDeleted(textContentDic);
+        }
+
+        static void RemoveDeleted<T>(Dictionary<GameObject, T> dic)
+        {
+            foreach (GameObject go in new List<GameObject>(dic.Keys))
+            {
+                if (go == null)
+                {
+                    dic.Remove(go);
+                }
+            }
+        }
+
+        // The page element of that name, made (an Image with its markers) when there is none.
+        GameObject Find(string name, string type, string uuid)
+        {
+            Transform t = arUI.Find(name);
+            GameObject go;
+            if (t != null)
+            {
+                go = t.gameObject;
+            }
+            else
+            {
+                go = new GameObject(name, typeof(RectTransform));
+                go.transform.SetParent(arUI, false);
+                go.AddComponent<Image>();
+                StartScript.insert_value(go, "type", type);
+                if (!string.IsNullOrEmpty(uuid))
+                {
+                    StartScript.insert_value(go, "uuid", uuid);
+                }
+            }
+            Register(go, type);
+            return go;
+        }
+
+        void Register(GameObject go, string type)
+        {
+            if (linkButDic.ContainsKey(go) || textButDic.ContainsKey(go) || textContentDic.ContainsKey(go))
+            {
+                return;
+            }
+            string uuid = StartScript.GetUUID(go);
+            if (uuid == string.Empty)
+            {
+                uuid = Guid.NewGuid().ToString();
+                StartScript.insert_value(go, "uuid", uuid);
+            }
+            // The entry of each element is named after it; a page's name is its data file.
+            if (type == "link")
+            {
+                linkButDic.Add(go, new LinkAttribute { ThisObj = go, Type = go.name, Uuid = uuid });
+            }
+            else if (type == "text")
+            {
+                textButDic.Add(go, new TextAttribute { ThisObj = go, Type = go.name, Uuid = uuid, Volume = 1 });
+            }
+            else
+            {
+                textContentDic.Add(go, new ContentTextAttribute { ThisObj = go, Type = go.name, Uuid = uuid, Volume = go.GetComponent<Image>().color.a });
+            }
+            UIEventListener.Get(go).onPointerClick = Select;
+        }
+
+        // A click on an element opens it in its panel.
+        void Select(GameObject go)
+        {
+            if (linkButDic.ContainsKey(go))
+            {
+                LinkUI.Instance.SetOBJ(go);
+            }
+            else if (textButDic.ContainsKey(go))
+            {
+                TextUI.Instance.SetOBJ(go);
+            }
+        }
+
+        static string GetMarker(GameObject go, string key)
+        {
+            foreach (Transform child in go.transform)
+            {
+                if (child.name.StartsWith(key + ":"))
+                {
+                    return child.name.Substring(key.Length + 1);
+                }
+            }
+            return string.Empty;
+        }
+
+        static string FileName(string path)
+        {
+            return string.IsNullOrEmpty(path) ? null : System.IO.Path.GetFileName(StartScript.WindowsToIOS(path));
+        }
+    }
+}
