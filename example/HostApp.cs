@@ -307,11 +307,13 @@ public static class HostApp
             target = inst != null ? inst.GetValue(null) : instField != null ? instField.GetValue(null) : null;
         }
         const BindingFlags all = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
-        foreach (MethodInfo m in type.GetMethods(all).Where(m => m.Name == member && !m.IsGenericMethod && m.GetParameters().Length == args.Count))
+        foreach (MethodInfo m in type.GetMethods(all).Where(m => m.Name == member && !m.IsGenericMethod && m.GetParameters().Length >= args.Count
+            && m.GetParameters().Skip(args.Count).All(p => p.IsOptional)))
         {
             object[] values;
-            if (Convert(args, m.GetParameters().Select(p => p.ParameterType).ToArray(), out values))
+            if (Convert(args, m.GetParameters().Take(args.Count).Select(p => p.ParameterType).ToArray(), out values))
             {
+                values = values.Concat(m.GetParameters().Skip(args.Count).Select(p => p.DefaultValue)).ToArray();
                 object result = m.Invoke(m.IsStatic ? null : Need(target, what), values);
                 if (m.ReturnType != typeof(void))
                 {
@@ -412,10 +414,11 @@ public static class HostApp
             v = t == typeof(Vector3) ? (object)new Vector3(xs[0], xs[1], xs.Length > 2 ? xs[2] : 0) : new Vector2(xs[0], xs[1]);
             return true;
         }
-        if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+        if (typeof(UnityEngine.Object).IsAssignableFrom(t))
         {
-            GameObject go = Find(s);
-            v = go == null ? null : CompOf(go, t);
+            // An object by path (or a registered prefab), a component on it, or another asset from Resources.
+            GameObject go = Find(s) ?? Resources.Load<GameObject>(s);
+            v = go != null && t.IsAssignableFrom(typeof(GameObject)) ? go : go != null ? CompOf(go, t) : Resources.Load(s, t);
             return v != null;
         }
         if (typeof(Delegate).IsAssignableFrom(t) && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Action<>))

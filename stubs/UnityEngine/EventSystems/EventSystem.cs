@@ -47,17 +47,30 @@ namespace UnityEngine.EventSystems
                 {
                     foreach (var handler in go.GetComponents<IPointerExitHandler>())
                     {
-                        handler.OnPointerExit(data);
+                        if (Live(handler))
+                        {
+                            handler.OnPointerExit(data);
+                        }
                     }
                 }
             }
-            for (var i = reached.Count - 1; i >= 0; i--)
+            foreach (var go in reached)
             {
-                foreach (var handler in reached[i].GetComponents<IPointerEnterHandler>())
+                foreach (var handler in go.GetComponents<IPointerEnterHandler>())
                 {
-                    handler.OnPointerEnter(data);
+                    if (Live(handler))
+                    {
+                        handler.OnPointerEnter(data);
+                    }
                 }
             }
+        }
+
+        // Disabled scripts get no pointer events.
+        private static bool Live(object handler)
+        {
+            var behaviour = handler as Behaviour;
+            return ReferenceEquals(behaviour, null) || behaviour.isActiveAndEnabled;
         }
 
         // The last-drawn active, enabled raycast Graphic under a "Canvas" root that holds the mouse.
