@@ -12,7 +12,7 @@ namespace StoreServer
     public sealed partial class Server
     {
         /// <summary>Path of the sample list (the game table's url_goods_sample).</summary>
-        public const string SampleListPath = "api/sample/list";
+        public const string SampleListPath = "sample/list";
 
         List<Sample> samples;
 

@@ -143,7 +143,7 @@ namespace StoreServer
         public HttpError(int status, string message) : base(message) { Status = status; }
     }
 
-    /// <summary>One request: path without the leading '/', and its form fields (body and query).</summary>
+    /// <summary>One request: path without the leading '/', and its form fields (url-encoded body and query).</summary>
     public sealed class Request
     {
         public string Method;
@@ -177,20 +177,9 @@ namespace StoreServer
             AddPairs(request.Form, http.Url.Query.TrimStart('?'));
             if (http.HasEntityBody)
             {
-                string body;
                 using (StreamReader reader = new StreamReader(http.InputStream, Encoding.UTF8))
                 {
-                    body = reader.ReadToEnd();
-                }
-                string type = http.ContentType ?? string.Empty;
-                int b = type.IndexOf("boundary=", StringComparison.Ordinal);
-                if (type.StartsWith("multipart/form-data", StringComparison.Ordinal) && b >= 0)
-                {
-                    AddParts(request.Form, body, "--" + type.Substring(b + 9).Trim('"'));
-                }
-                else
-                {
-                    AddPairs(request.Form, body);
+                    AddPairs(request.Form, reader.ReadToEnd());
                 }
             }
             return request;
@@ -208,22 +197,6 @@ namespace StoreServer
                 string key = eq < 0 ? pair : pair.Substring(0, eq);
                 string value = eq < 0 ? string.Empty : pair.Substring(eq + 1);
                 form[WebUtility.UrlDecode(key)] = WebUtility.UrlDecode(value);
-            }
-        }
-
-        static void AddParts(Dictionary<string, string> form, string body, string boundary)
-        {
-            foreach (string part in body.Split(new[] { boundary }, StringSplitOptions.None))
-            {
-                int n = part.IndexOf("name=\"", StringComparison.Ordinal);
-                int blank = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
-                if (n < 0 || blank < 0)
-                {
-                    continue;
-                }
-                string name = part.Substring(n + 6, part.IndexOf('"', n + 6) - n - 6);
-                string value = part.Substring(blank + 4);
-                form[name] = value.EndsWith("\r\n", StringComparison.Ordinal) ? value.Substring(0, value.Length - 2) : value;
             }
         }
     }

@@ -1,0 +1,4 @@
+// AssetStoreUI imports this namespace; none of the types it uses is declared here.
+namespace Right
+{
+}

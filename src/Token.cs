@@ -1,0 +1,26 @@
+/// <summary>
+/// The store token held since sign-in; AssetStoreUI appends it to the sample list address.
+/// Sign-in is not rebuilt, so nothing sets it and the token stays empty.
+/// </summary>
+public class Token
+{
+    private static Token instance;
+    public static Token Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new Token();
+            }
+            return instance;
+        }
+    }
+
+    private string token = string.Empty;
+
+    public string GetToken()
+    {
+        return token;
+    }
+}
