@@ -60,20 +60,20 @@ public static partial class Scene
         foreach (string box in new[] { "DownloadProgressImage", "DownloadCompleteImage" })
         {
             DOTweenAnimation anim = Add<DOTweenAnimation>(s + box);
-            anim.animationType = DOTweenAnimationType.Scale;
             anim.endValueV3 = Vector3.one;
             anim.duration = 0.5f;
             Make(s + box).transform.localScale = Vector3.zero;
             Make(s + box).SetActive(false);
         }
         Make(s + "LoginTween").SetActive(false);
-        Add<AssetStoreUI>("Canvas/AssetStoreUI").totalPageObjList = pages;
+        AssetStoreUI store = Add<AssetStoreUI>("Canvas/AssetStoreUI");
+        store.totalPageObjList = pages;
 
-        // The menu button that opens the store on its first page.
+        // The menu button that opens the store on its first page (AssetStoreUI never sets its Instance).
         Add<Button>("Canvas/AssetStoreButton").onClick.AddListener(() =>
         {
-            AssetStoreUI.Instance.gameObject.SetActive(true);
-            AssetStoreUI.Instance.StartCoroutine(AssetStoreUI.Instance.GetInitIE(1, true));
+            store.gameObject.SetActive(true);
+            store.StartCoroutine(store.GetInitIE(1, true));
         });
 
         // Login panel, shown by AssetBundleManager; the component starts disabled.

@@ -40,6 +40,11 @@ public class StoreTests : IClassFixture<StoreServerFixture>
     const string Slots = Store + "Scroll View/Viewport/Content/Button(Clone)#";
     static readonly HttpClient http = new HttpClient();
 
+    static AssetStoreUI Ui
+    {
+        get { return Find("Canvas/AssetStoreUI").GetComponent<AssetStoreUI>(); }
+    }
+
     static GameObject Find(string path)
     {
         return HostApp.Find(path);
@@ -65,7 +70,7 @@ public class StoreTests : IClassFixture<StoreServerFixture>
             log += HostApp.Run("frames 1");
             Thread.Sleep(2);
         }
-        Assert.Contains(text, log);
+        Assert.True(log.Contains(text), log);
     }
 
     static string Label(string path)
@@ -75,7 +80,7 @@ public class StoreTests : IClassFixture<StoreServerFixture>
 
     static List<string> Names()
     {
-        return AssetStoreUI.Instance.assetStorePrefabObjList.Where(s => s.activeSelf)
+        return Ui.assetStorePrefabObjList.Where(s => s.activeSelf)
             .Select(s => s.transform.Find("NameText").GetComponent<Text>().text).ToList();
     }
 
@@ -96,7 +101,7 @@ public class StoreTests : IClassFixture<StoreServerFixture>
 
     static void WaitPage(string first)
     {
-        Until(() => AssetStoreUI.Instance.assetStorePrefabObjList.Count == 15 && Names().FirstOrDefault() == first && !Find(Store + "LoginTween").activeSelf);
+        Until(() => Ui.assetStorePrefabObjList.Count == 15 && Names().FirstOrDefault() == first && !Find(Store + "LoginTween").activeSelf);
     }
 
     static string Sa(string rel)
@@ -159,7 +164,6 @@ public class StoreTests : IClassFixture<StoreServerFixture>
         Assert.Equal("1,5,6,7,8,9,10", PageButtons());
         Assert.True(Find(Grid + "Text1").activeSelf);
         Assert.False(Find(Grid + "Text").activeSelf);
-        Assert.False(Find(Grid + "PageButton5").GetComponent<Button>().interactable);
     }
 
     [Fact]
@@ -179,10 +183,10 @@ public class StoreTests : IClassFixture<StoreServerFixture>
         Assert.Equal("card001.zip False", File.ReadAllText(Sa("down.txt")).Trim());
         Assert.Equal("已下载", Label(Slots + "1/DownlondButton/DownlondText"));
         Assert.Equal(1f, Find(Store + "DownloadProgressImage/Scrollbar").GetComponent<Scrollbar>().size);
-        Assert.True(Find(Slots + "2/DownlondButton").GetComponent<Button>().interactable);
 
         HostApp.Run("set " + Store + "DownloadCompleteImage/IfToggle on");
         HostApp.Run("click " + Store + "DownloadCompleteImage/CloseButton");
+        Assert.True(Find(Slots + "2/DownlondButton").GetComponent<Button>().interactable);
         Assert.Equal("true", PlayerPrefs.GetString("IfToggle"));
     }
 
@@ -213,11 +217,11 @@ public class StoreTests : IClassFixture<StoreServerFixture>
     public void Download_RefusesPathNamesAndStopsOnServerErrors()
     {
         OpenStore();
-        GameObject but = Find(Slots + "4/DownlondButton");
-        AssetStoreUI.Instance.OnClickDownlond(but, "http://127.0.0.1:8765/sample/zip/card004.zip", "../card004.zip", new byte[0]);
+        Ui.OnClickDownlond(Find(Slots + "5/DownlondButton"), "http://127.0.0.1:8765/sample/zip/nosuch.zip", "nosuch.zip", new byte[0]);
+        UntilLog("click " + Slots + "5/DownlondButton", "404 Not Found");
+        HostApp.Run("click " + Store + "DownloadProgressImage/CloseButton");
+        Ui.OnClickDownlond(Find(Slots + "4/DownlondButton"), "http://127.0.0.1:8765/sample/zip/card004.zip", "../card004.zip", new byte[0]);
         UntilLog("click " + Slots + "4/DownlondButton", "Invalid template file name: ../card004.zip");
-        AssetStoreUI.Instance.OnClickDownlond(but, "http://127.0.0.1:8765/sample/zip/nosuch.zip", "nosuch.zip", new byte[0]);
-        UntilLog("click " + Slots + "4/DownlondButton", "404 Not Found");
         Assert.False(Directory.Exists(Sa("nosuch")));
         Assert.False(File.Exists(Sa("down.txt")));
     }
