@@ -364,8 +364,8 @@ public class ColorWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// int.Parse throws on an empty field or on decimal text such as the "f2" values written by
-    /// SetColor, so fields must hold whole numbers here.
+    /// int.Parse throws on an empty field or on decimal text, so fields must hold whole numbers
+    /// here.
     /// </summary>
     private void update_real()
     {
@@ -530,7 +530,7 @@ public class ColorWindow : MonoBehaviour
         // Below full alpha the Standard shader is set to transparent mode, with blending, no depth
         // writes and queue 3000; full alpha returns to mode 1 with depth writes and the shader's
         // own queue (-1).
-        if (int.Parse(input_A.text) < 255)
+        if (mat != null && int.Parse(input_A.text) < 255)
         {
             //材质 渲染模式选择
             mat.EnableKeyword("_EMISSION");
@@ -543,7 +543,7 @@ public class ColorWindow : MonoBehaviour
             mat.EnableKeyword("_ALPHAPREMULTIPLY_ON");
             mat.renderQueue = 3000;
         }
-        else
+        else if (mat != null)
         {
             mat.EnableKeyword("_EMISSION");
             mat.SetFloat("_Mode", 1);
@@ -629,11 +629,9 @@ public class ColorWindow : MonoBehaviour
                 B6.SetActive(false);
                 break; //可选的 
         }
-        // R, G and B are written with two decimals, which int.Parse in update_real cannot read
-        // unless the values are whole.
-        input_R.text = (col.r*255).ToString("f2");
-        input_G.text = (col.g*255).ToString("f2");
-        input_B.text = (col.b*255).ToString("f2");
+        input_R.text = string.Empty + (int)(col.r*255);
+        input_G.text = string.Empty + (int)(col.g*255);
+        input_B.text = string.Empty + (int)(col.b*255);
         float a = col.a * 255;
         input_A.text = string.Empty+(int)a;
 
@@ -645,6 +643,7 @@ public class ColorWindow : MonoBehaviour
         // The window is shown only when op is 1; other values just load the target.
         if (op == 1)
         {
+            clos = false;
             gameObject.SetActive(true);
         }
     }
