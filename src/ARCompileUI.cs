@@ -106,6 +106,7 @@ namespace ARCompileUI
         /// </summary>
         public void SetData()
         {
+            TextEditManager.Instance.Save();
             foreach (LinkAttribute key in new List<LinkAttribute>(linkButDic.Values))
             {
                 LinkUI.Instance.SetData(key.ThisObj, key);
@@ -113,6 +114,10 @@ namespace ARCompileUI
             foreach (TextAttribute key in new List<TextAttribute>(textButDic.Values))
             {
                 TextUI.Instance.SetData(key.ThisObj, key);
+            }
+            foreach (ContentTextAttribute key in new List<ContentTextAttribute>(textContentDic.Values))
+            {
+                TextAndTextureUI.Instance.SetData(key.ThisObj, key);
             }
             RemoveDeleted(linkButDic);
             RemoveDeleted(textButDic);
@@ -192,6 +197,11 @@ namespace ARCompileUI
             else if (textButDic.ContainsKey(go))
             {
                 TextUI.Instance.SetOBJ(go);
+            }
+            else
+            {
+                TextAndTextureUI.Instance.SetOBJ(go);
+                TextEditManager.Instance.Load(go.name);
             }
         }
 
