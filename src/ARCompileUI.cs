@@ -75,6 +75,9 @@ namespace ARCompileUI
             }
             else
             {
+                // The page shows its saved opacity before its panel reads it.
+                Image image = go.GetComponent<Image>();
+                image.color = new Color(image.color.r, image.color.g, image.color.b, data.VolumeValue);
                 textContentDic[go].Volume = data.VolumeValue;
             }
             return go;
