@@ -108,9 +108,12 @@ public static partial class Scene
         text.GetComponent<BoxCollider>().enabled = false;
         Add<Text3DUI>(t);
 
-        // A text element of the page editor, which keeps its colour in its record.
-        Text("Canvas/TextEdit/Item/Text", "Hello").color = Color.black;
+        // A text element of the page editor, which keeps its colour in its record; its colour
+        // button opens the window on the Text.
+        Text label = Text("Canvas/TextEdit/Item/Text", "Hello");
+        label.color = Color.black;
         Add<EditObj>("Canvas/TextEdit/Item").dataModel = new DataModel();
+        Add<Button>("Canvas/TextEdit/ColorButton").onClick.AddPersistentListener(() => cw.Open(label));
     }
 
     // A mesh object whose renderer holds one Standard material per name (pale grey, a texture each).

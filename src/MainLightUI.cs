@@ -258,19 +258,18 @@ public class MainLightUI : MonoBehaviour
                 lightObj.GetComponent<Light>().shadowNearPlane = nearPlaneSlider.value * 10;
             nearPlaneInputField.text = lightObj.GetComponent<Light>().shadowNearPlane.ToString();
         });
-        // This handler does not mirror the slider: the slider gets the raw text value, but the
-        // light gets text / 10, e.g. "5" gives slider 5 and near plane 0.5.
+        // The field holds the near plane itself, so the slider gets text / 10.
         nearPlaneInputField.onValueChanged.AddListener(delegate (string var)
         {
             if (float.TryParse(nearPlaneInputField.text, out float_result))
-                nearPlaneSlider.value = float_result;
+                nearPlaneSlider.value = float_result / 10;
             else
             {
                 nearPlaneSlider.value = 0.01f;
                 float_result = 0.1f;
                 nearPlaneInputField.text = "0.1";
             }
-            lightObj.GetComponent<Light>().shadowNearPlane = float_result / 10;
+            lightObj.GetComponent<Light>().shadowNearPlane = float_result;
         });
         // Opens the shared color window and hands it this light to edit under the "light" kind.
         colorButton.onClick.AddListener(delegate ()

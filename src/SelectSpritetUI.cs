@@ -150,6 +150,11 @@ public class SelectSpritetUI : MonoBehaviour
                 targetImage.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                 targetImage.enabled = true;
             }
+            // Opened with neither an object nor an image: the material editor's texture.
+            if (targetObj == null && targetImage == null)
+            {
+                CompileUI.Instance.SetReplace(tex);
+            }
             if (targetField != null && isPath)
             {
                 targetField.transform.Find("Placeholder").GetComponent<Text>().text = path;
