@@ -112,7 +112,7 @@ public static partial class Scene
         // button opens the window on the Text.
         Text label = Text("Canvas/TextEdit/Item/Text", "Hello");
         label.color = Color.black;
-        Add<EditObj>("Canvas/TextEdit/Item").dataModel = new DataModel();
+        Add<EditObj>("Canvas/TextEdit/Item");
         Add<Button>("Canvas/TextEdit/ColorButton").onClick.AddPersistentListener(() => cw.Open(label));
     }
 

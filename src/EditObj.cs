@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// One editable element of the text/content-page editor, carrying its save record.
+/// One element (text or image) of a content page, with the record it is saved as.
 /// </summary>
 public class EditObj : MonoBehaviour
 {
-    public DataModel dataModel;
+    public DataModel dataModel = new DataModel();
 }
