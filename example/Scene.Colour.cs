@@ -58,7 +58,8 @@ public static partial class Scene
         Add<Image>(c + "/ColorButton");
         Add<Button>(c + "/ColorButton");
         Add<Image>(c + "/ColorButton/ABack/Image");
-        Add<CompileUI>(c);
+        // Inspector: the model whose visibility the lock sets until another is selected.
+        Add<CompileUI>(c).showGameobj = Add<ShowGameobj>("Car");
 
         // A car: the body mesh (two materials), a wheel, a seat in a frame, a bolt two levels
         // further down, the drawn outline (layer 11, skipped) and its synchro marker.
