@@ -1,3 +1,5 @@
+using System.IO;
+using CommonMethod;
 using UnityEngine;
 
 /// <summary>
@@ -47,5 +49,21 @@ public class EditProjectUI : MonoBehaviour
                 TextUI.Instance.GetData(data);
             }
         }
+    }
+
+    /// <summary>
+    /// Opens the project folder filePath/projectName as the current project. A template project
+    /// (VersionCompatibility.mProjectType "TemplateProject") is first unpacked from the zip the
+    /// store downloaded into that folder.
+    /// </summary>
+    public void OnClickVacancy(string projectName, bool isVacancy)
+    {
+        btn_path = filePath + projectName + "/";
+        btn_pathorname = btn_path + projectName + ".xml";
+        if (Singleton<VersionCompatibility>.Instance.mProjectType == "TemplateProject" && File.Exists(btn_path + projectName + ".zip"))
+        {
+            new UnZipClass().UnZipDirectory(btn_path + projectName + ".zip", filePath, 0, null);
+        }
+        OpenXml(isVacancy);
     }
 }
