@@ -22,7 +22,14 @@ public sealed class StoreServerFixture : IDisposable
         for (int i = 0; Server == null; i++)
         {
             try { Server = StoreServer.Server.Start(8765, Path.Combine(AppContext.BaseDirectory, "catalog")); }
-            catch (HttpListenerException) when (i < 200) { Thread.Sleep(250); }
+            catch (HttpListenerException e)
+            {
+                if (i == 120)
+                {
+                    throw new InvalidOperationException("port 8765 stays busy: is a store server still running?", e);
+                }
+                Thread.Sleep(250);
+            }
         }
     }
 
