@@ -58,7 +58,8 @@ public static partial class Scene
         Add<Image>(c + "/ColorButton");
         Add<Button>(c + "/ColorButton");
         Add<Image>(c + "/ColorButton/ABack/Image");
-        Add<CompileUI>(c);
+        // Inspector: the model whose visibility the lock sets until another is selected.
+        Add<CompileUI>(c).showGameobj = Add<ShowGameobj>("Car");
 
         // A car: the body mesh (two materials), a wheel, a seat in a frame, a bolt two levels
         // further down, the drawn outline (layer 11, skipped) and its synchro marker.
@@ -108,9 +109,12 @@ public static partial class Scene
         text.GetComponent<BoxCollider>().enabled = false;
         Add<Text3DUI>(t);
 
-        // A text element of the page editor, which keeps its colour in its record.
-        Text("Canvas/TextEdit/Item/Text", "Hello").color = Color.black;
-        Add<EditObj>("Canvas/TextEdit/Item").dataModel = new DataModel();
+        // A text element of the page editor, which keeps its colour in its record; its colour
+        // button opens the window on the Text.
+        Text label = Text("Canvas/TextEdit/Item/Text", "Hello");
+        label.color = Color.black;
+        Add<EditObj>("Canvas/TextEdit/Item");
+        Add<Button>("Canvas/TextEdit/ColorButton").onClick.AddPersistentListener(() => cw.Open(label));
     }
 
     // A mesh object whose renderer holds one Standard material per name (pale grey, a texture each).
