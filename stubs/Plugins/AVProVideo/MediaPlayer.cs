@@ -136,6 +136,15 @@ namespace RenderHeads.Media.AVProVideo
             return clock == null || !clock.loaded ? -1f : clock.GetDurationMs();
         }
 
+        // A copy gets a clock of its own at the same place.
+        protected internal override void OnInstantiated(Component source)
+        {
+            if (clock != null)
+            {
+                clock = clock.Copy();
+            }
+        }
+
         private void Update()
         {
             if (download != null && download.isDone)
@@ -175,6 +184,11 @@ namespace RenderHeads.Media.AVProVideo
         // The playback clock (times in ms); it stops at the end unless it loops.
         private class Clock : IMediaControl, IMediaInfo
         {
+            public Clock Copy()
+            {
+                return (Clock)MemberwiseClone();
+            }
+
             public bool loaded;
             public bool playing;
             public bool loop;

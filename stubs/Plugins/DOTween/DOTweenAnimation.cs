@@ -26,6 +26,12 @@ namespace DG.Tweening
             Get().Play(true);
         }
 
+        // A copy makes its own tween of its own transform.
+        protected internal override void OnInstantiated(Component source)
+        {
+            tween = null;
+        }
+
         // Made on first use and kept after it completes; its start value is the one the transform
         // has when it first plays.
         private Tween Get()
