@@ -60,7 +60,7 @@ public class StoreTests : IClassFixture<StoreServerFixture>
     /// <summary>Runs frames until done() holds (the store's requests finish off the frame loop).</summary>
     static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 1000 && !done(); i++)
+        for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; )
         {
             HostApp.Run("frames 1");
             Thread.Sleep(2);
@@ -72,7 +72,7 @@ public class StoreTests : IClassFixture<StoreServerFixture>
     static void UntilLog(string command, string text)
     {
         string log = HostApp.Run(command);
-        for (int i = 0; i < 1000 && !log.Contains(text); i++)
+        for (DateTime end = DateTime.Now.AddSeconds(20); !log.Contains(text) && DateTime.Now < end; )
         {
             log += HostApp.Run("frames 1");
             Thread.Sleep(2);
