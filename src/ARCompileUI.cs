@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -100,25 +101,30 @@ namespace ARCompileUI
         /// </summary>
         public void DeleteObj(GameObject go)
         {
+            // A deleted page closes in the page editor, so its file is not written again.
+            if (textContentDic.ContainsKey(go))
+            {
+                TextEditManager.Instance.Load(null);
+            }
             Destroy(go);
         }
 
         /// <summary>
-        /// Saves every element (and the open page's contents); deleted ones lose their entry and
-        /// are dropped.
+        /// Saves every element (and the open page's contents); deleted ones lose their entry first
+        /// (an element made again under the same name keeps its new one) and are dropped.
         /// </summary>
         public void SetData()
         {
             TextEditManager.Instance.Save();
-            foreach (LinkAttribute key in new List<LinkAttribute>(linkButDic.Values))
+            foreach (LinkAttribute key in linkButDic.Values.OrderBy(k => k.ThisObj != null).ToList())
             {
                 LinkUI.Instance.SetData(key.ThisObj, key);
             }
-            foreach (TextAttribute key in new List<TextAttribute>(textButDic.Values))
+            foreach (TextAttribute key in textButDic.Values.OrderBy(k => k.ThisObj != null).ToList())
             {
                 TextUI.Instance.SetData(key.ThisObj, key);
             }
-            foreach (ContentTextAttribute key in new List<ContentTextAttribute>(textContentDic.Values))
+            foreach (ContentTextAttribute key in textContentDic.Values.OrderBy(k => k.ThisObj != null).ToList())
             {
                 TextAndTextureUI.Instance.SetData(key.ThisObj, key);
             }

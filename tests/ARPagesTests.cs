@@ -98,7 +98,13 @@ public class ARPagesTests
         Assert.Equal("Texture/a.png", Get<Text>("Canvas/LinkUI/ButtonTextureInputField/Placeholder").text);
         Assert.Equal("a.png", Get<Image>(Link).sprite.texture.name);
 
-        // Deleted: the next save removes its entry and its key.
+        // Deleted, then opened again before a save: the button is made anew and keeps its entry.
+        HostApp.Run("call ARCompileUI.DeleteObj " + Link);
+        HostApp.Run("call EditProjectUI.OpenXml false");
+        HostApp.Run("call ARCompileUI.SetData");
+        Assert.NotNull(Entry("LinkButton"));
+        Assert.NotSame(go, HostApp.Find(Link));
+        // Deleted and saved: its entry and its key are gone.
         HostApp.Run("call ARCompileUI.DeleteObj " + Link);
         HostApp.Run("call ARCompileUI.SetData");
         Assert.Null(Entry("LinkButton"));
@@ -179,6 +185,12 @@ public class ARPagesTests
         Assert.Equal("35%", Get<Text>(P + "VolumeText").text);
         Assert.Equal(0.35f, Editor.textContentDic[HostApp.Find(Page)].Volume, 3);
         Assert.Equal(new[] { "Welcome", "Hello page" }, HostApp.Find("Canvas/TextEditManager/Container").GetComponentsInChildren<Text>().Select(t => t.text));
+
+        // A deleted page loses its entry and its data file.
+        HostApp.Run("call ARCompileUI.DeleteObj " + Page);
+        HostApp.Run("call ARCompileUI.SetData");
+        Assert.Null(Entry("page1.json"));
+        Assert.False(File.Exists(EditProjectUI.btn_path + "Data/page1.json"));
     }
 
     [Fact]
