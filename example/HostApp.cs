@@ -496,6 +496,16 @@ public static class HostApp
         {
             Input.SetMouseButton(button, false);
         }
+        if (action == "down" && button == 0)
+        {
+            // Like Unity: the collider under the pointer (main camera's ray) gets OnMouseDown.
+            GameObject cam = GameObject.Find("Main Camera");
+            RaycastHit hit;
+            if (cam != null && Physics.Raycast(cam.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition), out hit))
+            {
+                hit.collider.gameObject.SendMessage("OnMouseDown");
+            }
+        }
         Frame();
     }
 

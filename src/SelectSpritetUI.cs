@@ -160,6 +160,11 @@ public class SelectSpritetUI : MonoBehaviour
         {
             ARCompileUI.ARCompileUI.Instance.SetContent(buttonObj, name);
         }
+        // A video goes to the video panel, whole path (it opens and records it as given).
+        if (folder == "Avi/")
+        {
+            VideoEditPanel.Instance.SetUrl(path);
+        }
         // Set last: the fields' listeners read the texture and the Placeholder set above.
         if (targetField != null)
         {
