@@ -108,10 +108,10 @@ public static partial class Scene
         test.enabled = false;
     }
 
-    // A child of the shape holder with its mesh (named after the shape) and collider.
+    // A child of the shape holder ("PlaneObject", …) with its mesh (named after the shape) and collider.
     static GameObject ShapeObject(GameObject parent, string name, Vector3 size)
     {
-        GameObject go = new GameObject(name, typeof(MeshFilter), typeof(MeshCollider));
+        GameObject go = new GameObject(name + "Object", typeof(MeshFilter), typeof(MeshCollider));
         go.transform.SetParent(parent.transform, false);
         Mesh mesh = new Mesh { name = name, bounds = new Bounds(Vector3.zero, size) };
         go.GetComponent<MeshFilter>().mesh = mesh;
