@@ -48,6 +48,11 @@ public class EditProjectUI : MonoBehaviour
                 TextUI.Instance.SetOBJ(ARCompileUI.ARCompileUI.Instance.GetObj(data));
                 TextUI.Instance.GetData(data);
             }
+            else if (data.Type == "Contenttext")
+            {
+                TextAndTextureUI.Instance.SetOBJ(ARCompileUI.ARCompileUI.Instance.GetObj(data));
+                TextAndTextureUI.Instance.GetData(data);
+            }
         }
     }
 
