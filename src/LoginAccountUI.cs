@@ -2,9 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The login panel (child LoginAccountObj, shown at start by AssetBundleManager) with its account and password fields, and the session's user
-/// state. Sign-in is not rebuilt: the fields hold what was typed, the user id stays empty and
-/// nothing makes the user VIP.
+/// The login panel (child LoginAccountObj, shown at start by AssetBundleManager) with its account
+/// and password fields, and the session's user state. Sign-in is not rebuilt: the fields hold what
+/// was typed, the user id stays empty and nothing makes the user VIP.
 /// </summary>
 public class LoginAccountUI : MonoBehaviour
 {

@@ -1,7 +1,8 @@
 // Stand-in for the store server the template store and the goods store talk to: an HTTP server on
 // 127.0.0.1 that answers from a catalog folder. Routes live in a table; each area adds its own in a
-// partial file (Samples.cs: template samples; the goods area adds AddGoodsRoutes). Anything no route
-// takes is served as a file of the catalog.
+// partial file (Samples.cs: template samples; the goods area implements AddGoodsRoutes, calling
+// Route(path, handler) / RoutePrefix(prefix, handler)). Anything no route takes is served as a file
+// of the catalog. Errors: HttpError(status, message) becomes that status with {"error": message}.
 using System;
 using System.Collections.Generic;
 using System.IO;
