@@ -9,7 +9,7 @@ public class test : MonoBehaviour
     public TurningNamespace.Turning mTurning;
     void Start()
     {
-
+        TurningNamespace.TurningEvent.PageTurnEvent += PageTurnEvent;
     }
 
     public void OnClickbtn1()
@@ -40,5 +40,6 @@ public class test : MonoBehaviour
 
     void OnDestroy()
     {
+        TurningNamespace.TurningEvent.PageTurnEvent -= PageTurnEvent;
     }
 }
