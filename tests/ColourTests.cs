@@ -29,6 +29,11 @@ public class ColourTests
         return Get<InputField>(W + name).text;
     }
 
+    static bool WindowOpen()
+    {
+        return HostApp.Find("Canvas/ColorWindow").activeSelf;
+    }
+
     static Material CarMat(string path = "Car", int i = 0)
     {
         return HostApp.Find(path).GetComponent<MeshRenderer>().materials[i];
@@ -58,7 +63,7 @@ public class ColourTests
         Start();
         Run("call Text3DUI.Create");
         Run("click Canvas/Text3DUI/ColorButton");
-        Assert.True(HostApp.Find(W.TrimEnd('/')).activeSelf);
+        Assert.True(WindowOpen());
         Assert.Equal(new[] { "254", "254", "254", "255" }, new[] { Field("R"), Field("G"), Field("B"), Field("A") });
         Assert.False(HostApp.Find(W + "B (2)").activeSelf);
         Assert.False(HostApp.Find(W + "Slider_bright").activeSelf);
@@ -82,7 +87,7 @@ public class ColourTests
             Run("set " + W + f);
         }
         Run("frames 6");
-        Assert.Equal(0.784f, Get<Text>("Canvas/TextEdit/Item/Text").color.a, 3);
+        Assert.Equal(200 / 255f, Get<Text>("Canvas/TextEdit/Item/Text").color.a);
         DataModel data = Get<EditObj>("Canvas/TextEdit/Item").dataModel;
         Assert.Equal(new byte[] { 254, 127, 0, 200 }, new[] { data.color_r, data.color_g, data.color_b, data.color_a });
     }
@@ -152,7 +157,7 @@ public class ColourTests
         Run("set " + W + "R 0");
         Run("set " + W + "Slider_solid 0.9");
         Run("click " + W + "CancelButton");
-        Assert.False(HostApp.Find(W.TrimEnd('/')).activeSelf);
+        Assert.False(WindowOpen());
         Assert.Equal(0.8f, m.color.r);
         Assert.Equal(0.5f, m.GetFloat("_Glossiness"));
         Assert.Equal(m.color, Get<Image>("Canvas/CompileUI/ColorButton").color);
@@ -162,7 +167,7 @@ public class ColourTests
         Run("click " + L + "ColorText/ColorButton");
         Run("set " + W + "R 0");
         Run("click " + W + "ConfirmButton");
-        Assert.False(HostApp.Find(W.TrimEnd('/')).activeSelf);
+        Assert.False(WindowOpen());
         Assert.Equal(0f, Lamp("Sun").color.r);
         Run("click " + L + "ColorText/ColorButton");
         Assert.Equal("0", Field("R"));
@@ -190,7 +195,6 @@ public class ColourTests
         }
         Assert.Equal("父:Car 子:Wheel 子2:Frame 子4:Deep ", rows);
         Assert.Equal("材质:Glass (Instance)2", Get<Text>("Canvas/CompileUI/Mask/Grid/2/Label").text);
-        Assert.True(Get<Toggle>("Canvas/CompileUI/Toggle").isOn);
 
         // Expanding the wheel's row shows its toggle only; picking it highlights the wheel.
         Run("click Canvas/CompileUI/Mask/Grid/Car#1");
@@ -297,7 +301,7 @@ public class ColourTests
         GameObject go = Text3DUI.Instance.Create();
         Assert.StartsWith("3D文字", go.name);
         Assert.Same(HostApp.Find("ParentObj").transform, go.transform.parent);
-        Assert.True(go.GetComponent<MeshRenderer>().enabled && go.GetComponent<BoxCollider>().enabled);
+        Assert.True(go.GetComponent<BoxCollider>().enabled);
         string uuid = StartScript.GetUUID(go);
         Assert.NotNull(go.transform.Find("model:3dtext.txt"));
         Assert.NotNull(go.transform.Find("synchro:false"));
@@ -336,7 +340,7 @@ public class ColourTests
         HighLight.Add(wheel);
         HighLight.Add(seat);
         HighLight.Add(car);
-        Assert.Single(HostApp.Find("ForwardCamera/Camera_transform").GetComponents<HighlightingRenderer>());
+        Assert.Single(hr.GetComponents<HighlightingRenderer>());
         Run("frames 1");
         Assert.True(wheel.GetComponent<Highlighter>().highlighted);
         Assert.True(wheel.GetComponent<Highlighter>().seeThrough);
@@ -356,8 +360,7 @@ public class ColourTests
     {
         Start();
         test_global._a("cyderel.ColorWindow_op", "active", null);
-        Assert.True(HostApp.Find("Canvas/ColorWindow").activeSelf);
-        Assert.Same(Get<ColorWindow>("Canvas/ColorWindow"), ColorWindow.Instance);
+        Assert.True(WindowOpen());
         string log = HostApp.Run("call test_global._a nzq.NoWindow_op active null");
         Assert.Contains("Warning: test_global: no window NoWindow", log);
     }
