@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,6 +9,171 @@ using Xunit;
 public class GizmoTests
 {
     const string P = "Canvas/NodeEditor/Panels/PositionNode/";
+    const string ScaleX = "ScaleGizmo/scale/scale_x";
+
+    // Screen point of an object through the camera the gizmos use.
+    static Vector3 At(string path)
+    {
+        GameObject cam = lightCamera.IsTopCamera ? lightCamera.tc : lightCamera.fc;
+        Vector3 p = cam.GetComponent<Camera>().WorldToScreenPoint(HostApp.Find(path).transform.position);
+        p.z = 0;
+        return p;
+    }
+
+    static void Mouse(Vector3 p, string action = "")
+    {
+        HostApp.Run(string.Format(CultureInfo.InvariantCulture, "mouse {0} {1} {2}", p.x, p.y, action));
+    }
+
+    // Presses on a handle, drags by the given screen offsets (one frame each), releases.
+    static void Drag(string handle, params Vector3[] moves)
+    {
+        Vector3 p = At(handle);
+        Mouse(p);
+        Mouse(p, "down");
+        foreach (Vector3 m in moves)
+        {
+            p += m;
+            Mouse(p, "hold");
+        }
+        Mouse(p, "up");
+    }
+
+    // Offset of length d from the target's centre towards a handle, on screen.
+    static Vector3 Out(string handle, float d)
+    {
+        return (At(handle) - At("GizmoTarget")).normalized * d;
+    }
+
+    static Transform Target
+    {
+        get { return HostApp.Find("GizmoTarget").transform; }
+    }
+
+    static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", got " + actual);
+    }
+
+    [Fact]
+    public void ScaleHandleDragGrowsOrShrinksItsAxisAndEscapeRestores()
+    {
+        HostApp.Start();
+        Vector3 p = At(ScaleX);
+        Mouse(p);
+        Mouse(p, "down");
+        Material m = HostApp.Find(ScaleX).GetComponent<Renderer>().material;
+        Assert.Equal(Color.yellow, m.color);
+        // 50 px outwards at 0.02 s a frame adds 1; 25 px back takes 0.5 off.
+        Mouse(p + Out(ScaleX, 50), "hold");
+        Near(new Vector3(2, 2, 3), Target.localScale);
+        Mouse(p + Out(ScaleX, 25), "hold");
+        Mouse(p + Out(ScaleX, 25), "up");
+        Near(new Vector3(1.5f, 2, 3), Target.localScale);
+        Assert.Equal(Color.red, m.color);
+        Assert.Equal("1.50", HostApp.Find("Canvas/TransformUI/Scale/XInputField").GetComponent<InputField>().text);
+        opBack.entry e = opBack.instance.entries.Single();
+        Assert.Equal(new[] { "scale", new Vector3(1, 2, 3).ToString() }, new[] { e.type, e.value });
+        HostApp.Run("key Escape");
+        Assert.Equal(new Vector3(1, 2, 3), Target.localScale);
+    }
+
+    [Fact]
+    public void ScaleCentreScalesAllAxesKeepingTheirRatios()
+    {
+        HostApp.Start();
+        // 0.1 a pixel: 5 right and 3 up add 0.8 to x, twice and three times that to y and z.
+        Drag("ScaleGizmo/scale/scale_center", new Vector3(5, 0, 0), new Vector3(0, 3, 0));
+        Near(new Vector3(1.8f, 3.6f, 5.4f), Target.localScale);
+    }
+
+    [Fact]
+    public void RotateRingSweepTurnsTheTargetAboutThatAxisAndEscapeRestores()
+    {
+        HostApp.Start();
+        Vector3 c = At("GizmoTarget");
+        Vector3 start = At("RotateGizmo/rotation/rot_z") - c;
+        // 30° counter-clockwise on screen, with the ring facing the camera.
+        Drag("RotateGizmo/rotation/rot_z", Quaternion.Euler(0, 0, 30) * start - start);
+        Near(new Vector3(0, 0, 30), Target.localEulerAngles);
+        Assert.Equal(Target.rotation, HostApp.Find("RotateGizmo").transform.rotation);
+        Assert.Equal(Color.blue, HostApp.Find("RotateGizmo/rotation/rot_z").GetComponent<Renderer>().material.color);
+        Assert.Equal("rotation", opBack.instance.entries.Single().type);
+        HostApp.Run("key Escape");
+        Near(Vector3.zero, Target.localEulerAngles);
+    }
+
+    [Fact]
+    public void RotateDirectionFollowsTheCursorWhicheverWayTheRingFaces()
+    {
+        HostApp.Start();
+        // The camera looks down the x axis's way (x ring) and against the y axis (y ring from above).
+        Vector3 c = At("GizmoTarget");
+        Vector3 sx = At("RotateGizmo/rotation/rot_x") - c;
+        Drag("RotateGizmo/rotation/rot_x", Quaternion.Euler(0, 0, 20) * sx - sx);
+        Near(new Vector3(20, 0, 0), Target.localEulerAngles);
+        HostApp.Run("key Escape");
+        Vector3 sy = At("RotateGizmo/rotation/rot_y") - c;
+        Drag("RotateGizmo/rotation/rot_y", Quaternion.Euler(0, 0, 20) * sy - sy);
+        Near(new Vector3(0, 340, 0), Target.localEulerAngles);
+    }
+
+    [Fact]
+    public void EscapeUndoesDragsOneAtATimeNewestFirst()
+    {
+        HostApp.Start();
+        Drag(ScaleX, Out(ScaleX, 50));
+        Drag(ScaleX, Out(ScaleX, 50));
+        // A click off the handles commits nothing new.
+        Mouse(new Vector3(300, 700), "down");
+        Mouse(new Vector3(300, 700), "up");
+        Assert.Equal(2, opBack.instance.entries.Count);
+        HostApp.Run("key Escape");
+        Near(new Vector3(2, 2, 3), Target.localScale);
+        HostApp.Run("key Escape");
+        HostApp.Run("key Escape");
+        Near(new Vector3(1, 2, 3), Target.localScale);
+    }
+
+    [Fact]
+    public void GizmosSkipInputWhileTheHierarchyHidesTheTarget()
+    {
+        HostApp.Start();
+        HierarchyUI.Instance.CallChangeAttributeEvent(false);
+        Drag(ScaleX, Out(ScaleX, 50));
+        Drag("RotateGizmo/rotation/rot_z", new Vector3(-40, 60, 0));
+        Assert.Equal(new Vector3(1, 2, 3), Target.localScale);
+        Assert.Equal(Quaternion.identity, Target.rotation);
+        HierarchyUI.Instance.CallChangeAttributeEvent(true);
+        Drag(ScaleX, Out(ScaleX, 50));
+        Near(new Vector3(2, 2, 3), Target.localScale);
+    }
+
+    [Fact]
+    public void GizmosFollowTheTopCamera()
+    {
+        HostApp.Start();
+        lightCamera.IsTopCamera = true;
+        HostApp.Run("frames 1");
+        // Orthographic size 4: the handles are 40 times their own size.
+        Assert.Equal(Vector3.one * 40, HostApp.Find("ScaleGizmo/scale").transform.localScale);
+        Assert.Equal(Vector3.one * 40, HostApp.Find("RotateGizmo/rotation").transform.localScale);
+        Drag(ScaleX, Out(ScaleX, 50));
+        Near(new Vector3(2, 2, 3), Target.localScale);
+    }
+
+    [Fact]
+    public void MultiSelectedObjectsTurnWithTheTargetAndGoBackToTheirParent()
+    {
+        HostApp.Start();
+        GameObject other = Scene.Make("Others/Other");
+        other.transform.position = Scene.GizmoAt + new Vector3(1, 0, 0);
+        Test_Pon.Instance.mSelectObjects = new Test_Pon.SelectObjects(Target.gameObject, other);
+        Vector3 start = At("RotateGizmo/rotation/rot_z") - At("GizmoTarget");
+        Drag("RotateGizmo/rotation/rot_z", Quaternion.Euler(0, 0, 90) * start - start);
+        Assert.Equal("Others", other.transform.parent.name);
+        Near(Scene.GizmoAt + new Vector3(0, 1, 0), other.transform.position);
+    }
 
     static string Field(string name)
     {
