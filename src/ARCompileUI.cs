@@ -75,6 +75,9 @@ namespace ARCompileUI
             }
             else
             {
+                // The page shows its saved opacity before its panel reads it.
+                Image image = go.GetComponent<Image>();
+                image.color = new Color(image.color.r, image.color.g, image.color.b, data.VolumeValue);
                 textContentDic[go].Volume = data.VolumeValue;
             }
             return go;
@@ -106,6 +109,7 @@ namespace ARCompileUI
         /// </summary>
         public void SetData()
         {
+            TextEditManager.Instance.Save();
             foreach (LinkAttribute key in new List<LinkAttribute>(linkButDic.Values))
             {
                 LinkUI.Instance.SetData(key.ThisObj, key);
@@ -113,6 +117,10 @@ namespace ARCompileUI
             foreach (TextAttribute key in new List<TextAttribute>(textButDic.Values))
             {
                 TextUI.Instance.SetData(key.ThisObj, key);
+            }
+            foreach (ContentTextAttribute key in new List<ContentTextAttribute>(textContentDic.Values))
+            {
+                TextAndTextureUI.Instance.SetData(key.ThisObj, key);
             }
             RemoveDeleted(linkButDic);
             RemoveDeleted(textButDic);
@@ -192,6 +200,11 @@ namespace ARCompileUI
             else if (textButDic.ContainsKey(go))
             {
                 TextUI.Instance.SetOBJ(go);
+            }
+            else
+            {
+                TextAndTextureUI.Instance.SetOBJ(go);
+                TextEditManager.Instance.Load(go.name);
             }
         }
 
