@@ -18,7 +18,7 @@ public static partial class Scene
         Camera tc = Add<Camera>("TopCamera");
         tc.orthographic = true;
         tc.orthographicSize = 4;
-        tc.transform.position = new Vector3(-0.9f, 10, -1.5f);
+        tc.transform.position = new Vector3(-1.33f, 10, 2.58f);
         tc.transform.rotation = Quaternion.Euler(90, 0, 0);
         lightCamera.IsTopCamera = false;
 
@@ -48,13 +48,13 @@ public static partial class Scene
         sc.transform.position = GizmoAt;
         sc.target_obj = target;
         sc.scale = Make("ScaleGizmo/scale");
-        Handle("ScaleGizmo/scale/scale_x", 0.024f, 0, 0, Color.red);
-        Handle("ScaleGizmo/scale/scale_y", 0, 0.024f, 0, Color.green);
-        Handle("ScaleGizmo/scale/scale_z", 0, 0, 0.024f, Color.blue);
+        Handle("ScaleGizmo/scale/scale_x", 0.016f, 0, 0, Color.red);
+        Handle("ScaleGizmo/scale/scale_y", 0, 0.016f, 0, Color.green);
+        Handle("ScaleGizmo/scale/scale_z", 0, 0, 0.016f, Color.blue);
         Handle("ScaleGizmo/scale/scale_center", 0, 0, 0, Color.gray);
 
-        // The transform panel (bottom left).
-        Rect("Canvas/TransformUI", -760, -400, 300, 200);
+        // The transform panel (top right).
+        Rect("Canvas/TransformUI", 760, 400, 300, 200);
         Text("Canvas/TransformUI/NameText", "");
         foreach (string row in new[] { "Position", "Rotation", "Scale" })
         {
@@ -106,7 +106,7 @@ public static partial class Scene
         Rect("Canvas/Menu/Title/List", 0, -100, 160, 160);
     }
 
-    public static readonly Vector3 GizmoAt = new Vector3(2.1f, -1.9f, -2.5f);
+    public static readonly Vector3 GizmoAt = new Vector3(-4, -2.2f, 0.8f);
 
     // A gizmo handle: a small box collider on the "rps" layer with its colour.
     static void Handle(string path, float x, float y, float z, Color color)

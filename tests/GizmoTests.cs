@@ -30,6 +30,7 @@ public class GizmoTests
     {
         Vector3 p = At(handle);
         Mouse(p);
+        Assert.False(UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(), "UI over " + handle);
         Mouse(p, "down");
         foreach (Vector3 m in moves)
         {
