@@ -85,8 +85,8 @@ namespace ARCompileUI
         }
 
         /// <summary>
-        /// Links the text button to the content page whose data file is name (the page is made if
-        /// the page has none yet).
+        /// Links the text button to the content page whose data file is name (made when the AR page
+        /// has no page of that name).
         /// </summary>
         public void SetContent(GameObject button, string name)
         {
