@@ -299,7 +299,7 @@ public class ColourTests
     {
         Start();
         GameObject go = Text3DUI.Instance.Create();
-        Assert.StartsWith("3D文字", go.name);
+        Assert.StartsWith("3dtext", go.name);
         Assert.Same(HostApp.Find("ParentObj").transform, go.transform.parent);
         Assert.True(go.GetComponent<BoxCollider>().enabled);
         string uuid = StartScript.GetUUID(go);
