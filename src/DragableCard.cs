@@ -11,6 +11,15 @@ public class DragableCard : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     private bool isDrag;
     private Vector3 lastMousePos;
 
+    void Awake()
+    {
+        // PositionNode adds one on every Open: a panel keeps only its first card.
+        if (GetComponents<DragableCard>()[0] != this)
+        {
+            Destroy(this);
+        }
+    }
+
     void Update()
     {
         if (Input.GetMouseButtonDown(0) && isInput)
