@@ -1,0 +1,78 @@
+using System.Collections;
+using System.Collections.Generic;
+using LitJson;
+using UnityEngine;
+
+/// <summary>
+/// The goods store's category tree, loaded from the store server at Start: top categories with their
+/// subcategories and tags. A load puts new dictionaries in place, which the store panel notices.
+/// </summary>
+public class DataBase : MonoBehaviour
+{
+    public static DataBase Instance;
+
+    public delegate void DataEventHandler(string name);
+    //分类加载完成（第一个大类的名称）
+    public static event DataEventHandler DataObjEvent;
+
+    //小类：名称、ID、标签
+    public class LableContent
+    {
+        public string CategoryName;
+        public string CategoryId;
+        public List<string> LableList = new List<string>();
+    }
+
+    public Dictionary<string, List<LableContent>> typeStrDic = new Dictionary<string, List<LableContent>>(); //<大类名称,<小类>>
+    public Dictionary<string, string> parentDict = new Dictionary<string, string>(); //<大类名称,大类ID>
+    public string token = string.Empty;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Start()
+    {
+        StartCoroutine(LoadCategory());
+    }
+
+    IEnumerator LoadCategory()
+    {
+        token = Token.Instance.GetToken();
+        WWW www = new WWW(EditProjectUI.url_ip + GetTable.GetGame("url_goods_tree") + token);
+        yield return www;
+        if (www.error != null)
+        {
+            Debug.Log(www.error);
+            yield break;
+        }
+        Dictionary<string, List<LableContent>> typeDic = new Dictionary<string, List<LableContent>>();
+        Dictionary<string, string> parentDic = new Dictionary<string, string>();
+        JsonData dataJD = JsonMapper.ToObject(StartScript.SetSortJson(www.text))["data"];
+        for (int i = 0; i < dataJD.Count; i++)
+        {
+            List<LableContent> list = new List<LableContent>();
+            for (int j = 0; j < dataJD[i]["children"].Count; j++)
+            {
+                JsonData child = dataJD[i]["children"][j];
+                LableContent content = new LableContent();
+                content.CategoryName = child["categoryName"].ToString();
+                content.CategoryId = child["categoryId"].ToString();
+                for (int k = 0; k < child["labels"].Count; k++)
+                {
+                    content.LableList.Add(child["labels"][k].ToString());
+                }
+                list.Add(content);
+            }
+            typeDic[dataJD[i]["categoryName"].ToString()] = list;
+            parentDic[dataJD[i]["categoryName"].ToString()] = dataJD[i]["categoryId"].ToString();
+        }
+        typeStrDic = typeDic;
+        parentDict = parentDic;
+        if (DataObjEvent != null && dataJD.Count > 0)
+        {
+            DataObjEvent(dataJD[0]["categoryName"].ToString());
+        }
+    }
+}
