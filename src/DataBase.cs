@@ -1,11 +1,11 @@
-using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
 /// <summary>
-/// The goods store's category tree, loaded from the store server at Start: top categories with their
-/// subcategories and tags. A load puts new dictionaries in place, which the store panel notices.
+/// The goods store's category tree (top categories with their subcategories and tags), on the store
+/// panel: loaded from the store server when the panel wakes, before the store's Start reads it. A
+/// load puts new dictionaries in place, which the store panel notices.
 /// </summary>
 public class DataBase : MonoBehaviour
 {
@@ -30,22 +30,20 @@ public class DataBase : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        LoadCategory();
     }
 
-    void Start()
-    {
-        StartCoroutine(LoadCategory());
-    }
-
-    IEnumerator LoadCategory()
+    void LoadCategory()
     {
         token = Token.Instance.GetToken();
         WWW www = new WWW(EditProjectUI.url_ip + GetTable.GetGame("url_goods_tree") + token);
-        yield return www;
+        while (!www.isDone)
+        {
+        }
         if (www.error != null)
         {
             Debug.Log(www.error);
-            yield break;
+            return;
         }
         Dictionary<string, List<LableContent>> typeDic = new Dictionary<string, List<LableContent>>();
         Dictionary<string, string> parentDic = new Dictionary<string, string>();

@@ -195,6 +195,7 @@ public class EnvironmentObjUI : MonoBehaviour
         vecPosition = Vector3.zero;
         scrollbar = parentGO.transform.Find("Scrollbar").GetComponent<Scrollbar>();
         scroll = parentGO.transform.Find("Mask/ContentImage").GetComponent<ScrollRect>();
+        turning = parentGO.transform.Find("Mask/Grid/PageGrid").GetComponent<Turning>();
         DataBase.DataObjEvent += new DataBase.DataEventHandler(ButtonEvent);
         goodUrl = EditProjectUI.url_ip + GetTable.GetGame("url_goods_category");
         productUrl = EditProjectUI.url_ip + GetTable.GetGame("url_goods_product");
