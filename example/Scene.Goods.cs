@@ -109,9 +109,7 @@ public static partial class Scene
         Engine.MakeAsset(dialog);
         Resources.RegisterPrefab("Prefabs/PayCOnfirmUI", dialog);
 
-        // The forward camera's viewport keeper, the view switch.
-        GameObject fc = Make("ForwardCamera");
-        if (fc.GetComponent<Camera>() == null) fc.AddComponent<Camera>();
+        // The forward camera's viewport keeper (the camera: Build_10), the view switch.
         Add<update_viewport>("Scene");
         const string u = "Canvas/UIScene/";
         Add<Button>(u + "BackImage2/2DButton");
