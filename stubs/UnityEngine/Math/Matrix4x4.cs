@@ -11,8 +11,6 @@ namespace UnityEngine
         public float m20, m21, m22, m23;
         public float m30, m31, m32, m33;
 
-        public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-
         public static Matrix4x4 identity
         {
             get
@@ -63,18 +61,6 @@ namespace UnityEngine
             return m;
         }
 
-        public Matrix4x4 transpose
-        {
-            get
-            {
-                Matrix4x4 t = new Matrix4x4();
-                for (int i = 0; i < 4; i++)
-                    for (int j = 0; j < 4; j++)
-                        t[i, j] = this[j, i];
-                return t;
-            }
-        }
-
         // General inverse (Gauss-Jordan); a singular matrix gives zero.
         public Matrix4x4 inverse
         {
@@ -91,7 +77,7 @@ namespace UnityEngine
                     int p = c;
                     for (int i = c + 1; i < 4; i++)
                         if (Math.Abs(a[i, c]) > Math.Abs(a[p, c])) p = i;
-                    if (Math.Abs(a[p, c]) < 1e-12) return zero;
+                    if (Math.Abs(a[p, c]) < 1e-12) return new Matrix4x4();
                     if (p != c)
                         for (int j = 0; j < 8; j++) { double t = a[c, j]; a[c, j] = a[p, j]; a[p, j] = t; }
                     double d = a[c, c];

@@ -1,7 +1,4 @@
 // Stand-in of Unity's Vector4 (UnityEngine): what Matrix4x4 * Vector4 needs; a Vector3 converts with w = 0.
-using System;
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Vector4
@@ -21,10 +18,5 @@ namespace UnityEngine
 
         public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0f); }
         public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-        }
     }
 }
