@@ -6,22 +6,8 @@ using LitJson;
 /// The open project's path list (need.json): for each object uuid or page name, the file it uses,
 /// so saving and packing know which files belong to the project.
 /// </summary>
-public class NeedJson
+public class NeedJson : CommonMethod.Singleton<NeedJson>
 {
-    static NeedJson instance;
-
-    public static NeedJson Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = new NeedJson();
-            }
-            return instance;
-        }
-    }
-
     // Records (or replaces) the path of key in the list file.
     public void SetPathList(string key, string path)
     {

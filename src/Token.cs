@@ -2,21 +2,8 @@
 /// The store token held since sign-in; AssetStoreUI appends it to the sample list address.
 /// Sign-in is not rebuilt, so nothing sets it and the token stays empty.
 /// </summary>
-public class Token
+public class Token : CommonMethod.Singleton<Token>
 {
-    private static Token instance;
-    public static Token Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = new Token();
-            }
-            return instance;
-        }
-    }
-
     private string token = string.Empty;
 
     public string GetToken()

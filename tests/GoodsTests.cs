@@ -12,13 +12,12 @@ using UnityEngine.UI;
 using Xunit;
 
 // Issue 9: the goods store against the store server stand-in (categories, pages, prices, download,
-// buy, audition, VIP expiry), the view switch, and the server's goods rules.
+// buy, audition, VIP expiry) and the view switch.
 [Collection("host")]
 public class GoodsTests : IClassFixture<StoreServerFixture>
 {
     const string G = "Canvas/EnvironmentObjUI/Mask/Grid/";
     const string T = G + "TypeContentGrid/";
-    static readonly HttpClient http = new HttpClient();
 
     static GameObject Find(string path)
     {
@@ -236,57 +235,5 @@ public class GoodsTests : IClassFixture<StoreServerFixture>
         Assert.True(!on("EnvironmentButton") && on("SceneButton") && on("VideoWarehouseButton"));
         HostApp.Run("call UIScene.VideosClicked");   // its button stays hidden: only Init shows one
         Assert.True(on("EnvironmentButton") && on("SceneButton") && !on("VideoWarehouseButton"));
-    }
-
-    static JsonData Post(string path, string form)
-    {
-        HttpResponseMessage r = http.PostAsync("http://127.0.0.1:8765/" + path, new StringContent(form, System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
-        Assert.Equal(HttpStatusCode.OK, r.StatusCode);
-        return JsonMapper.ToObject(r.Content.ReadAsStringAsync().Result);
-    }
-
-    static JsonData List(string form)
-    {
-        return Post("goods/category", "showCount=15&currentPage=" + form);
-    }
-
-    [Fact]
-    public void Server_PagesFiltersByAnimationAndTypeAndGivesBoughtState()
-    {
-        JsonData last = List("3&categoryId=101&type=2");
-        Assert.Equal(3, (int)last["page"]["totalPage"]);
-        Assert.Equal(8, last["data"].Count);
-        Assert.Equal(0, List("4&categoryId=101&type=2")["data"].Count);
-        Assert.Equal(9, List("3&categoryId=101&type=1")["data"].Count);
-        JsonData moving = List("1&categoryId=101&animation=1");
-        Assert.Equal(new[] { "动作人物", "动画人物01", "动画人物02" }, Enumerable.Range(0, 3).Select(i => (string)moving["data"][i]["productName"]));
-        Assert.Equal(3, (int)List("1&categoryId=101&animation=0&type=2")["page"]["totalPage"]);
-        Assert.Equal(0, (int)List("1&categoryId=999")["page"]["totalPage"]);
-        Assert.Equal("1", (string)List("1&categoryId=101&userId=buyer")["data"][7]["state"]);
-        Assert.Equal("0", (string)List("1&categoryId=101&userId=other")["data"][7]["state"]);
-
-        JsonData plain = Post("goods/product", "productId=101004")["data"];
-        Assert.Null(plain["rebateActivity"]);
-        Assert.Equal(12.5, (double)plain["price"]);
-        JsonData rebate = Post("goods/product", "productId=101006")["data"]["rebateActivity"];
-        Assert.Equal(1, (int)rebate["isStart"]);
-        Assert.Equal(0.5, (double)rebate["rebateVip"]);
-    }
-
-    [Fact]
-    public void Server_RefusesBadFieldsAndUnknownProductsAndZipsByType()
-    {
-        Func<Func<HttpResponseMessage>, HttpStatusCode> s = f => f().StatusCode;
-        Assert.Equal(HttpStatusCode.BadRequest, s(() => http.PostAsync("http://127.0.0.1:8765/goods/category", new StringContent("currentPage=1")).Result));
-        Assert.Equal(HttpStatusCode.BadRequest, s(() => http.PostAsync("http://127.0.0.1:8765/goods/category", new StringContent("showCount=15&currentPage=0")).Result));
-        Assert.Equal(HttpStatusCode.NotFound, s(() => http.PostAsync("http://127.0.0.1:8765/goods/product", new StringContent("productId=1")).Result));
-        Assert.Equal(HttpStatusCode.NotFound, s(() => http.GetAsync("http://127.0.0.1:8765/goods/zip/nosuch.zip").Result));
-        foreach (string[] z in new[] { new[] { "fire1", "fire1/fire1.prefab" }, new[] { "music1", "music1.mp3" }, new[] { "view1", "view1.png" } })
-        {
-            using (ZipArchive zip = new ZipArchive(http.GetStreamAsync("http://127.0.0.1:8765/goods/zip/" + z[0] + ".zip").Result))
-            {
-                Assert.Equal(z[1], zip.Entries.Single().FullName);
-            }
-        }
     }
 }

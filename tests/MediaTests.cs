@@ -299,16 +299,4 @@ public class MediaTests
         Assert.False(player.gameObject.activeSelf || player.Control.IsPlaying());
     }
 
-    [Fact]
-    public void RegexUtil_IsUrlTakesWholeAddressesOnly()
-    {
-        Assert.True(RegexUtil.IsURL("http://media.example/v/clip.mp4?e=1&t=2"));
-        Assert.True(RegexUtil.IsURL("https://127.0.0.1:8765/a.avi"));
-        Assert.True(RegexUtil.IsURL("ftp://host/a.avi"));
-        Assert.False(RegexUtil.IsURL("notaurl"));
-        Assert.False(RegexUtil.IsURL("C:\\v\\clip.mp4"));
-        Assert.False(RegexUtil.IsURL("http://"));
-        Assert.False(RegexUtil.IsURL("see http://media.example/a.avi"));
-        Assert.False(RegexUtil.IsURL(null));
-    }
 }

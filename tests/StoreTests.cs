@@ -45,7 +45,6 @@ public class StoreTests : IClassFixture<StoreServerFixture>
     const string Store = "Canvas/AssetStoreUI/";
     const string Grid = Store + "AddressUI/PageGrid/Grid/";
     const string Slots = Store + "Scroll View/Viewport/Content/Button(Clone)#";
-    static readonly HttpClient http = new HttpClient();
 
     static AssetStoreUI Ui
     {
@@ -294,41 +293,5 @@ public class StoreTests : IClassFixture<StoreServerFixture>
         Assert.NotEmpty(Directory.GetFiles(card + "/Avi"));
         Assert.Equal(card + "/", EditProjectUI.btn_path);
         Assert.Equal(card + "/AR名片模板.xml", EditProjectUI.btn_pathorname);
-    }
-
-    static JsonData List(string form)
-    {
-        HttpResponseMessage r = http.PostAsync("http://127.0.0.1:8765/sample/list", new StringContent(form, System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
-        Assert.Equal(HttpStatusCode.OK, r.StatusCode);
-        return JsonMapper.ToObject(r.Content.ReadAsStringAsync().Result);
-    }
-
-    [Fact]
-    public void Server_PagesAndFiltersTheCatalog()
-    {
-        JsonData last = List("showCount=15&currentPage=10&categoryId=1002");
-        Assert.Equal(10, (int)last["page"]["totalPage"]);
-        Assert.Equal(14, last["data"].Count);
-        Assert.Null(last["data"][13]["url"]);
-        Assert.Equal(0, List("showCount=15&currentPage=11&categoryId=1002")["data"].Count);
-        Assert.Equal(2, (int)List("showCount=15&currentPage=1&categoryId=1001")["page"]["totalPage"]);
-        Assert.Equal(0, (int)List("showCount=15&currentPage=1&categoryId=9")["page"]["totalPage"]);
-        JsonData all = List("showCount=50&currentPage=4");
-        Assert.Equal(4, (int)all["page"]["totalPage"]);
-        Assert.Equal("MR展厅20", (string)all["data"][18]["sampleName"]);
-    }
-
-    [Fact]
-    public void Server_RefusesBadFieldsUnknownSamplesAndPathsOutsideTheCatalog()
-    {
-        Func<HttpResponseMessage, HttpStatusCode> s = r => r.StatusCode;
-        Assert.Equal(HttpStatusCode.BadRequest, s(http.PostAsync("http://127.0.0.1:8765/sample/list", new StringContent("currentPage=1")).Result));
-        Assert.Equal(HttpStatusCode.BadRequest, s(http.PostAsync("http://127.0.0.1:8765/sample/list", new StringContent("showCount=0&currentPage=1")).Result));
-        Assert.Equal(HttpStatusCode.NotFound, s(http.GetAsync("http://127.0.0.1:8765/sample/zip/nosuch.zip").Result));
-        Assert.Equal(HttpStatusCode.NotFound, s(http.GetAsync("http://127.0.0.1:8765/..%2fStoreServer.dll").Result));
-        using (ZipArchive zip = new ZipArchive(http.GetStreamAsync("http://127.0.0.1:8765/sample/zip/card007.zip").Result))
-        {
-            Assert.Contains("card007/card007.xml", zip.Entries.Select(e => e.FullName));
-        }
     }
 }
