@@ -46,15 +46,24 @@ public static class HostApp
         Directory.CreateDirectory(Application.streamingAssetsPath);
         Directory.CreateDirectory(Application.persistentDataPath);
         Resources.Root = Path.Combine(bin, "Resources");
+        Engine.SceneLoader = name => Build();
         Engine.BeginLoad();
+        Build();
+        Engine.EndLoad();
+        Engine.Tick(FrameTime);
+        return Take();
+    }
+
+    // Every Scene.Build* method in name order; a scene load runs them again beside the kept objects.
+    static void Build()
+    {
+        Scene.kept = Engine.RootObjects();
         foreach (MethodInfo m in typeof(Scene).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
             .Where(m => m.Name.StartsWith("Build")).OrderBy(m => m.Name, StringComparer.Ordinal))
         {
             m.Invoke(null, null);
         }
-        Engine.EndLoad();
-        Engine.Tick(FrameTime);
-        return Take();
+        Scene.kept = new GameObject[0];
     }
 
     /// <summary>Runs one command line and returns everything printed meanwhile.</summary>

@@ -11,6 +11,9 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class Scene
 {
+    // Objects kept by DontDestroyOnLoad while a scene load builds anew: Make does not reuse them.
+    internal static GameObject[] kept = new GameObject[0];
+
     /// <summary>The object at the slash path (inactive ones too), made with its parents when missing; under "Canvas" with a RectTransform.</summary>
     public static GameObject Make(string path, params Type[] components)
     {
@@ -25,7 +28,7 @@ public static partial class Scene
             {
                 foreach (GameObject root in Engine.RootObjects())
                 {
-                    if (root.name == part)
+                    if (root.name == part && Array.IndexOf(kept, root) < 0)
                     {
                         go = root;
                         break;

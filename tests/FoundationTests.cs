@@ -70,6 +70,7 @@ public class FoundationTests
         Res.OpenSceen("Main");
         HostApp.Run("frames 1");
         Assert.False(kept == null);
+        Assert.NotNull(GameObject.Find("Canvas/ARUI"));
     }
 
     [Fact]
