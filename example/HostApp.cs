@@ -28,11 +28,7 @@ public static class HostApp
         output.Clear();
         Engine.Log = s => output.AppendLine(s);
         string bin = AppContext.BaseDirectory;
-        if (tempDir != null && Directory.Exists(tempDir))
-        {
-            try { Directory.Delete(tempDir, true); } catch (IOException) { }
-        }
-        tempDir = null;
+        DropTemp();
         if (dataDir == null)
         {
             dataDir = tempDir = Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N"));
@@ -64,6 +60,20 @@ public static class HostApp
             m.Invoke(null, null);
         }
         Scene.kept = new GameObject[0];
+    }
+
+    // The previous temp copy of the data goes on the next start and when the process ends.
+    static void DropTemp()
+    {
+        if (tempDir == null)
+        {
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => DropTemp();
+        }
+        else if (Directory.Exists(tempDir))
+        {
+            try { Directory.Delete(tempDir, true); } catch (IOException) { }
+        }
+        tempDir = "";
     }
 
     /// <summary>Runs one command line and returns everything printed meanwhile.</summary>
