@@ -156,9 +156,16 @@ public static class HostApp
         }
     }
 
+    /// <summary>Frames take their real time (the interactive host), so server answers arrive as in play.</summary>
+    public static bool RealTime;
+
     public static void Frame()
     {
         Engine.Tick(FrameTime);
+        if (RealTime)
+        {
+            System.Threading.Thread.Sleep((int)(FrameTime * 1000));
+        }
     }
 
     // ---- objects by path ----

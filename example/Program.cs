@@ -5,6 +5,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        HostApp.RealTime = true;
         Console.Write(HostApp.Start(args.Length > 0 ? args[0] : null));
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
