@@ -3,14 +3,9 @@ namespace RenderHeads.Media.AVProVideo
 {
     public interface IMediaControl
     {
-        void Play();
-        void Pause();
-        void Stop();
         void Rewind();
-        void Seek(float timeMs);
         bool IsPlaying();
         bool IsFinished();
-        void SetLooping(bool looping);
         void SetVolume(float volume);
         float GetVolume();
         float GetCurrentTimeMs();

@@ -14,9 +14,7 @@ namespace RenderHeads.Media.AVProVideo
         public enum FileLocation
         {
             AbsolutePathOrURL,
-            RelativeToProjectFolder,
-            RelativeToStreamingAssetsFolder,
-            RelativeToDataFolder
+            RelativeToStreamingAssetsFolder
         }
 
         public string m_VideoPath;
@@ -170,12 +168,8 @@ namespace RenderHeads.Media.AVProVideo
         {
             switch (location)
             {
-                case FileLocation.RelativeToProjectFolder:
-                    return Path.Combine(Path.GetDirectoryName(Application.dataPath), path);
                 case FileLocation.RelativeToStreamingAssetsFolder:
                     return Path.Combine(Application.streamingAssetsPath, path);
-                case FileLocation.RelativeToDataFolder:
-                    return Path.Combine(Application.dataPath, path);
                 default:
                     return path;
             }
@@ -238,7 +232,6 @@ namespace RenderHeads.Media.AVProVideo
             public void Seek(float timeMs) { time = Math.Max(0f, Math.Min(duration, timeMs)); }
             public bool IsPlaying() { return playing; }
             public bool IsFinished() { return loaded && !loop && time >= duration; }
-            public void SetLooping(bool looping) { loop = looping; }
             public void SetVolume(float v) { volume = v; }
             public float GetVolume() { return volume; }
             public float GetCurrentTimeMs() { return time; }

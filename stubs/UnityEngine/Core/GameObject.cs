@@ -52,11 +52,6 @@ namespace UnityEngine
 
         public string tag { get { return m_Tag; } set { m_Tag = value; } }
 
-        public bool CompareTag(string tag)
-        {
-            return m_Tag == tag;
-        }
-
         public bool activeSelf { get { return m_Active; } }
 
         public bool activeInHierarchy
@@ -273,18 +268,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -316,22 +299,6 @@ namespace UnityEngine
                 }
             }
             return list.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parentT)
-            {
-                if (t.go.activeInHierarchy)
-                {
-                    T c = t.go.GetComponent<T>();
-                    if (c != null)
-                    {
-                        return c;
-                    }
-                }
-            }
-            return default(T);
         }
 
         // Calls the method on every script of an active object (an IEnumerator result runs as a coroutine);

@@ -134,11 +134,6 @@ namespace UnityEngine
             Engine.StopCoroutines(this, co => co.routine == routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(this, co => co == routine);
-        }
-
         public void StopAllCoroutines()
         {
             Engine.StopCoroutines(this, null);

@@ -106,11 +106,6 @@ namespace UnityEngine
             return (T)Clone(original, null, false, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Clone(original, parent, false, null);
-        }
-
         // A copy of an asset that is neither a GameObject nor a Component (Material, ...); override to deep-copy.
         protected internal virtual Object CloneAsset()
         {

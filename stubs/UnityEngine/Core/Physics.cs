@@ -58,11 +58,5 @@ namespace UnityEngine
         }
 
         public Collider collider { get { return m_Collider; } }
-
-        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-
-        public Vector3 point { get { return m_Point; } }
-
-        public float distance { get { return m_Distance; } }
     }
 }

@@ -8,11 +8,6 @@ namespace UnityEngine.Events
             AddCall(call, false);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            RemoveCall(call);
-        }
-
         // Host side: a handler wired in the scene; survives Instantiate and RemoveAllListeners.
         public void AddPersistentListener(UnityAction call)
         {

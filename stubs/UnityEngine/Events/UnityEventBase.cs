@@ -19,11 +19,6 @@ namespace UnityEngine.Events
             }
         }
 
-        protected void RemoveCall(Delegate call)
-        {
-            runtimeCalls.Remove(call);
-        }
-
         public void RemoveAllListeners()
         {
             runtimeCalls.Clear();

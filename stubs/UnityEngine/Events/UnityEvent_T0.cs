@@ -8,11 +8,6 @@ namespace UnityEngine.Events
             AddCall(call, false);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveCall(call);
-        }
-
         // Host side: a handler wired in the scene, with the event's argument (dynamic) or without one.
         public void AddPersistentListener(UnityAction<T0> call)
         {

@@ -25,11 +25,6 @@ namespace UnityEngine
             prefabs[Clean(path)] = prefab;
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return Load(path, typeof(T)) as T;

@@ -7,11 +7,6 @@ namespace UnityEngine
     {
         private readonly byte[] data;
 
-        public TextAsset(string text)
-        {
-            data = Encoding.UTF8.GetBytes(text ?? string.Empty);
-        }
-
         internal TextAsset(byte[] data, string name)
         {
             this.data = data ?? new byte[0];
@@ -22,11 +17,6 @@ namespace UnityEngine
         public string text
         {
             get { return Encoding.UTF8.GetString(data).TrimStart('\uFEFF'); }
-        }
-
-        public byte[] bytes
-        {
-            get { return data; }
         }
     }
 }

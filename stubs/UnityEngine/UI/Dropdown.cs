@@ -10,10 +10,6 @@ namespace UnityEngine.UI
         {
             private string m_Text;
 
-            public OptionData()
-            {
-            }
-
             public OptionData(string text)
             {
                 m_Text = text;
