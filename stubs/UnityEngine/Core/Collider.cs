@@ -10,13 +10,9 @@ namespace UnityEngine
         internal virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, Vector3.one); } }
     }
 
+    // A unit box around the origin.
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; } = Vector3.zero;
-
-        public Vector3 size { get; set; } = Vector3.one;
-
-        internal override Bounds LocalBounds { get { return new Bounds(center, size); } }
     }
 
     // Hit as the box of its mesh's bounds (a unit cube without a mesh).

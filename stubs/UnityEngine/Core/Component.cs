@@ -1,6 +1,4 @@
 // Stand-in of Unity's Component (UnityEngine): the GameObject it sits on, its transform, tag and the GetComponent family.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -26,11 +24,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return go.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return go.GetComponentsInChildren<T>(includeInactive);
         }
 
         // Called on each component made by Instantiate, after references were remapped; source is the original.

@@ -8,8 +8,6 @@ namespace UnityEngine
 
         int m_Mask;
 
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
         public static int NameToLayer(string layerName)
         {
             return layerName == null ? -1 : System.Array.IndexOf(names, layerName);

@@ -36,7 +36,7 @@ namespace UnityEngine
                     if (distance <= maxDistance && distance < best)
                     {
                         best = distance;
-                        hitInfo = new RaycastHit(c, point, distance);
+                        hitInfo = new RaycastHit(c);
                     }
                 }
             }
@@ -47,14 +47,10 @@ namespace UnityEngine
     public struct RaycastHit
     {
         Collider m_Collider;
-        Vector3 m_Point;
-        float m_Distance;
 
-        internal RaycastHit(Collider collider, Vector3 point, float distance)
+        internal RaycastHit(Collider collider)
         {
             m_Collider = collider;
-            m_Point = point;
-            m_Distance = distance;
         }
 
         public Collider collider { get { return m_Collider; } }

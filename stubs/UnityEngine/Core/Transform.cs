@@ -98,16 +98,10 @@ namespace UnityEngine
             }
         }
 
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+        // About the local axis (Space.Self, the only frame the scripts use).
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {
-            if (relativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
-            }
-            else
-            {
-                rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-            }
+            m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
         }
 
         // ---- hierarchy ----

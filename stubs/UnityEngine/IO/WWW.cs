@@ -26,7 +26,6 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             if (url != null && (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)))
             {
                 HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
@@ -42,8 +41,6 @@ namespace UnityEngine
                 ReadFile(url);
             }
         }
-
-        public string url { get; private set; }
 
         public bool isDone { get { return done; } }
 

@@ -1,4 +1,4 @@
-// Stand-in of Unity's Matrix4x4 (UnityEngine): 4x4 transform matrix (TRS, inverse, products); deliberately no * Vector3.
+// Stand-in of Unity's Matrix4x4 (UnityEngine): 4x4 transform matrix (TRS, products); deliberately no * Vector3.
 using System;
 
 namespace UnityEngine

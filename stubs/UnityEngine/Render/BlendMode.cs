@@ -5,7 +5,6 @@ namespace UnityEngine.Rendering
     {
         Zero = 0,
         One = 1,
-        SrcAlpha = 5,
         OneMinusSrcAlpha = 10
     }
 }

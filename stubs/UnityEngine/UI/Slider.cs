@@ -1,13 +1,10 @@
-// Stand-in of Unity's Slider (UnityEngine.UI): value clamped to min..max (rounded if wholeNumbers); onValueChanged only on a change.
+// Stand-in of Unity's Slider (UnityEngine.UI): value clamped to 0..1; onValueChanged only on a change.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
-        private float m_MinValue;
-        private float m_MaxValue = 1f;
-        private bool m_WholeNumbers;
         private float m_Value;
         private UnityEvent<float> m_OnValueChanged = new UnityEvent<float>();
 
@@ -25,11 +22,7 @@ namespace UnityEngine.UI
 
         private void Set(float input)
         {
-            var v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers)
-            {
-                v = Mathf.Round(v);
-            }
+            var v = Mathf.Clamp01(input);
             if (v == m_Value)
             {
                 return;

@@ -36,9 +36,9 @@ namespace UnityEngine.UI
             }
             // The group counts only active, enabled toggles.
             var grouped = m_Group != null && enabled && gameObject.activeInHierarchy;
-            if (grouped && !value && !m_Group.allowSwitchOff && !m_Group.AnyOtherOn(this))
+            if (grouped && !value && !m_Group.AnyOtherOn(this))
             {
-                // The last one on in a group that may not be all off stays on.
+                // The last one on in a group stays on.
                 return;
             }
             m_IsOn = value;

@@ -5,15 +5,6 @@ namespace UnityEngine.UI
 {
     public class ToggleGroup : MonoBehaviour
     {
-        private bool m_AllowSwitchOff;
-
-        // Whether the group may have every toggle off.
-        public bool allowSwitchOff
-        {
-            get { return m_AllowSwitchOff; }
-            set { m_AllowSwitchOff = value; }
-        }
-
         // The active, enabled toggles of the scene whose group is this one.
         private List<Toggle> Members()
         {
