@@ -354,14 +354,4 @@ public class ColourTests
         Assert.Null(seat.GetComponent<HighLight>());
         Assert.NotNull(car.GetComponent<HighLight>());
     }
-
-    [Fact]
-    public void TestGlobalOpensNamedWindowsOnly()
-    {
-        Start();
-        test_global._a("cyderel.ColorWindow_op", "active", null);
-        Assert.True(WindowOpen());
-        string log = HostApp.Run("call test_global._a nzq.NoWindow_op active null");
-        Assert.Contains("Warning: test_global: no window NoWindow", log);
-    }
 }

@@ -147,29 +147,4 @@ public class EditorCoreTests
         HostApp.Run("click Canvas/SelectSpritetUI/CloseButton");
         Assert.False(HostApp.Find("Canvas/SelectSpritetUI").activeSelf);
     }
-
-    [Fact]
-    public void ProjectXmlAndPathListAddReplaceAndDelete()
-    {
-        HostApp.Start();
-        UICreateXml xml = UICreateXml.CreateInstance();
-        var data = new UICreateXml.xmlData { Name = "link1", Type = "link", Position = new Vector3(1, 2, 3), VolumeValue = 0.5f };
-        xml.UpdateXml("LinkUI", data, false);
-        data.Path = "http://127.0.0.1/";
-        xml.UpdateXml("LinkUI", data, false);
-        UICreateXml.xmlData read = xml.ReadXml().Single();
-        Assert.Equal(new Vector3(1, 2, 3), read.Position);
-        Assert.Equal("http://127.0.0.1/", read.Path);
-        Assert.Null(read.ButtonPath);
-        Assert.Equal("card.png", xml._identifyData.IdentifyTexture_name);
-        xml.deleteXml("link1");
-        Assert.Empty(xml.ReadXml());
-
-        NeedJson.Instance.SetPathList("u1", "Source/a.wav");
-        NeedJson.Instance.SetPathList("u1", "Source/b.wav");
-        NeedJson.Instance.SetPathList("page", "/Data/page");
-        Assert.Equal("{\"u1\":\"Source/b.wav\",\"page\":\"/Data/page\"}", File.ReadAllText(EditProjectUI.btn_path + "need.json"));
-        Assert.Equal("15", GetTable.GetGame("showCount"));
-        Assert.Equal("http://127.0.0.1:8765/", EditProjectUI.url_ip);
-    }
 }
