@@ -30,17 +30,12 @@ namespace ARCompileUI
         void Start()
         {
             // The elements already on the page are registered as they are found.
-            List<GameObject> list = new List<GameObject>();
             foreach (Transform child in arUI)
             {
-                list.Add(child.gameObject);
-            }
-            foreach (GameObject go in list)
-            {
-                string type = GetMarker(go, "type");
+                string type = StartScript.GetValue(child.gameObject, "type");
                 if (type != string.Empty)
                 {
-                    Register(go, type);
+                    Register(child.gameObject, type);
                 }
             }
         }
@@ -116,15 +111,15 @@ namespace ARCompileUI
         public void SetData()
         {
             TextEditManager.Instance.Save();
-            foreach (LinkAttribute key in linkButDic.Values.OrderBy(k => k.ThisObj != null).ToList())
+            foreach (LinkAttribute key in linkButDic.Values.OrderBy(k => k.ThisObj != null))
             {
                 LinkUI.Instance.SetData(key.ThisObj, key);
             }
-            foreach (TextAttribute key in textButDic.Values.OrderBy(k => k.ThisObj != null).ToList())
+            foreach (TextAttribute key in textButDic.Values.OrderBy(k => k.ThisObj != null))
             {
                 TextUI.Instance.SetData(key.ThisObj, key);
             }
-            foreach (ContentTextAttribute key in textContentDic.Values.OrderBy(k => k.ThisObj != null).ToList())
+            foreach (ContentTextAttribute key in textContentDic.Values.OrderBy(k => k.ThisObj != null))
             {
                 TextAndTextureUI.Instance.SetData(key.ThisObj, key);
             }
@@ -212,18 +207,6 @@ namespace ARCompileUI
                 TextAndTextureUI.Instance.SetOBJ(go);
                 TextEditManager.Instance.Load(go.name);
             }
-        }
-
-        static string GetMarker(GameObject go, string key)
-        {
-            foreach (Transform child in go.transform)
-            {
-                if (child.name.StartsWith(key + ":"))
-                {
-                    return child.name.Substring(key.Length + 1);
-                }
-            }
-            return string.Empty;
         }
 
         static string FileName(string path)

@@ -4,8 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The goods store's category tree (top categories with their subcategories and tags), on the store
-/// panel: loaded from the store server when the panel wakes, before the store's Start reads it. A
-/// load puts new dictionaries in place, which the store panel notices.
+/// panel: loaded from the store server when the panel wakes, before the store's Start reads it.
 /// </summary>
 public class DataBase : MonoBehaviour
 {
@@ -30,11 +29,6 @@ public class DataBase : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        LoadCategory();
-    }
-
-    void LoadCategory()
-    {
         token = Token.Instance.GetToken();
         WWW www = new WWW(EditProjectUI.url_ip + GetTable.GetGame("url_goods_tree") + token);
         while (!www.isDone)
@@ -45,8 +39,6 @@ public class DataBase : MonoBehaviour
             Debug.Log(www.error);
             return;
         }
-        Dictionary<string, List<LableContent>> typeDic = new Dictionary<string, List<LableContent>>();
-        Dictionary<string, string> parentDic = new Dictionary<string, string>();
         JsonData dataJD = JsonMapper.ToObject(StartScript.SetSortJson(www.text))["data"];
         for (int i = 0; i < dataJD.Count; i++)
         {
@@ -63,11 +55,9 @@ public class DataBase : MonoBehaviour
                 }
                 list.Add(content);
             }
-            typeDic[dataJD[i]["categoryName"].ToString()] = list;
-            parentDic[dataJD[i]["categoryName"].ToString()] = dataJD[i]["categoryId"].ToString();
+            typeStrDic[dataJD[i]["categoryName"].ToString()] = list;
+            parentDict[dataJD[i]["categoryName"].ToString()] = dataJD[i]["categoryId"].ToString();
         }
-        typeStrDic = typeDic;
-        parentDict = parentDic;
         if (DataObjEvent != null && dataJD.Count > 0)
         {
             DataObjEvent(dataJD[0]["categoryName"].ToString());

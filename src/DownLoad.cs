@@ -29,7 +29,7 @@ public class DownLoad : MonoBehaviour
     }
 
     //类型对应的项目文件夹
-    public static string GetFolder(string enumType, string animation)
+    static string GetFolder(string enumType, string animation)
     {
         switch (enumType)
         {

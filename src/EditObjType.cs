@@ -4,6 +4,5 @@
 public enum EditObjType
 {
     Text,
-    Image,
-    Video
+    Image
 }

@@ -23,7 +23,7 @@ public static class GetTable
         foreach (string line in File.ReadAllLines(Application.streamingAssetsPath + "/" + file))
         {
             int i = line.IndexOf('=');
-            if (i > 0 && !line.StartsWith("#") && line.Substring(0, i).Trim() == key)
+            if (i > 0 && line.Substring(0, i).Trim() == key)
             {
                 return line.Substring(i + 1).Trim();
             }

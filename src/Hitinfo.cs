@@ -16,7 +16,7 @@ public class Hitinfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Selects obj and refreshes the transform panel with it; show also opens that panel.
+    /// Selects obj and refreshes the transform panel with it.
     /// </summary>
     public void GetTransform(GameObject obj, bool show)
     {

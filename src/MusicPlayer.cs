@@ -50,10 +50,10 @@ public class MusicPlayer : MonoBehaviour
         play_status = -1;
     }
 
-    // 0 to 1.
+    // 0 to 1; SetVolume keeps m_Volume and the open player in step.
     public float GetVolume()
     {
-        return mediaPlayer.Control != null ? mediaPlayer.Control.GetVolume() : mediaPlayer.m_Volume;
+        return mediaPlayer.m_Volume;
     }
 
     public void SetVolume(float volume)

@@ -30,14 +30,9 @@ public class ProductControl : MonoBehaviour
         downloadText.text = type == 1 ? "下载" : "购买";
     }
 
-    //折扣价，原价和折扣另行显示
+    //折扣价，原价和折扣另行显示（只在有折扣时调用）
     public void SetDiscountInfo(bool hasRebate, float price, float rebate)
     {
-        if (!hasRebate)
-        {
-            SetInfoText(string.Format("￥{0:F2}", price));
-            return;
-        }
         infoText.text = string.Format("￥{0:F2}", price * rebate);
         discountObj.SetActive(true);
         discountObj.GetComponent<Text>().text = string.Format("原价￥{0:F2} {1}折", price, (rebate * 10).ToString("0.#"));

@@ -32,6 +32,5 @@ public class ProjectUI : MonoBehaviour
                 textureList.Add(Path.GetFileName(file));
             }
         }
-        textureList.Sort(System.StringComparer.Ordinal);
     }
 }

@@ -35,7 +35,8 @@ public static class StartScript
         return name == string.Empty ? go.name : name;
     }
 
-    static string GetValue(GameObject go, string key)
+    // The value of the "key:" marker, or "" when there is none.
+    public static string GetValue(GameObject go, string key)
     {
         foreach (Transform child in go.transform)
         {
@@ -47,15 +48,10 @@ public static class StartScript
         return string.Empty;
     }
 
-    // Copies the built-in assets of srcDir (folders too, no .meta files) into dstDir; files the
-    // project already has are kept. tag is the kind of project they are copied for ("AR").
+    // Copies the built-in assets of srcDir (no .meta files) into dstDir; files the project
+    // already has are kept. tag is the kind of project they are copied for ("AR").
     public static void SetCopy(string srcDir, string dstDir, string tag)
     {
-        if (!Directory.Exists(srcDir))
-        {
-            return;
-        }
-        Directory.CreateDirectory(dstDir);
         foreach (string file in Directory.GetFiles(srcDir))
         {
             string dst = dstDir + "/" + Path.GetFileName(file);
@@ -63,10 +59,6 @@ public static class StartScript
             {
                 File.Copy(file, dst);
             }
-        }
-        foreach (string dir in Directory.GetDirectories(srcDir))
-        {
-            SetCopy(dir, dstDir + "/" + Path.GetFileName(dir), tag);
         }
     }
 

@@ -15,20 +15,20 @@ public class TextEditManager : MonoBehaviour
 
     public class TextContainer
     {
-        public RectTransform rect;
         public Vector2 containerSize;
     }
 
     public TextContainer opTextContainer = new TextContainer();
 
+    private RectTransform container;
     private string pageName;
     private List<EditObj> objList = new List<EditObj>();
 
     void Awake()
     {
         Instance = GetComponent<TextEditManager>();
-        opTextContainer.rect = transform.Find("Container").GetComponent<RectTransform>();
-        opTextContainer.containerSize = opTextContainer.rect.sizeDelta;
+        container = transform.Find("Container").GetComponent<RectTransform>();
+        opTextContainer.containerSize = container.sizeDelta;
     }
 
     /// <summary>
@@ -114,7 +114,7 @@ public class TextEditManager : MonoBehaviour
     void Create(DataModel data)
     {
         GameObject go = new GameObject(data.type.ToString(), typeof(RectTransform));
-        go.transform.SetParent(opTextContainer.rect, false);
+        go.transform.SetParent(container, false);
         RectTransform rect = go.GetComponent<RectTransform>();
         rect.anchorMin = new Vector2(0.5f, 1);
         rect.anchorMax = new Vector2(0.5f, 1);

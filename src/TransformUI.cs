@@ -23,9 +23,7 @@ public class TransformUI : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// show = true also opens the panel; false only refreshes it (gizmo drags).
-    /// </summary>
+    // Shows go in the panel (callers pass show = false: the panel is not opened).
     public void SetOBJ(GameObject go, string name, bool show)
     {
         nameText.text = name;
@@ -36,10 +34,6 @@ public class TransformUI : MonoBehaviour
         for (int i = 0; i < 9; i++)
         {
             fields[i].text = values[i].ToString("#0.00");
-        }
-        if (show)
-        {
-            gameObject.SetActive(true);
         }
     }
 }

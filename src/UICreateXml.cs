@@ -89,8 +89,8 @@ public class UICreateXml
     }
 
     /// <summary>
-    /// Adds the entry, or replaces the one with the same Name; group is the panel or key it was
-    /// saved from. flag: every caller passes false.
+    /// Adds the entry, or replaces the one with the same Name. group (the panel it was saved from)
+    /// is not kept; flag: every caller passes false.
     /// </summary>
     public void UpdateXml(string group, xmlData data, bool flag)
     {
@@ -101,7 +101,6 @@ public class UICreateXml
             doc.DocumentElement.AppendChild(item);
         }
         item.RemoveAllAttributes();
-        item.SetAttribute("Group", group);
         foreach (FieldInfo field in typeof(xmlData).GetFields())
         {
             object value = field.GetValue(data);

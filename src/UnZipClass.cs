@@ -9,7 +9,6 @@ public class UnZipClass
 {
     public void UnZipDirectory(string zipFile, string targetDir, int mode, string name)
     {
-        Directory.CreateDirectory(targetDir);
         if (mode == 3)
         {
             using (ZipArchive zip = ZipFile.OpenRead(zipFile))

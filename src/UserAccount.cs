@@ -10,14 +10,7 @@ public class UserAccount
     //账户是否已在列表中
     public bool Compare(UserAccountitem item)
     {
-        foreach (UserAccountitem a in UserAccountitemmap)
-        {
-            if (a.account == item.account)
-            {
-                return true;
-            }
-        }
-        return false;
+        return UserAccountitemmap.Exists(a => a.account == item.account);
     }
 
     //写入Account文件前整理列表：每个账户只留一项

@@ -1,11 +1,10 @@
 /// <summary>
-/// One account that downloaded a template. Only the account name is written to the template's
-/// Account file; the password stays in memory.
+/// One account that downloaded a template; only the account name is kept (and written to the
+/// template's Account file).
 /// </summary>
 public class UserAccountitem
 {
     public string account;
-    private string password;
 
     public UserAccountitem()
     {
@@ -14,6 +13,5 @@ public class UserAccountitem
     public UserAccountitem(string account, string password)
     {
         this.account = account;
-        this.password = password;
     }
 }

@@ -7,8 +7,4 @@ using CommonMethod;
 public class VersionCompatibility : Singleton<VersionCompatibility>
 {
     public string mProjectType;
-
-    public VersionCompatibility()
-    {
-    }
 }

@@ -18,7 +18,6 @@ public static class lightCamera
             if (_fc == null) _fc = GameObject.Find("ForwardCamera");
             return _fc;
         }
-        set { _fc = value; }
     }
 
     public static GameObject tc
@@ -28,6 +27,5 @@ public static class lightCamera
             if (_tc == null) _tc = GameObject.Find("TopCamera");
             return _tc;
         }
-        set { _tc = value; }
     }
 }

@@ -29,7 +29,7 @@ namespace TurningNamespace
 
         void Start()
         {
-            mPageItemBtn.onClick.AddListener(() => OnClickItem());
+            mPageItemBtn.onClick.AddListener(OnClickItem);
         }
 
         /// <summary>
