@@ -58,7 +58,6 @@ public class DownLoad : MonoBehaviour
             downLoadButton.GetComponent<Button>().enabled = true;
             yield break;
         }
-        slider.value = 1;
         string zipPath = Application.persistentDataPath + "/" + file_name;
         File.WriteAllBytes(zipPath, www.bytes);
         new UnZipClass().UnZipDirectory(zipPath, EditProjectUI.btn_path + folder, 0, null);

@@ -10,13 +10,9 @@ namespace InterNetNamespace
     {
         public static bool CheckInterNet()
         {
-            Uri uri;
-            if (!Uri.TryCreate(EditProjectUI.url_ip, UriKind.Absolute, out uri))
-            {
-                return false;
-            }
             try
             {
+                Uri uri = new Uri(EditProjectUI.url_ip);
                 using (TcpClient client = new TcpClient())
                 {
                     return client.ConnectAsync(uri.Host, uri.Port).Wait(1000) && client.Connected;

@@ -4,10 +4,8 @@
 /// </summary>
 public class Token : CommonMethod.Singleton<Token>
 {
-    private string token = string.Empty;
-
     public string GetToken()
     {
-        return token;
+        return string.Empty;
     }
 }

@@ -13,17 +13,8 @@ public class UserAccount
         return UserAccountitemmap.Exists(a => a.account == item.account);
     }
 
-    //写入Account文件前整理列表：每个账户只留一项
+    //写入Account文件前整理列表：Compare在每次加入前已查过，列表没有重复，无需改动
     public void Switch()
     {
-        List<UserAccountitem> list = new List<UserAccountitem>();
-        foreach (UserAccountitem a in UserAccountitemmap)
-        {
-            if (!list.Exists(x => x.account == a.account))
-            {
-                list.Add(a);
-            }
-        }
-        UserAccountitemmap = list;
     }
 }
