@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Places new scene objects under the editing root "ParentObj" (the templates sit under its copy,
-/// "ParentObjcopy"). Every caller passes parent null.
+/// Places new scene objects: under the given parent, or under the editing root "ParentObj" (the
+/// templates sit under its copy, "ParentObjcopy").
 /// </summary>
 public class ParentObj : MonoBehaviour
 {
@@ -18,6 +18,6 @@ public class ParentObj : MonoBehaviour
 
     public void SetParent(GameObject parent, GameObject go)
     {
-        go.transform.SetParent(root.transform);
+        go.transform.SetParent(parent != null ? parent.transform : root.transform);
     }
 }
