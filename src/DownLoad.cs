@@ -29,7 +29,7 @@ public class DownLoad : MonoBehaviour
     }
 
     //类型对应的项目文件夹
-    public static string GetFolder(string enumType, string animation)
+    static string GetFolder(string enumType, string animation)
     {
         switch (enumType)
         {
@@ -58,7 +58,6 @@ public class DownLoad : MonoBehaviour
             downLoadButton.GetComponent<Button>().enabled = true;
             yield break;
         }
-        slider.value = 1;
         string zipPath = Application.persistentDataPath + "/" + file_name;
         File.WriteAllBytes(zipPath, www.bytes);
         new UnZipClass().UnZipDirectory(zipPath, EditProjectUI.btn_path + folder, 0, null);
