@@ -7,7 +7,6 @@ namespace RenderHeads.Media.AVProVideo
         bool IsPlaying();
         bool IsFinished();
         void SetVolume(float volume);
-        float GetVolume();
         float GetCurrentTimeMs();
     }
 }

@@ -233,7 +233,6 @@ namespace RenderHeads.Media.AVProVideo
             public bool IsPlaying() { return playing; }
             public bool IsFinished() { return loaded && !loop && time >= duration; }
             public void SetVolume(float v) { volume = v; }
-            public float GetVolume() { return volume; }
             public float GetCurrentTimeMs() { return time; }
             public float GetDurationMs() { return loaded ? duration : 0f; }
         }
