@@ -69,12 +69,10 @@ public static partial class Scene
         AssetStoreUI store = Add<AssetStoreUI>("Canvas/AssetStoreUI");
         store.totalPageObjList = pages;
 
-        // The menu button that opens the store on its first page (AssetStoreUI never sets its Instance).
-        Add<Button>("Canvas/AssetStoreButton").onClick.AddListener(() =>
-        {
-            store.gameObject.SetActive(true);
-            store.StartCoroutine(store.GetInitIE(1, true));
-        });
+        store.gameObject.SetActive(false);
+
+        // The menu button that shows the store (it opens its first page when shown).
+        Add<Button>("Canvas/AssetStoreButton").onClick.AddPersistentListener(() => store.gameObject.SetActive(true));
 
         // Login panel, shown by AssetBundleManager; the component starts disabled.
         Add<InputField>("Canvas/LoginAccountUI/LoginAccountObj/AccountInputField");
@@ -84,9 +82,12 @@ public static partial class Scene
 
         // The loading screen prefab (Prefabs/loading) and the manager that builds it.
         GameObject loading = new GameObject("loading", typeof(RectTransform), typeof(Image));
+        ((RectTransform)loading.transform).anchorMin = Vector2.zero;
+        ((RectTransform)loading.transform).anchorMax = Vector2.one;
         Engine.MakeAsset(loading);
         Resources.RegisterPrefab("Prefabs/loading", loading);
         Add<AssetBundleManager>("Canvas/AssetBundleManager");
+        Rect("Canvas/AssetBundleManager", 0, 0, 1920, 1080);
 
         // Card template: zip the folder, import it back.
         Jieya jieya = Add<Jieya>("Canvas/Jieya");

@@ -90,6 +90,12 @@ public class AssetStoreUI : MonoBehaviour
         DownLoadProgressChangeBig_OpenButton = addressPrefabObj.transform.Find("OpenButton").GetComponent<Button>();
     }
 
+    // Shown: opens on its first page.
+    private void OnEnable()
+    {
+        StartCoroutine(GetInitIE(1, true));
+    }
+
     private void Start()
     {
         assetStorePrefabObjDic = new Dictionary<GameObject, DownlondType>();
@@ -721,10 +727,10 @@ public class AssetStoreUI : MonoBehaviour
         foreach (GameObject go in totalPageObjList)
         {
             Button but = go.GetComponent<Button>();
-            int value = int.Parse(go.transform.Find("Text").GetComponent<Text>().text);
             but.onClick.RemoveAllListeners();
             but.onClick.AddListener(() =>
             {
+                int value = int.Parse(go.transform.Find("Text").GetComponent<Text>().text);
                 foreach (GameObject _go in totalPageObjList)
                 {
                     _go.GetComponent<Button>().interactable = true;

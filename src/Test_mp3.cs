@@ -11,7 +11,7 @@ public class Test_mp3 : MonoBehaviour {
 	/// The final argument asks the player to start as soon as the file opens.
 	/// </summary>
 	void Start () {
-        go.OpenVideoFromFile(MediaPlayer.FileLocation.AbsolutePathOrURL, "http://media.example/audio/product/mp3/1502071631749_264568.mp3?e=3078871635&amp;token=TOKEN_PLACEHOLDER", true);
+        go.OpenVideoFromFile(MediaPlayer.FileLocation.AbsolutePathOrURL, EditProjectUI.url_ip + "audio/product/mp3/1502071631749_264568.mp3?e=3078871635&amp;token=TOKEN_PLACEHOLDER", true);
     }
 
     public void onPlay()

@@ -155,7 +155,7 @@ public class MediaTests
     {
         HostApp.Start();
         GameObject v = Create("VideoEditPanel");
-        string url = "http://media.example/video/clip.mp4";
+        string url = "http://127.0.0.1:8765/video/clip.mp4";
         HostApp.Run("set " + V + "Input_Path " + url);
         Assert.Equal(url, v.GetComponent<VideoModel>().url);
         Assert.Equal(url, Need(StartScript.GetUUID(v)));
@@ -282,12 +282,19 @@ public class MediaTests
     }
 
     [Fact]
-    public void TestMp3_PlayPauseStopDriveItsPlayer()
+    public void TestMp3_OpensTheServersMp3PlayPauseStopDriveItsPlayer()
     {
         HostApp.Start();
         MediaPlayer player = Get<MediaPlayer>("TestMp3/Player");
-        string log = HostApp.Run("call Test_mp3.enabled true") + HostApp.Run("frames 2");
-        Assert.Contains("10000", log);
+        Assert.Contains("Loading failed: Connection refused", StoreTests.UntilLog("call Test_mp3.enabled true", "Loading failed"));
+        Assert.False(player.is_result);
+
+        HostApp.Start();
+        player = Get<MediaPlayer>("TestMp3/Player");
+        using (new StoreServerFixture())
+        {
+            Assert.Contains("\n4000\n", StoreTests.UntilLog("call Test_mp3.enabled true", "4000").Replace("\r", ""));
+        }
         Assert.True(player.Control.IsPlaying());
         HostApp.Run("call Test_mp3.onPause");
         float at = player.GetCurrentTimeMs();

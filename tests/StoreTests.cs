@@ -68,7 +68,7 @@ public class StoreTests : IClassFixture<StoreServerFixture>
     }
 
     /// <summary>Runs the command, then frames until the log shows text.</summary>
-    static void UntilLog(string command, string text)
+    internal static string UntilLog(string command, string text)
     {
         string log = HostApp.Run(command);
         for (DateTime end = DateTime.Now.AddSeconds(20); !log.Contains(text) && DateTime.Now < end; )
@@ -77,6 +77,7 @@ public class StoreTests : IClassFixture<StoreServerFixture>
             Thread.Sleep(2);
         }
         Assert.True(log.Contains(text), log);
+        return log;
     }
 
     static string Label(string path)
@@ -164,8 +165,8 @@ public class StoreTests : IClassFixture<StoreServerFixture>
         Assert.True(Find(Grid + "Text").activeSelf && Find(Grid + "Text1").activeSelf);
         Assert.Equal("5", Find(Store + "AddressUI/PageGrid/GoToInputField").GetComponent<InputField>().text);
 
-        HostApp.Run("set " + Store + "AddressUI/PageGrid/GoToInputField 8");
-        HostApp.Run("click " + Store + "AddressUI/PageGrid/GoToInputField/GoButton");
+        // The button now reading 8 loads page 8.
+        HostApp.Run("click " + Grid + "PageButton6");
         WaitPage("AR名片模板106");
         Assert.Equal("1,5,6,7,8,9,10", PageButtons());
         Assert.True(Find(Grid + "Text1").activeSelf);
@@ -257,6 +258,7 @@ public class StoreTests : IClassFixture<StoreServerFixture>
         GameObject loading = Find("Canvas/AssetBundleManager/Loading");
         Assert.NotNull(loading);
         Assert.False(loading.activeSelf);
+        Assert.Equal(1920f, ((RectTransform)loading.transform).rect.width);
         Assert.True(Find("Canvas/LoginAccountUI/LoginAccountObj").activeSelf);
         Assert.True(LoginAccountUI.Instance.enabled);
         Assert.Same(Find("Canvas/LoginAccountUI/LoginAccountObj/AccountInputField").GetComponent<InputField>(), LoginAccountUI.accountInputField);

@@ -1,8 +1,8 @@
 // Stand-in of AVPro Video's MediaPlayer, with the project's own additions (is_result, Seek,
 // GetCurrentTimeMs, GetallTime). Nothing is decoded: an opened file plays on a clock that Update
 // advances by Time.deltaTime. Its length comes from the WAV header; any other file may say
-// "duration=SECONDS" in plain text, else it lasts 10 s. A 127.0.0.1/localhost URL is fetched in the
-// background for its length; other URLs are not fetched (10 s).
+// "duration=SECONDS" in plain text, else it lasts 10 s. A URL is fetched in the background for its
+// length; one that cannot be read fails to open.
 using System;
 using System.IO;
 using UnityEngine;
@@ -52,14 +52,7 @@ namespace RenderHeads.Media.AVProVideo
             Uri uri;
             if (Uri.TryCreate(full, UriKind.Absolute, out uri) && (uri.Scheme == "http" || uri.Scheme == "https"))
             {
-                if (uri.IsLoopback)
-                {
-                    download = new WWW(full);
-                }
-                else
-                {
-                    clock.Load(10000f);
-                }
+                download = new WWW(full);
             }
             else
             {
