@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using ResourcesNamespace;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -42,6 +43,11 @@ public static class HostApp
         Directory.CreateDirectory(Application.streamingAssetsPath);
         Directory.CreateDirectory(Application.persistentDataPath);
         Resources.Root = Path.Combine(bin, "Resources");
+        // Resource loader: files under StreamingAssets, Resources from the output's Resources/; set
+        // once, as a scene load keeps them.
+        ResourcesManger.Instance.mLocalPath = Application.streamingAssetsPath;
+        ResourcesManger.Instance.mResourcesType = ResourcesType.Resources;
+        ResourcesManger.Instance.mAssetbundlesLoadType = AssetbundlesLoadType.AssetBundleLoadFromMemory;
         Engine.SceneLoader = name => Build();
         Engine.BeginLoad();
         Build();

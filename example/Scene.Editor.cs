@@ -15,7 +15,7 @@ public static partial class Scene
         EditProjectUI.btn_pathorname = EditProjectUI.btn_path + "DemoProject.xml";
 
         // Hierarchy: one entry per scene object, each with a lock icon the user toggles white/grey.
-        Add<HierarchyUI>("Canvas/HierarchyUI");
+        HierarchyUI hierarchy = Add<HierarchyUI>("Canvas/HierarchyUI");
         foreach (string entry in new[] { "AR模板", "图片" })
         {
             string path = "Canvas/HierarchyUI/Content/" + entry;
@@ -23,10 +23,7 @@ public static partial class Scene
             Add<contentButtonObj>(path);
             Image icon = Add<Image>(path + "/Lock/Image");
             icon.color = Color.white;
-            Add<Button>(path + "/Lock/Image").onClick.AddListener(() =>
-            {
-                icon.color = icon.color == Color.white ? Color.grey : Color.white;
-            });
+            Add<Button>(path + "/Lock/Image").onClick.AddPersistentListener(() => hierarchy.OnClickLock(icon));
             Add<ListenLock>(path + "/Lock");
         }
 

@@ -65,7 +65,7 @@ public static partial class Scene
         }
         Add<TransformUI>("Canvas/TransformUI");
 
-        // Motion node editor: the manager beside the panel's parent, the panel, a node.
+        // Motion node editor: the manager beside the panel's parent, the panel, a node, an object.
         Add<MainManager>("Canvas/NodeEditor/Manager");
         Add<MouseManager>("Canvas/NodeEditor/Manager");
         string p = "Canvas/NodeEditor/Panels/PositionNode";
@@ -84,20 +84,12 @@ public static partial class Scene
         Add<PositionNode>(p);
         Make("ForwardCamera/Camera_node", typeof(Camera)).SetActive(false);
         Add<Node>("Canvas/NodeEditor/Nodes/Node1");
+        NodeObj("NodeScene/Box", new Vector3(1.5f, 0.5f, -2), "box-1");
 
-        // The scene's objects by type; each list starts with its header and template.
-        TopFrameUI top = Add<TopFrameUI>("Canvas/TopFrame");
-        top.typeDic["model"] = new List<GameObject>
-        {
-            Make("Canvas/TopFrame/ModelTitle"), Make("Canvas/TopFrame/ModelItem"),
-            NodeObj("NodeScene/Box", new Vector3(1.5f, 0.5f, -2), "box-1"), Make("NodeScene/识别图"),
-            Make("NodeScene/LinkButton1"), NodeObj("NodeScene/Ball", new Vector3(-1, 2, 3), "ball-1")
-        };
-        top.typeDic["image"] = new List<GameObject>
-        {
-            Make("Canvas/TopFrame/ImageTitle"), Make("Canvas/TopFrame/ImageItem"),
-            NodeObj("NodeScene/图片", new Vector3(0, 1, 4), "img-1")
-        };
+        // The scene's objects by type; each list starts with the frame's header and item template.
+        Make("Canvas/TopFrame/Title");
+        Make("Canvas/TopFrame/Item");
+        Add<TopFrameUI>("Canvas/TopFrame");
 
         // A title whose drop-down hides on a press elsewhere (top left of the screen).
         Add<Image>("Canvas/Menu/Title").gameObject.AddComponent<TitleTest>();

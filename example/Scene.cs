@@ -1,5 +1,4 @@
 using System;
-using ResourcesNamespace;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -91,10 +90,6 @@ public static partial class Scene
 
     static void Build_02_Foundation()
     {
-        // Resource loader: files under StreamingAssets, Resources from the output's Resources/.
-        ResourcesManger.Instance.mLocalPath = Application.streamingAssetsPath;
-        ResourcesManger.Instance.mResourcesType = ResourcesType.Resources;
-        ResourcesManger.Instance.mAssetbundlesLoadType = AssetbundlesLoadType.AssetBundleLoadFromMemory;
         GameObject cube = Make("Cube", typeof(MeshFilter), typeof(MeshRenderer));
         Make("Cube/Top");
         Engine.MakeAsset(cube);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The hierarchy panel; tells the attribute panels when the selected entry is locked (true, grey
@@ -22,5 +23,11 @@ public class HierarchyUI : MonoBehaviour
         {
             ChangeAttributeEvent(info);
         }
+    }
+
+    // An entry's lock icon: each click turns white (unlocked) to grey (locked) and back.
+    public void OnClickLock(Image image)
+    {
+        image.color = image.color == Color.white ? Color.grey : Color.white;
     }
 }

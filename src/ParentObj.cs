@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Places new scene objects: under the given parent, or under the editing root "ParentObj" (the
-/// templates sit under its copy, "ParentObjcopy").
+/// templates sit under its copy, "ParentObjcopy"), and lists them in the top frame.
 /// </summary>
 public class ParentObj : MonoBehaviour
 {
@@ -19,5 +19,6 @@ public class ParentObj : MonoBehaviour
     public void SetParent(GameObject parent, GameObject go)
     {
         go.transform.SetParent(parent != null ? parent.transform : root.transform);
+        TopFrameUI.Instance.AddObj(go);
     }
 }

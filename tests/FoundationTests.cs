@@ -44,6 +44,7 @@ public class FoundationTests
         Assert.Equal(128, Res.GetSpriteWWW("Textures", "logo").texture.height);
         Assert.Null(Res.GetAudioClipWWW("Sounds", "beep"));
         Res.mResourcesType = ResourcesType.Assetbundles;
+        HostApp.Run("call ResourcesManger.OpenSceen Main");
         Assert.Contains("=> Logo", HostApp.Run("call ResourcesManger.GetTexture UI Logo"));
         Assert.Equal(512, Res.GetTexture("UI", "Logo").width);
         Res.mAssetbundlesLoadType = AssetbundlesLoadType.AssetBundleLoadFromFile;

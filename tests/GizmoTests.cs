@@ -231,25 +231,26 @@ public class GizmoTests
     }
 
     [Fact]
-    public void MotionNodeFollowListsSceneObjectsAndTakesTheChosenOnesPositionAndUuid()
+    public void MotionNodeFollowListsPlacedObjectsAndTakesTheChosenOnesPositionAndUuid()
     {
         HostApp.Start();
+        HostApp.Run("call TextureUI.Create");
+        GameObject text = Text3DUI.Instance.Create();
         Open();
         HostApp.Run("set " + P + "PositionTypeDropdown follow");
         Dropdown objs = HostApp.Find(P + "PositionObjDropdown").GetComponent<Dropdown>();
-        Assert.Equal(new[] { "Box", "Ball", "图片" }, objs.options.Select(o => o.text));
-        Assert.Equal(new[] { "-1.5", "0.5", "2" }, new[] { "X", "Y", "Z" }.Select(a => Field("PositionText/Position" + a + "InputField")));
+        Assert.Equal(new[] { "图片", text.name }, objs.options.Select(o => o.text));
         Assert.False(HostApp.Find(P + "PositionText/PositionXInputField").GetComponent<InputField>().interactable);
-        HostApp.Run("set " + P + "PositionObjDropdown Ball");
-        Assert.Equal("1", Field("PositionText/PositionXInputField"));
-        Assert.Equal(1, HostApp.Children(GameObject.Find("NodeParentObj").transform).Count(t => t.name == "Ball(Clone)"));
+        HostApp.Run("set " + P + "PositionObjDropdown " + text.name);
+        Assert.Equal(new[] { "-1", "1", "-1" }, new[] { "X", "Y", "Z" }.Select(a => Field("PositionText/Position" + a + "InputField")));
+        Assert.Equal(1, HostApp.Children(GameObject.Find("NodeParentObj").transform).Count(t => t.name == text.name + "(Clone)"));
         HostApp.Run("click " + P + "CloseButton");
-        Assert.Equal("ball-1", Saved().rotation_uuid);
+        Assert.Equal(StartScript.GetUUID(text), Saved().rotation_uuid);
         Assert.Equal("2", Saved().rotation_Type);
 
         // Reopened, the node selects the followed object again.
         Open();
-        Assert.Equal("Ball", objs.captionText.text);
+        Assert.Equal(text.name, objs.captionText.text);
         Assert.True(objs.gameObject.activeSelf);
         Assert.Equal("follow", HostApp.Find(P + "PositionTypeDropdown").GetComponent<Dropdown>().captionText.text);
     }
