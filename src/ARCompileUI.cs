@@ -47,6 +47,11 @@ namespace ARCompileUI
         public GameObject GetObj(UICreateXml.xmlData data)
         {
             GameObject go = Find(data.Name, data.Type, data.Uuid);
+            // The element keeps its saved uuid, not the one it got when registered.
+            if (!string.IsNullOrEmpty(data.Uuid))
+            {
+                go.transform.Find("uuid:" + StartScript.GetUUID(go)).name = "uuid:" + data.Uuid;
+            }
             go.transform.localPosition = data.Position;
             go.transform.localScale = data.Scale;
             go.GetComponent<RectTransform>().sizeDelta = data.Size;
@@ -54,6 +59,7 @@ namespace ARCompileUI
             if (data.Type == "link")
             {
                 LinkAttribute key = linkButDic[go];
+                key.Uuid = StartScript.GetUUID(go);
                 key.Path = data.Path;
                 key.BackPath = data.ButtonPath;
                 key.BackName = FileName(data.ButtonPath);
@@ -61,6 +67,7 @@ namespace ARCompileUI
             else if (data.Type == "text")
             {
                 TextAttribute key = textButDic[go];
+                key.Uuid = StartScript.GetUUID(go);
                 key.BackPath = data.ButtonPath;
                 key.BackName = FileName(data.ButtonPath);
                 key.Volume = data.VolumeValue;
@@ -75,6 +82,7 @@ namespace ARCompileUI
                 Image image = go.GetComponent<Image>();
                 image.color = new Color(image.color.r, image.color.g, image.color.b, data.VolumeValue);
                 textContentDic[go].Volume = data.VolumeValue;
+                textContentDic[go].Uuid = StartScript.GetUUID(go);
             }
             return go;
         }

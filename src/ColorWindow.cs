@@ -280,7 +280,7 @@ public class ColorWindow : MonoBehaviour
     }
     /// <summary>
     /// Keeps the hue of the preview and replaces one HSV component, then writes the result back
-    /// into the 0–255 fields. Example: an alpha of 0.5 gives (int)(127.5) = 127.
+    /// into the 0–255 fields, rounded. Example: an alpha of 0.5 gives 127.5, rounded to 128.
     /// </summary>
     void de1(float arg0,int op)
     {
@@ -293,11 +293,11 @@ public class ColorWindow : MonoBehaviour
         else {
             previewImage.color = new Color(Color.HSVToRGB(h, s, arg0).r, Color.HSVToRGB(h, s, arg0).g, Color.HSVToRGB(h, s, arg0).b, previewImage.color.a);
         }
-        // Casting truncates, so 0.999 * 255 = 254.7 shows as 254.
-        input_A.text = string.Empty + (int)(previewImage.color.a * 255);
-        input_R.text = string.Empty + (int)(previewImage.color.r * 255);
-        input_G.text = string.Empty + (int)(previewImage.color.g * 255);
-        input_B.text = string.Empty + (int)(previewImage.color.b * 255);
+        // Rounded, so a typed value shows as typed.
+        input_A.text = string.Empty + Mathf.RoundToInt(previewImage.color.a * 255);
+        input_R.text = string.Empty + Mathf.RoundToInt(previewImage.color.r * 255);
+        input_G.text = string.Empty + Mathf.RoundToInt(previewImage.color.g * 255);
+        input_B.text = string.Empty + Mathf.RoundToInt(previewImage.color.b * 255);
     }
 
     void Update()
@@ -485,6 +485,7 @@ public class ColorWindow : MonoBehaviour
     }
     /// <summary>
     /// Clears every previous target so the default branch of update_real applies to the given Text.
+    /// The Text's colour is loaded into the fields as whole numbers.
     /// </summary>
     public void Open(Text text)
     {
@@ -495,6 +496,10 @@ public class ColorWindow : MonoBehaviour
         mat = null;
         clos = false;
         this.text = text;
+        input_R.text = string.Empty + (int)(text.color.r * 255);
+        input_G.text = string.Empty + (int)(text.color.g * 255);
+        input_B.text = string.Empty + (int)(text.color.b * 255);
+        input_A.text = string.Empty + (int)(text.color.a * 255);
         gameObject.SetActive(true);
     }
 
@@ -565,14 +570,14 @@ public class ColorWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// tem_color_btn and the snapshot material are made only on the first call; later calls reuse
-    /// them and copy the new material in.
+    /// tem_color_btn is set on every call; the snapshot material is made only on the first call,
+    /// later calls reuse it and copy the new material in.
     /// </summary>
     public void SetColor(Image _ima,Image _aima,GameObject go,string typ,Material _mat,int op)
     {
+        tem_color_btn = _ima.gameObject;
         if (tem_mat == null)
         {
-            tem_color_btn = _ima.gameObject;
             tem_mat = new Material(Shader.Find("Standard"));
         }
         // tem_mat keeps a copy of the original properties so Cancel can restore them.

@@ -94,7 +94,7 @@ public class IdentifyTheFigureUI : MonoBehaviour
         // "Texture\" prefix, e.g. "a.png" gives path "Texture\a.png" and name "a.png".
         if (pathInputField.text != string.Empty)
         {
-            if (pathInputField.text.IndexOf("Texture\\") > 0)
+            if (pathInputField.text.IndexOf("Texture\\") >= 0)
             {
                 ARCameraInit.Instance.pathStr = pathInputField.text;
                 ARCameraInit.Instance.nameStr = ARCameraInit.Instance.pathStr.Replace("Texture\\", string.Empty);

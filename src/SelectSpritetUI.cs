@@ -150,8 +150,8 @@ public class SelectSpritetUI : MonoBehaviour
                 targetImage.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                 targetImage.enabled = true;
             }
-            // Opened with neither an object nor an image: the material editor's texture.
-            if (targetObj == null && targetImage == null)
+            // Opened with no field: the material editor's texture.
+            if (targetField == null)
             {
                 CompileUI.Instance.SetReplace(tex);
             }

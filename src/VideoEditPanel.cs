@@ -476,10 +476,10 @@ public class VideoEditPanel : MonoBehaviour
     {
         if (toggle_loop.isOn)
         {
+            operationVideoModel.isLoop = true;
         }
         else
         {
-            // Only clears isLoop; switching it on leaves the model as it is.
             operationVideoModel.isLoop = false;
         }
     }

@@ -131,6 +131,7 @@ public class ARPagesTests
         Assert.Equal("1", (string)e.Attribute("VolumeValue"));
         Assert.Equal("Texture/logo.png", (string)e.Attribute("ButtonPath"));
         Assert.Contains("\"page1.json\":\"/Data/page1.json\"", File.ReadAllText(EditProjectUI.btn_path + "need.json"));
+        string uuid = key.Uuid;
 
         Reopen();
         go = HostApp.Find(TextBtn);
@@ -141,6 +142,10 @@ public class ARPagesTests
         Assert.Equal(new Vector3(-600, 200, 0), go.transform.localPosition);
         Assert.Equal("logo.png", Get<Image>(TextBtn).sprite.texture.name);
         Assert.Same(HostApp.Find(Page), Editor.textButDic[go].ContentObj);
+        // Saved again: the saved uuid stays, in the marker and in the entry.
+        HostApp.Run("call ARCompileUI.SetData");
+        Assert.Equal(uuid, StartScript.GetUUID(go));
+        Assert.Equal(uuid, (string)Entry("TextButton").Attribute("Uuid"));
     }
 
     [Fact]

@@ -64,7 +64,7 @@ public class ColourTests
         Run("call Text3DUI.Create");
         Run("click Canvas/Text3DUI/ColorButton");
         Assert.True(WindowOpen());
-        Assert.Equal(new[] { "254", "254", "254", "255" }, new[] { Field("R"), Field("G"), Field("B"), Field("A") });
+        Assert.Equal(new[] { "255", "255", "255", "255" }, new[] { Field("R"), Field("G"), Field("B"), Field("A") });
         Assert.False(HostApp.Find(W + "B (2)").activeSelf);
         Assert.False(HostApp.Find(W + "Slider_bright").activeSelf);
 
@@ -89,7 +89,25 @@ public class ColourTests
         Run("frames 6");
         Assert.Equal(200 / 255f, Get<Text>("Canvas/TextEdit/Item/Text").color.a);
         DataModel data = Get<EditObj>("Canvas/TextEdit/Item").dataModel;
-        Assert.Equal(new byte[] { 254, 127, 0, 200 }, new[] { data.color_r, data.color_g, data.color_b, data.color_a });
+        Assert.Equal(new byte[] { 255, 128, 0, 200 }, new[] { data.color_r, data.color_g, data.color_b, data.color_a });
+    }
+
+    [Fact]
+    public void OpenShowsTheTextColourAndCancelRestoresItsOwnSwatch()
+    {
+        Start();
+        // A fresh window on a UI Text: its colour in the fields, nothing throws.
+        Run("click Canvas/TextEdit/ColorButton");
+        Assert.Equal(new[] { "0", "0", "0", "255" }, new[] { Field("R"), Field("G"), Field("B"), Field("A") });
+        Assert.DoesNotContain("Error", Run("frames 6"));
+        // The light, then a 3D text: Cancel repaints the 3D text's swatch, not the light's.
+        Run("call MainLightUI.SetOBJ Lights/Lamp");
+        Run("click " + L + "ColorText/ColorButton");
+        Run("click " + W + "ConfirmButton");
+        Run("call Text3DUI.Create");
+        Run("click Canvas/Text3DUI/ColorButton");
+        Run("click " + W + "CancelButton");
+        Assert.Equal(Lamp("Lamp").color, Get<Image>(L + "ColorText/ColorButton").color);
     }
 
     [Fact]
@@ -99,9 +117,9 @@ public class ColourTests
         OpenOnCar();
         Run("set " + W + "Slider_S 0");
         Assert.Equal("0.001", Field("Slider_S/v1"));
-        Assert.Equal(new[] { "204", "203", "203" }, new[] { Field("R"), Field("G"), Field("B") });
+        Assert.Equal(new[] { "204", "204", "204" }, new[] { Field("R"), Field("G"), Field("B") });
         Run("set " + W + "Slider_B 0.5");
-        Assert.Equal("127", Field("R"));
+        Assert.Equal("128", Field("R"));
         Assert.Equal(0.4995f, Get<Image>(W + "Preview").color.r, 3);
         // Typing a number in v1 moves the slider.
         Run("set " + W + "Slider_B/v1 1");
@@ -213,6 +231,10 @@ public class ColourTests
         Assert.Equal("card.png_textured", CarMat("Car/Wheel").mainTexture.name);
         Assert.Same(CarMat("Car/Wheel").mainTexture, Get<RawImage>("Canvas/CompileUI/MaterialButton/Image").texture);
         Assert.Contains("card.png", ProjectUI.Instance.textureList);
+        // The image panel's pick with no plane yet is not the material editor's.
+        Run("click Canvas/TextureUI/SelectButton");
+        Run("click Canvas/SelectSpritetUI/List/a.png");
+        Assert.Equal("card.png_textured", CarMat("Car/Wheel").mainTexture.name);
 
         // The colour button opens the window on the picked material.
         Run("click Canvas/CompileUI/ColorButton");
@@ -352,6 +374,7 @@ public class ColourTests
         Assert.False(seat.GetComponent<Highlighter>().highlighted);
         Run("frames 1");
         Assert.Null(seat.GetComponent<HighLight>());
+        Assert.False(seat.GetComponent<Highlighter>().highlighted);
         Assert.NotNull(car.GetComponent<HighLight>());
     }
 }

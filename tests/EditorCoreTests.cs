@@ -132,6 +132,9 @@ public class EditorCoreTests
         // A named texture is shown by its name.
         HostApp.Run("call IdentifyTheFigureUI.SetOBJ ARCamera/IdentifyPlane");
         Assert.Equal("a.png", field.text);
+        // A typed path that starts with Texture\ is kept.
+        HostApp.Run("set Canvas/IdentifyTheFigureUI/PathInputField Texture\\card.png");
+        Assert.Equal("Texture\\card.png", ARCameraInit.Instance.pathStr);
     }
 
     [Fact]

@@ -225,6 +225,7 @@ public class MediaTests
         Assert.True(Get<InputField>(V + "Input_ObjectID").interactable);
         HostApp.Run("set " + V + "Input_ObjectID cube1");
         Assert.Equal("cube1", model.relationObjectID);
+        HostApp.Run("click " + V + "Toggle_Loop");
 
         Create("VideoEditPanel");
         Assert.Equal(0, Get<Dropdown>(V + "Dropdown_Shape").value);
@@ -243,6 +244,7 @@ public class MediaTests
         Assert.Equal(2, Get<Dropdown>(V + "Dropdown_Shape").value);
         Assert.True(Get<Toggle>(V + "Trigger/Toggle_ToObject").isOn);
         Assert.Equal("cube1", Get<InputField>(V + "Input_ObjectID").text);
+        Assert.True(Get<Toggle>(V + "Toggle_Loop").isOn);
         // AR projects hide shape and loop.
         Assert.False(HostApp.Find(V + "Dropdown_Shape").activeSelf || HostApp.Find(V + "Toggle_Loop").activeSelf);
         Assert.Same(a, VideoEditPanel.Instance.videoObject);

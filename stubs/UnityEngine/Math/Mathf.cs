@@ -19,5 +19,6 @@ namespace UnityEngine
         }
 
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+        public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 }
