@@ -84,7 +84,8 @@ public static partial class Scene
         Add<PositionNode>(p);
         Make("ForwardCamera/Camera_node", typeof(Camera)).SetActive(false);
         Add<Node>("Canvas/NodeEditor/Nodes/Node1");
-        NodeObj("NodeScene/Box", new Vector3(1.5f, 0.5f, -2), "box-1");
+        Make("NodeScene/Box", typeof(MeshFilter), typeof(MeshRenderer)).transform.position = new Vector3(1.5f, 0.5f, -2);
+        Make("NodeScene/Box/uuid:box-1").SetActive(false);
 
         // The scene's objects by type; each list starts with the frame's header and item template.
         Make("Canvas/TopFrame/Title");
@@ -116,14 +117,5 @@ public static partial class Scene
         d.captionText = Text(path + "/Label", "");
         d.AddOptions(new List<string>(options));
         return d;
-    }
-
-    // A scene object with its uuid marker child.
-    static GameObject NodeObj(string path, Vector3 position, string uuid)
-    {
-        GameObject go = Make(path, typeof(MeshFilter), typeof(MeshRenderer));
-        go.transform.position = position;
-        Make(path + "/uuid:" + uuid).SetActive(false);
-        return go;
     }
 }
