@@ -210,9 +210,12 @@ public class AssetStoreUI : MonoBehaviour
                 break;
             }
         }
-        foreach (KeyValuePair<GameObject, DownlondType> kvp in assetStorePrefabObjDic)  //将所有下载Button改为可用
+        foreach (KeyValuePair<GameObject, DownlondType> kvp in assetStorePrefabObjDic)  //将所有未下载Button改为可用
         {
-            kvp.Key.transform.Find("DownlondButton").GetComponent<Button>().interactable = true;
+            if (kvp.Value == DownlondType.none)
+            {
+                kvp.Key.transform.Find("DownlondButton").GetComponent<Button>().interactable = true;
+            }
         }
         downloadProgressImage.GetComponent<DOTweenAnimation>().DOPlayBackwards();
     }
@@ -252,7 +255,7 @@ public class AssetStoreUI : MonoBehaviour
     {
         for (int i = 0; i < totalPageObjList.Count; i++)
         {
-            if (i == value - 1)
+            if (totalPageObjList[i].transform.Find("Text").GetComponent<Text>().text == value.ToString())
             {
                 totalPageObjList[i].GetComponent<Button>().interactable = false;
             }
@@ -548,6 +551,7 @@ public class AssetStoreUI : MonoBehaviour
             {
                 SetDownlondType(downTypeDic[info.url], DownlondType.completed);
             }
+            downloadComplete_ConfirmButton.onClick.RemoveAllListeners();
             downloadComplete_ConfirmButton.onClick.AddListener(() =>
             {
                 OnDownLoadConfirm();
@@ -626,6 +630,7 @@ public class AssetStoreUI : MonoBehaviour
                 SetDownlondType(downTypeDic[info.url], DownlondType.completed);
             }
 
+            downloadComplete_ConfirmButton.onClick.RemoveAllListeners();
             downloadComplete_ConfirmButton.onClick.AddListener(() =>
             {
                 OnDownLoadConfirm();

@@ -238,10 +238,12 @@ public class EnvironmentObjUI : MonoBehaviour
     void OnDestroy()
     {
         TurningEvent.PageTurnEvent -= ThisPageTurnEvent;
+        DataBase.DataObjEvent -= new DataBase.DataEventHandler(ButtonEvent);
     }
     public void SetStart()
     {
-        typeStrDic = DataBase.Instance.typeStrDic;
+        // Only the first call takes DataBase's dictionary; Init compares against it to see a new one.
+        typeStrDic = typeStrDic ?? DataBase.Instance.typeStrDic;
         if (typeStrDic.Count > 0)
         {
             SetTypeButton();
@@ -266,8 +268,8 @@ public class EnvironmentObjUI : MonoBehaviour
                         typeBBackImage.rectTransform.anchoredPosition = new Vector2(0, -26.8f);
                         typeBBackImage.rectTransform.offsetMax = new Vector2(-48.3f, -26.8f);
                         // The background grows by one 22-unit row for every 10 subcategories. For
-                        // example, 23 entries gives 23/10+1 = 3 rows, which is 66 units.
-                        typeBBackImage.rectTransform.sizeDelta = new Vector2(typeBBackImage.rectTransform.sizeDelta.x, 22f * (_strList.Count / 10 + 1));
+                        // example, 23 entries gives (23+9)/10 = 3 rows, which is 66 units.
+                        typeBBackImage.rectTransform.sizeDelta = new Vector2(typeBBackImage.rectTransform.sizeDelta.x, 22f * ((_strList.Count + 9) / 10));
                     }
                     else if (unfoldButton.transform.Find("PackUPImage").gameObject.activeSelf)
                     {
@@ -362,7 +364,8 @@ public class EnvironmentObjUI : MonoBehaviour
                 {
                     foreach (var kvp in typeObjDic)
                     {
-                        foreach (var item in kvp.Value)
+                        // A category never opened holds no subcategory list yet.
+                        foreach (var item in kvp.Value ?? new List<GameObject>())
                         {
                             Destroy(item);
                         }
@@ -394,7 +397,7 @@ public class EnvironmentObjUI : MonoBehaviour
             {
                 typeBBackImage.rectTransform.anchoredPosition = new Vector2(0, -26.8f);
                 typeBBackImage.rectTransform.offsetMax = new Vector2(-48.3f, -26.8f);
-                typeBBackImage.rectTransform.sizeDelta = new Vector2(typeBBackImage.rectTransform.sizeDelta.x, 22f * (_strList.Count / 10 + 1));
+                typeBBackImage.rectTransform.sizeDelta = new Vector2(typeBBackImage.rectTransform.sizeDelta.x, 22f * ((_strList.Count + 9) / 10));
             }
             parentGO.transform.localScale = Vector3.one;
             couGridObj.GetComponent<RectTransform>().anchoredPosition = vecPosition;
@@ -411,9 +414,9 @@ public class EnvironmentObjUI : MonoBehaviour
         int typeACount = 0;
         int typeBCount = 0;
         bool isBo = false;
-        // If typeStrDic is empty, this placeholder stays first, and the typeStrDic lookup by its
-        // name at the end fails.
-        GameObject firstTypeAObject = new GameObject();
+        // If typeStrDic is empty, this stays null, and the typeStrDic lookup by its name at the
+        // end fails.
+        GameObject firstTypeAObject = null;
 
         foreach (var kvp in typeStrDic)
         {
@@ -1141,7 +1144,7 @@ public class EnvironmentObjUI : MonoBehaviour
         yield return new WaitForSeconds(time);
         WWW www = new WWW(url);
         yield return www;
-        if (go != null)
+        if (go != null && www.error == null)
         {
             // The current tick count names both the zip and the folder it unpacks to. Two
             // downloads started within the same tick would share a name.

@@ -47,9 +47,30 @@ public class FoundationTests
         HostApp.Run("call ResourcesManger.OpenSceen Main");
         Assert.Contains("=> Logo", HostApp.Run("call ResourcesManger.GetTexture UI Logo"));
         Assert.Equal(512, Res.GetTexture("UI", "Logo").width);
+        // A mixed-case prefab loads its dependency (kept cached: its file can go); an unreadable bundle is null.
+        string ab = Res.mLocalPath + "/Assetbundles/";
+        Bundle(ab + "Assetbundles", "manifest", "prefabs/cube.assetbundle: fonts/hei.assetbundle");
+        Bundle(ab + "prefabs/cube.assetbundle", "Cube.prefab", "Prefabs/Cube");
+        Bundle(ab + "fonts/hei.assetbundle", "hei.ttf", "");
+        Assert.Equal("Cube", Res.GetPrefab("Prefabs", "Cube").name);
+        System.IO.File.Delete(ab + "fonts/hei.assetbundle");
+        Assert.Equal("hei", Res.GetFont("Fonts", "hei").name);
+        System.IO.File.WriteAllText(ab + "prefabs/bad.assetbundle", "not a bundle");
+        Assert.Null(Res.GetPrefab("Prefabs", "Bad"));
+        Res.CleanCache();
         Res.mAssetbundlesLoadType = AssetbundlesLoadType.AssetBundleLoadFromFile;
         Assert.Null(Res.GetTexture("UI", "Logo"));
         Assert.Null(Res.GetTextureWWW("Textures", "logo"));
+    }
+
+    static void Bundle(string path, string entry, string text)
+    {
+        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+        using (var zip = System.IO.Compression.ZipFile.Open(path, System.IO.Compression.ZipArchiveMode.Create))
+        using (var w = new System.IO.StreamWriter(zip.CreateEntry(entry).Open()))
+        {
+            w.Write(text);
+        }
     }
 
     [Fact]
@@ -89,6 +110,10 @@ public class FoundationTests
         ResourcesManger.Instance.OpenSceen("Main");
         HostApp.Run("frames 1");
         Assert.False(keeper == null);
+        Assert.Same(keeper, Keeper.Instance);
+        GameObject twin = new GameObject("Twin", typeof(Keeper));
+        HostApp.Run("frames 1");
+        Assert.True(twin == null);
         Assert.Same(keeper, Keeper.Instance);
     }
 

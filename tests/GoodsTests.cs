@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -235,5 +236,11 @@ public class GoodsTests : IClassFixture<StoreServerFixture>
         Assert.True(!on("EnvironmentButton") && on("SceneButton") && on("VideoWarehouseButton"));
         HostApp.Run("call UIScene.VideosClicked");   // its button stays hidden: only Init shows one
         Assert.True(on("EnvironmentButton") && on("SceneButton") && !on("VideoWarehouseButton"));
+
+        // A new category tree rebuilds the category buttons when the store is shown again.
+        DataBase.Instance.typeStrDic = new Dictionary<string, List<DataBase.LableContent>> { { "风光", new List<DataBase.LableContent> { new DataBase.LableContent { CategoryName = "风景", CategoryId = "301" } } } };
+        HostApp.Run("click " + U + "EnvironmentButton");
+        Assert.NotNull(Find(T + "TypeAGrid/风光"));
+        Assert.Null(Find(T + "TypeAGrid/模型"));
     }
 }

@@ -195,6 +195,11 @@ public class StoreTests : IClassFixture<StoreServerFixture>
         HostApp.Run("click " + Store + "DownloadCompleteImage/CloseButton");
         Assert.True(Find(Slots + "2/DownlondButton").GetComponent<Button>().interactable);
         Assert.Equal("true", PlayerPrefs.GetString("IfToggle"));
+
+        // Closing a later download's progress box leaves the downloaded slot disabled.
+        Download(2);
+        HostApp.Run("click " + Store + "DownloadProgressImage/CloseButton");
+        Assert.False(Find(Slots + "1/DownlondButton").GetComponent<Button>().interactable);
     }
 
     [Fact]

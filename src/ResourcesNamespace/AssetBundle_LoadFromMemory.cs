@@ -87,7 +87,14 @@ namespace ResourcesNamespace
             LoadManifests(localPath, _Manifest, path, name);
             path = string.Format("{0}/Assetbundles/{1}/{2}.assetbundle", localPath, path.ToLower(), name.ToLower());
             AssetBundle _assetbundle = GetAssetBundle(path);
-            return _assetbundle.LoadAsset<GameObject>(name);
+            if (_assetbundle != null)
+            {
+                return _assetbundle.LoadAsset<GameObject>(name);
+            }
+            else
+            {
+                return null;
+            }
         }
         public Font GetFont(string localPath, string path, string name, AssetbundlesLoadType type)
         {
@@ -149,9 +156,8 @@ namespace ResourcesNamespace
                 {
                     return;
                 }
-                // The dependency lookup uses path and name exactly as passed, so they must match
-                // the names recorded in the manifest.
-                string _name = string.Format("{0}/{1}.assetbundle", path, name);
+                // The dependency lookup lower-cases path and name, as the manifest records them.
+                string _name = string.Format("{0}/{1}.assetbundle", path.ToLower(), name.ToLower());
                 string[] _Dependencies = _Manifests.GetAllDependencies(_name);
                 if (_Dependencies == null)
                 {
@@ -183,7 +189,10 @@ namespace ResourcesNamespace
         {
             foreach (KeyValuePair<string, AssetBundle> kvp in dic_allAssetbundle)
             {
-                kvp.Value.Unload(false);
+                if (kvp.Value != null)
+                {
+                    kvp.Value.Unload(false);
+                }
             }
             dic_allAssetbundle.Clear();
         }

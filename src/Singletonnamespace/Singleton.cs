@@ -14,8 +14,12 @@ namespace Singletonnamespace
         /// </summary>
         private void Awake()
         {
-            // The newest Awake takes over the instance, so a second component overwrites the first
-            // one.
+            // A second component (a scene loaded again) is destroyed; the first one stays the instance.
+            if (instance != null && instance != this)
+            {
+                Destroy(gameObject);
+                return;
+            }
             instance = this as T;
             virtualAwake();
             // Keeps the object across scene loads, as OpenSceen loads scenes in Single mode.

@@ -59,7 +59,7 @@ namespace TurningNamespace
         void ThisXianzhi()
         {
             // A half-typed or non-numeric entry makes int.Parse throw; the catch leaves the text
-            // as typed until it parses.
+            // as typed until it parses. A number beyond int range is clamped like any other.
             try
             {
                 if (!String.IsNullOrEmpty(shuru.text))
@@ -94,6 +94,10 @@ namespace TurningNamespace
                         shuru.GetComponent<InputField>().text = CurCount.ToString();
                     }
                 }
+            }
+            catch (OverflowException)
+            {
+                shuru.text = shuru.text.StartsWith("-") ? "1" : mCount.ToString();
             }
             catch (Exception)
             {
@@ -339,9 +343,10 @@ namespace TurningNamespace
         public void GotoIndex()
         {
             Debug.Log("跳转按钮");
-            // Throws FormatException on empty or non-numeric text. Update normally keeps the text
-            // numeric and in range.
-            int index = int.Parse(shuru.text);
+            // Empty or non-numeric text gives 0, which JumpPageNumber turns into page 1. Update
+            // normally keeps the text numeric and in range.
+            int index = 0;
+            int.TryParse(shuru.text, out index);
             JumpPageNumber(index);
         }
 
