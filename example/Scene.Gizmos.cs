@@ -65,7 +65,7 @@ public static partial class Scene
         }
         Add<TransformUI>("Canvas/TransformUI");
 
-        // Motion node editor: the manager beside the panel's parent, the panel, a node, an object.
+        // Motion node editor: the manager beside the panel's parent, the panel, two nodes, an object.
         Add<MainManager>("Canvas/NodeEditor/Manager");
         Add<MouseManager>("Canvas/NodeEditor/Manager");
         string p = "Canvas/NodeEditor/Panels/PositionNode";
@@ -84,6 +84,7 @@ public static partial class Scene
         Add<PositionNode>(p);
         Make("ForwardCamera/Camera_node", typeof(Camera)).SetActive(false);
         Add<Node>("Canvas/NodeEditor/Nodes/Node1");
+        Add<Node>("Canvas/NodeEditor/Nodes/Node2");
         Make("NodeScene/Box", typeof(MeshFilter), typeof(MeshRenderer)).transform.position = new Vector3(1.5f, 0.5f, -2);
         Make("NodeScene/Box/uuid:box-1").SetActive(false);
 

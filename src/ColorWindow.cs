@@ -121,8 +121,7 @@ public class ColorWindow : MonoBehaviour
                 arg0 -= 0.001f;
             }
             slider_red.transform.Find("v1").GetComponent<InputField>().text = arg0.ToString("f3");
-            // Only the red channel checks mat for null; the green and blue handlers call mat
-            // directly.
+            // Each channel checks mat for null: a text, light or UI Text target has none.
             if (mat != null)
             {
                 mat.EnableKeyword("_EMISSION");
@@ -139,7 +138,7 @@ public class ColorWindow : MonoBehaviour
         }
             );
 
-        input_blue = slider_b.transform.Find("v1").GetComponent<InputField>();
+        input_blue = slider_blue.transform.Find("v1").GetComponent<InputField>();
         slider_blue.onValueChanged.AddListener((arg0) => {
             if (arg0 == 0)
             {
@@ -150,7 +149,10 @@ public class ColorWindow : MonoBehaviour
                 arg0 -= 0.001f;
             }
             slider_blue.transform.Find("v1").GetComponent<InputField>().text = arg0.ToString("f3");
-            mat.SetColor("_EmissionColor", new Color(mat.GetColor("_EmissionColor").r, mat.GetColor("_EmissionColor").g, arg0));
+            if (mat != null)
+            {
+                mat.SetColor("_EmissionColor", new Color(mat.GetColor("_EmissionColor").r, mat.GetColor("_EmissionColor").g, arg0));
+            }
         }
             );
         slider_blue.transform.Find("v1").GetComponent<InputField>().onEndEdit.AddListener((arg0) => {
@@ -162,7 +164,7 @@ public class ColorWindow : MonoBehaviour
         }
             );
 
-        input_green = slider_b.transform.Find("v1").GetComponent<InputField>();
+        input_green = slider_green.transform.Find("v1").GetComponent<InputField>();
         slider_green.onValueChanged.AddListener((arg0) => {
             if (arg0 == 0)
             {
@@ -173,7 +175,10 @@ public class ColorWindow : MonoBehaviour
                 arg0 -= 0.001f;
             }
             slider_green.transform.Find("v1").GetComponent<InputField>().text = arg0.ToString("f3");
-            mat.SetColor("_EmissionColor", new Color(mat.GetColor("_EmissionColor").r, arg0, mat.GetColor("_EmissionColor").b));
+            if (mat != null)
+            {
+                mat.SetColor("_EmissionColor", new Color(mat.GetColor("_EmissionColor").r, arg0, mat.GetColor("_EmissionColor").b));
+            }
         }
             );
         slider_green.transform.Find("v1").GetComponent<InputField>().onEndEdit.AddListener((arg0) => {
@@ -364,11 +369,15 @@ public class ColorWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// int.Parse throws on an empty field or on decimal text, so fields must hold whole numbers
-    /// here.
+    /// Skipped while a field does not hold a whole number (empty or "-" while the user types).
     /// </summary>
     private void update_real()
     {
+        int n;
+        if (!int.TryParse(input_R.text, out n) || !int.TryParse(input_G.text, out n) || !int.TryParse(input_B.text, out n) || !int.TryParse(input_A.text, out n))
+        {
+            return;
+        }
         if (ima != null)
         {
             ima.color = new Color(int.Parse(input_R.text)*1f/ 255f, int.Parse(input_G.text)*1f / 255, int.Parse(input_B.text) * 1f / 255, int.Parse(input_A.text)*1f / 255);
@@ -408,12 +417,11 @@ public class ColorWindow : MonoBehaviour
                 text.color = c;
                 if (null != text.transform.parent.GetComponent<EditObj>())
                 {
-                    // byte.Parse throws for values outside 0–255, so fields must stay in that
-                    // range.
-                    text.transform.parent.GetComponent<EditObj>().dataModel.color_r = byte.Parse(input_R.text);
-                    text.transform.parent.GetComponent<EditObj>().dataModel.color_g = byte.Parse(input_G.text);
-                    text.transform.parent.GetComponent<EditObj>().dataModel.color_b = byte.Parse(input_B.text);
-                    text.transform.parent.GetComponent<EditObj>().dataModel.color_a = byte.Parse(input_A.text);
+                    // Values outside 0–255 are stored clamped to that range.
+                    text.transform.parent.GetComponent<EditObj>().dataModel.color_r = (byte)Mathf.Clamp(int.Parse(input_R.text), 0, 255);
+                    text.transform.parent.GetComponent<EditObj>().dataModel.color_g = (byte)Mathf.Clamp(int.Parse(input_G.text), 0, 255);
+                    text.transform.parent.GetComponent<EditObj>().dataModel.color_b = (byte)Mathf.Clamp(int.Parse(input_B.text), 0, 255);
+                    text.transform.parent.GetComponent<EditObj>().dataModel.color_a = (byte)Mathf.Clamp(int.Parse(input_A.text), 0, 255);
                 }
                 break;
         }
@@ -533,8 +541,8 @@ public class ColorWindow : MonoBehaviour
         }
 
         // Below full alpha the Standard shader is set to transparent mode, with blending, no depth
-        // writes and queue 3000; full alpha returns to mode 1 with depth writes and the shader's
-        // own queue (-1).
+        // writes and queue 3000; full alpha returns to opaque mode 0 with depth writes and the
+        // shader's own queue (-1).
         if (mat != null && int.Parse(input_A.text) < 255)
         {
             //材质 渲染模式选择
@@ -551,12 +559,12 @@ public class ColorWindow : MonoBehaviour
         else if (mat != null)
         {
             mat.EnableKeyword("_EMISSION");
-            mat.SetFloat("_Mode", 1);
+            mat.SetFloat("_Mode", 0);
             mat.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
             mat.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.Zero);
             mat.SetInt("_ZWrite", 1);
-            mat.EnableKeyword("_ALPHATEST_ON");
-            mat.EnableKeyword("_ALPHABLEND_ON");
+            mat.DisableKeyword("_ALPHATEST_ON");
+            mat.DisableKeyword("_ALPHABLEND_ON");
             mat.DisableKeyword("_ALPHAPREMULTIPLY_ON");
             mat.renderQueue = -1;
         }

@@ -130,10 +130,9 @@ public class CompileUI : MonoBehaviour
         // first, so the next non-template click can restore it.
         if (name == "AR模板")
         {
-            // Saving here and restoring in the else branch depends on the order of clicks. Two
-            // template clicks in a row would save the already-disabled state.
-            materialButtonshow = materialButton.GetComponent<Button>().interactable;
-            colorButtonshow = colorButton.GetComponent<Button>().interactable;
+            // A button a template click before this one has turned off keeps the state saved then.
+            materialButtonshow = materialButton.GetComponent<Button>().interactable || materialButtonshow;
+            colorButtonshow = colorButton.GetComponent<Button>().interactable || colorButtonshow;
 
 
             materialButton.GetComponent<Button>().interactable = false;

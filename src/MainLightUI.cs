@@ -24,8 +24,8 @@ public class MainLightUI : MonoBehaviour
     float float_result = 0f;//用来保存输出的float值
     int int_result = 0;
     /// <summary>
-    /// Indices 1, 2, 4, 5 and 6 are used as gizmo slots, but the guards only check Count &gt;= 5,
-    /// so a parent with five or six children still throws on index 5 or 6.
+    /// Indices 1, 2, 4, 5 and 6 are used as gizmo slots; SetType checks the count each index
+    /// needs.
     /// </summary>
     List<GameObject> lightObjList;
     Slider spotAngleSlider, intensitySlider, bounceIntensitySlider, strengthSlider, biasSlider, normalBiasSlider, nearPlaneSlider;
@@ -326,21 +326,20 @@ public class MainLightUI : MonoBehaviour
         if (go == null)
             return;
         string name = go.name;
-        // Two AR clicks in a row save the already locked states, so a later restore leaves the
-        // controls locked.
+        // A control that an AR click before this one has locked keeps the state saved then.
         if (name == "AR模板")
         {
-            colorButtonshow = colorButton.GetComponent<Button>().interactable;
+            colorButtonshow = colorButton.GetComponent<Button>().interactable || colorButtonshow;
             colorButton.GetComponent<Button>().interactable = false;
-            typeDropdownShow = typeDropdown.interactable;
+            typeDropdownShow = typeDropdown.interactable || typeDropdownShow;
             typeDropdown.interactable = false;
-            rangeInputFieldShow = rangeInputField.interactable;
+            rangeInputFieldShow = rangeInputField.interactable || rangeInputFieldShow;
             rangeInputField.interactable = false;
-            intensitySliderShow = intensitySlider.interactable;
+            intensitySliderShow = intensitySlider.interactable || intensitySliderShow;
             intensitySlider.interactable = false;
-            intensityInputFieldShow = intensityInputField.interactable;
+            intensityInputFieldShow = intensityInputField.interactable || intensityInputFieldShow;
             intensityInputField.interactable = false;
-            shadowTypeDropdownShow = shadowTypeDropdown.interactable;
+            shadowTypeDropdownShow = shadowTypeDropdown.interactable || shadowTypeDropdownShow;
             shadowTypeDropdown.interactable = false;
         }
         else
@@ -379,14 +378,14 @@ public class MainLightUI : MonoBehaviour
             case 1:
                 rangeTextObj.SetActive(true);
                 spotAngleTextObj.SetActive(false);
-                if (lightObjList.Count >= 5)
+                if (lightObjList.Count >= 6)
                     lightObjList[5].gameObject.SetActive(true);
                 lightObj.GetComponent<Light>().type = LightType.Point;
                 break;
             case 2:
                 rangeTextObj.SetActive(true);
                 spotAngleTextObj.SetActive(true);
-                if (lightObjList.Count >= 5)
+                if (lightObjList.Count >= 7)
                     lightObjList[6].gameObject.SetActive(true);
                 lightObj.GetComponent<Light>().type = LightType.Spot;
                 break;

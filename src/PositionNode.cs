@@ -220,7 +220,7 @@ public class PositionNode : MonoBehaviour
                     {
 
                         positionObjDropdown.gameObject.SetActive(false);
-                        positionObj.SetActive(false);
+                        if (null != positionObj) positionObj.SetActive(false);
                         // rotation_Type "1" means free movement and "2" means follow an object.
                         // Open maps them back to dropdown index 0 and 1.
                         vectorData.rotation_Type = "1";
@@ -291,12 +291,11 @@ public class PositionNode : MonoBehaviour
         positionYInputField.text = positionObj.transform.position.y.ToString();
         positionZInputField.text = positionObj.transform.position.z.ToString();
 
-        // When one axis is exactly "0" and the opposite axis has more than 7 characters, that axis
-        // is shown as "0". A text such as "-8.742278E-08" is 13 characters long and would be
-        // zeroed.
-        if (!positionXInputField.text.Equals("0") && positionYInputField.text.Equals("0") && positionZInputField.text.Length > 7)
+        // When Y is exactly "0" and X or Z is only the rounding left by the 180 degree turn, a
+        // text such as "-8.742278E-08", that axis is shown as "0".
+        if (!positionXInputField.text.Equals("0") && positionYInputField.text.Equals("0") && positionZInputField.text.Contains("E-"))
             positionZInputField.text = "0";
-        if (positionXInputField.text.Length > 7 && positionYInputField.text.Equals("0") && !positionZInputField.text.Equals("0"))
+        if (positionXInputField.text.Contains("E-") && positionYInputField.text.Equals("0") && !positionZInputField.text.Equals("0"))
             positionXInputField.text = "0";
     }
     public void Close()
@@ -447,8 +446,8 @@ public class PositionNode : MonoBehaviour
             time_Value = 0;
 
 
-            easeDropdown.value = 0;
             vectorData = new VectorData();
+            easeDropdown.value = 0;
             positionTypeDropdown.value = 0;
         }
         else
@@ -514,10 +513,10 @@ public class PositionNode : MonoBehaviour
                     {
                         Debug.Log(child.name);
                         Debug.Log(vectorData.rotation_uuid);
-                        // Picks the entry whose direct child name contains the saved uuid.
-                        // OnValueChanged then rebuilds the reference clone and overwrites the
-                        // position fields with its world position.
-                        if (vectorData.rotation_uuid != null && (bool)child && child.name.Contains(vectorData.rotation_uuid))
+                        // In follow mode, picks the entry whose direct child name contains the
+                        // saved uuid. OnValueChanged then rebuilds the reference clone and
+                        // overwrites the position fields with its world position.
+                        if (out_int == 2 && vectorData.rotation_uuid != null && (bool)child && child.name.Contains(vectorData.rotation_uuid))
                         {
                             positionObjDropdown.value = i;
                             OnValueChanged(i);
@@ -536,9 +535,9 @@ public class PositionNode : MonoBehaviour
         positionZInputField.text = rotationV3_world.z.ToString();
         timeInputField.text = time_Value.ToString();
 
-        if (!positionXInputField.text.Equals("0") && positionYInputField.text.Equals("0") && positionZInputField.text.Length > 7)
+        if (!positionXInputField.text.Equals("0") && positionYInputField.text.Equals("0") && positionZInputField.text.Contains("E-"))
             positionZInputField.text = "0";
-        if (positionXInputField.text.Length > 7 && positionYInputField.text.Equals("0") && !positionZInputField.text.Equals("0"))
+        if (positionXInputField.text.Contains("E-") && positionYInputField.text.Equals("0") && !positionZInputField.text.Equals("0"))
             positionXInputField.text = "0";
 
         // Writes the restored values back at once, so closing without edits stores the same

@@ -108,6 +108,9 @@ public class ColourTests
         Run("click Canvas/Text3DUI/ColorButton");
         Run("click " + W + "CancelButton");
         Assert.Equal(Lamp("Lamp").color, Get<Image>(L + "ColorText/ColorButton").color);
+        // After Cancel the emission sliders show again; on a UI Text they change nothing.
+        Run("click Canvas/TextEdit/ColorButton");
+        Assert.DoesNotContain("Error", Run("set " + W + "Slider_green 0.5") + Run("set " + W + "Slider_blue 0.5"));
     }
 
     [Fact]
@@ -153,7 +156,7 @@ public class ColourTests
         Assert.Equal(3000, m.renderQueue);
         Assert.True(m.IsKeywordEnabled("_ALPHAPREMULTIPLY_ON"));
         Run("set " + W + "A 255");
-        Assert.Equal(1f, m.GetFloat("_Mode"));
+        Assert.Equal(0f, m.GetFloat("_Mode"));
         Assert.Equal(1f, m.GetFloat("_ZWrite"));
         Assert.Equal(2000, m.renderQueue);
         Run("set " + W + "Slider_solid 0.3");
@@ -264,6 +267,12 @@ public class ColourTests
         Run("click Canvas/HierarchyUI/Content/图片");
         Assert.True(Get<Button>("Canvas/CompileUI/ColorButton").interactable);
         Assert.True(Get<InputField>("Canvas/Text3DUI/ContentInputField").interactable);
+        // Two template clicks in a row, then another object: the editors are unlocked again.
+        Run("click Canvas/HierarchyUI/Content/AR模板");
+        Run("click Canvas/HierarchyUI/Content/AR模板");
+        Run("click Canvas/HierarchyUI/Content/图片");
+        Assert.True(Get<Button>("Canvas/CompileUI/ColorButton").interactable);
+        Assert.True(Get<Dropdown>(L + "TypeText/TypeDropdown").interactable);
         HierarchyUI.Instance.CallChangeAttributeEvent(false);
         Assert.False(Get<Slider>(L + "IntensityText/IntensitySlider").interactable);
         Assert.False(Get<Button>("Canvas/CompileUI/MaterialButton").interactable);

@@ -253,6 +253,21 @@ public class GizmoTests
         Assert.Equal(text.name, objs.captionText.text);
         Assert.True(objs.gameObject.activeSelf);
         Assert.Equal("follow", HostApp.Find(P + "PositionTypeDropdown").GetComponent<Dropdown>().captionText.text);
+
+        // An object at Y 0 with a long X: the field shows that X.
+        text.transform.localPosition = new Vector3(1.234567f, 0, 2);
+        HostApp.Run("set " + P + "PositionObjDropdown 图片");
+        HostApp.Run("set " + P + "PositionObjDropdown " + text.name);
+        Assert.Equal("-1.234567", Field("PositionText/PositionXInputField"));
+
+        // Saved in free movement, the reopened node previews the typed target, not the object.
+        HostApp.Run("set " + P + "PositionTypeDropdown 自由移动");
+        HostApp.Run("set " + P + "PositionText/PositionXInputField 2");
+        HostApp.Run("click " + P + "CloseButton");
+        Open();
+        HostApp.Run("click " + P + "PreviewButton");
+        HostApp.Run("frames 2");
+        Assert.True(Vector3.Distance(new Vector3(2, 0, 0), HostApp.Find("NodeParentObj/Box(Clone)#2").transform.position) < 1e-4f);
     }
 
     [Fact]
@@ -280,6 +295,17 @@ public class GizmoTests
         Assert.Equal(new[] { "2", "3", "0", "0.5" }, new[] { "PositionText/PositionXInputField",
             "PositionText/PositionYInputField", "PositionText/PositionZInputField", "TimeInputField" }.Select(Field));
         Assert.Equal("InOutCubic", HostApp.Find(P + "EaseDropdown").GetComponent<Dropdown>().captionText.text);
+
+        // A long X with Y 0 comes back as saved; a node with nothing saved leaves this one's ease.
+        HostApp.Run("set " + P + "PositionText/PositionYInputField 0");
+        HostApp.Run("set " + P + "PositionText/PositionZInputField 1");
+        HostApp.Run("set " + P + "PositionText/PositionXInputField 2.123456");
+        HostApp.Run("click " + P + "CloseButton");
+        Open();
+        Assert.Equal("2.123456", Field("PositionText/PositionXInputField"));
+        HostApp.Run("click " + P + "CloseButton");
+        HostApp.Run("call PositionNode.Open NodeScene/Box Canvas/NodeEditor/Nodes/Node2");
+        Assert.Equal("InOutCubic", Saved().ease_Value);
     }
 
     [Fact]
