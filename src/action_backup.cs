@@ -41,7 +41,7 @@ public static class action_backup
 
     public static void add_action(GameObject go, op o)
     {
-        // A release without a new press hands in the step already committed.
+        // A release without a new press hands in no step.
         if (o == null || actions.Contains(o))
         {
             return;

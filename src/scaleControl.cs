@@ -127,9 +127,8 @@ public class scaleControl : MonoBehaviour
         if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject())
             return;
 
-        // GetKey fires every frame Escape is held, so rollback_action may run several times in one
-        // press.
-        if (Input.GetKey(KeyCode.Escape) && target_obj != null) {
+        // One rollback per press, however long Escape is held.
+        if (Input.GetKeyDown(KeyCode.Escape) && target_obj != null) {
             action_backup.rollback_action();
             // The gizmo snaps to the restored transform so handles do not float where the
             // rolled-back object was.
@@ -158,7 +157,7 @@ public class scaleControl : MonoBehaviour
         if (Physics.Raycast(ray, out hit, float.MaxValue, layer_transform) && Input.GetMouseButtonDown(0) && target_obj != null && hit.collider.tag != "Terrain")
         {
             // The snapshot is taken on any qualifying press, even one that hits no scale handle,
-            // and is committed on every release.
+            // and is committed on the release that follows it.
             action_backup.tem_op = action_backup.begin(target_obj);
 
             forwardCamera.fc_test = true;
@@ -225,9 +224,8 @@ public class scaleControl : MonoBehaviour
 
         if (Input.GetMouseButtonUp(0) && target_obj != null)
         {
-            // ResetParent here also requires TransformUI, unlike the press that calls
-            // ChangeParent.
-            if(TransformUI.Instance != null && Test_Pon.Instance != null && Test_Pon.Instance.mSelectObjects != null) {
+            // Puts back what the press's ChangeParent moved.
+            if(Test_Pon.Instance != null && Test_Pon.Instance.mSelectObjects != null) {
                 Test_Pon.Instance.mSelectObjects.ResetParent();
             }
 
@@ -247,8 +245,9 @@ public class scaleControl : MonoBehaviour
                 opBack.instance.push(target_obj, "scale", first_scale.ToString());
             }
 
-            // Committed on every release with a target, whether or not the press started a drag.
+            // Committed once: a later release without a new press commits nothing.
             action_backup.add_action(target_obj, action_backup.tem_op);
+            action_backup.tem_op = null;
         }
 
         if (Input.GetMouseButton(0) && target_obj != null)

@@ -129,7 +129,10 @@ public class GizmoTests
         Mouse(new Vector3(300, 700), "down");
         Mouse(new Vector3(300, 700), "up");
         Assert.Equal(2, opBack.instance.entries.Count);
-        HostApp.Run("key Escape");
+        // Held for three frames, Escape still undoes one drag.
+        Input.SetKey(KeyCode.Escape, true);
+        HostApp.Run("frames 3");
+        Input.SetKey(KeyCode.Escape, false);
         Near(new Vector3(2, 2, 3), Target.localScale);
         HostApp.Run("key Escape");
         HostApp.Run("key Escape");
@@ -174,6 +177,11 @@ public class GizmoTests
         Drag("RotateGizmo/rotation/rot_z", Quaternion.Euler(0, 0, 90) * start - start);
         Assert.Equal("Others", other.transform.parent.name);
         Near(Scene.GizmoAt + new Vector3(0, 1, 0), other.transform.position);
+        // A scale drag alone puts it back too when the transform panel is absent.
+        HostApp.Find("RotateGizmo").SetActive(false);
+        TransformUI.Instance = null;
+        Drag(ScaleX, Out(ScaleX, 50));
+        Assert.Equal("Others", other.transform.parent.name);
     }
 
     static string Field(string name)

@@ -52,13 +52,12 @@ namespace VelleLix
         {
             while(all.Count > 0)
             {
-                // A destroyed entry is removed first; the re-check below then handles the next
-                // element in the same pass.
+                // A destroyed entry is only removed; the loop then looks at the next one.
                 if (all[0] == null)
                 {
                     all.RemoveAt(0);
                 }
-                if (all.Count > 0)
+                else
                 {
                     HighLight hl = all[0].GetComponent<HighLight>();
                     // Each highlight except the one on item is switched off and removed; item
