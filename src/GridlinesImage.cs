@@ -45,8 +45,9 @@ public class GridlinesImage : MonoBehaviour
             gameObject.GetComponent<RectTransform>().pivot = obj.GetComponent<RectTransform>().pivot;
             gameObject.GetComponent<RectTransform>().anchoredPosition3D = obj.GetComponent<RectTransform>().anchoredPosition3D;
             // The outline is the target's rect plus 3 units on each axis, e.g. 100×40 becomes
-            // 103×43, so it shows around the target's edge.
-            gameObject.GetComponent<Image>().rectTransform.sizeDelta = new Vector2(obj.GetComponent<Image>().rectTransform.rect.size.x + 3, obj.GetComponent<Image>().rectTransform.rect.size.y + 3);
+            // 103×43, so it shows around the target's edge; with the same anchors that is the
+            // target's sizeDelta plus 3.
+            gameObject.GetComponent<Image>().rectTransform.sizeDelta = new Vector2(obj.GetComponent<Image>().rectTransform.sizeDelta.x + 3, obj.GetComponent<Image>().rectTransform.sizeDelta.y + 3);
         }
         else
         {

@@ -124,6 +124,11 @@ public class FoundationTests
         Assert.Equal(new Vector2(103, 43), lines.sizeDelta);
         Assert.Equal(image.anchoredPosition3D, lines.anchoredPosition3D);
         Assert.Equal(new Vector3(1, 1, 0), lines.localScale);
+        // Stretched anchors: the outline is still 3 larger than the image.
+        image.anchorMin = Vector2.zero;
+        image.anchorMax = Vector2.one;
+        HostApp.Run("frames 1");
+        Assert.Equal(image.rect.size + new Vector2(3, 3), lines.rect.size);
 
         HostApp.Run("call GridlinesImage.SetObj null");
         Assert.Contains("size: (0, 0)", HostApp.Run("show Canvas/ARUI/Gridlines"));
