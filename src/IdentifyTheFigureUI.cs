@@ -18,6 +18,8 @@ public class IdentifyTheFigureUI : MonoBehaviour
     private RawImage identifyRawImage;
 
     private bool addButtonshow;
+    // The template item is the one selected last, so its lock is not saved again.
+    private bool isTemplate;
     private void Awake()
     {
         Instance = GetComponent<IdentifyTheFigureUI>();
@@ -72,11 +74,16 @@ public class IdentifyTheFigureUI : MonoBehaviour
         // state saved here.
         if (v == "AR模板")
         {
-            addButtonshow = addButton.GetComponent<Button>().interactable;
+            if (!isTemplate)
+            {
+                addButtonshow = addButton.GetComponent<Button>().interactable;
+            }
+            isTemplate = true;
             addButton.GetComponent<Button>().interactable = false;
         }
         else
         {
+            isTemplate = false;
             addButton.GetComponent<Button>().interactable = addButtonshow;
         }
     }

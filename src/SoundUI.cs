@@ -25,6 +25,7 @@ public class SoundUI : MonoBehaviour {
     private bool playButtonShow;    //播放按钮状态
     private bool pauseButtonShow;   //暂停按钮
     private bool volumeSliderShow;  //音量滑动条 
+    private bool isTemplate;        // the template was selected last, so its lock is not saved again
 
     private GameObject gooo;
     /// <summary>
@@ -186,8 +187,8 @@ public class SoundUI : MonoBehaviour {
     }
     /// <summary>
     /// Selecting the template locks the controls after saving their flags; selecting anything else
-    /// restores the saved flags. Two template clicks in a row would save the locked state, so a
-    /// later restore keeps them locked.
+    /// restores the saved flags. A second template click in a row keeps the flags saved by the
+    /// first.
     /// </summary>
     private void SingleClickButtonObj(GameObject go)
     {
@@ -198,20 +199,26 @@ public class SoundUI : MonoBehaviour {
         string str = go.name;
         if (str == "AR模板")/// ar控制台按钮
         {
-            selectButtonshow = selectButton.GetComponent<Button>().interactable;
+            if (!isTemplate)
+            {
+                selectButtonshow = selectButton.GetComponent<Button>().interactable;
+                playButtonShow = playButton.GetComponent<Button>().interactable;
+                pauseButtonShow = pauseButton.GetComponent<Button>().interactable;
+                volumeSliderShow = volumeSlider.GetComponent<Slider>().interactable;
+            }
+            isTemplate = true;
+
             selectButton.GetComponent<Button>().interactable = false;
 
-            playButtonShow = playButton.GetComponent<Button>().interactable;
             playButton.GetComponent<Button>().interactable = false;
 
-            pauseButtonShow = pauseButton.GetComponent<Button>().interactable;
             pauseButton.GetComponent<Button>().interactable = false;
 
-            volumeSliderShow = volumeSlider.GetComponent<Slider>().interactable;
             volumeSlider.GetComponent<Slider>().interactable = false;
         }
         else
         {
+            isTemplate = false;
             selectButton.GetComponent<Button>().interactable = selectButtonshow;
 
             playButton.GetComponent<Button>().interactable = playButtonShow;

@@ -19,6 +19,9 @@ public class TextureUI : MonoBehaviour
 
     private bool selectButtonshow, inputshow;
 
+    // The "AR模板" object is the one selected last, so its lock is not saved again.
+    private bool isTemplate;
+
     void Awake()
     {
         parentGO = gameObject;
@@ -80,16 +83,21 @@ public class TextureUI : MonoBehaviour
         // object restores that saved state.
         if (name == "AR模板")
         {
-            selectButtonshow = selectButton.GetComponent<Button>().interactable;
+            if (!isTemplate)
+            {
+                selectButtonshow = selectButton.GetComponent<Button>().interactable;
+
+                inputshow = input.interactable;
+            }
+            isTemplate = true;
 
             selectButton.GetComponent<Button>().interactable = false;
-
-            inputshow = input.interactable;
 
             input.interactable = false;
         }
         else
         {
+            isTemplate = false;
             selectButton.GetComponent<Button>().interactable = selectButtonshow;
             input.interactable = inputshow;
         }

@@ -177,6 +177,9 @@ public class VideoEditPanel : MonoBehaviour
     bool Toggle_stopshow;
 
     bool slidershow;
+
+    // The template object is the one clicked last, so its lock is not saved again.
+    bool isTemplate;
     void SingleClickButtonObj(GameObject go)
     {
         if (go == null)
@@ -188,23 +191,29 @@ public class VideoEditPanel : MonoBehaviour
         // anything else restores the saved state.
         if (name == "AR模板")
         {
-            addVideoButtonshow = addVideoButton.GetComponent<Button>().interactable;
+            if (!isTemplate)
+            {
+                addVideoButtonshow = addVideoButton.GetComponent<Button>().interactable;
+                Toggle_playshow = toggle_play.interactable;
+                Toggle_pauseshow = toggle_pause.interactable;
+                Toggle_stopshow = toggle_stop.interactable;
+                slidershow = slider_progress.interactable;
+            }
+            isTemplate = true;
+
             addVideoButton.GetComponent<Button>().interactable = false;
 
-            Toggle_playshow = toggle_play.interactable;
             toggle_play.interactable = false;
 
-            Toggle_pauseshow = toggle_pause.interactable;
             toggle_pause.interactable = false;
 
-            Toggle_stopshow = toggle_stop.interactable;
             toggle_stop.interactable = false;
 
-            slidershow = slider_progress.interactable;
             slider_progress.interactable = false;
         }
         else
         {
+            isTemplate = false;
             addVideoButton.GetComponent<Button>().interactable = addVideoButtonshow;
             toggle_play.interactable = Toggle_playshow;
             toggle_pause.interactable = Toggle_pauseshow;

@@ -44,6 +44,19 @@ public class EditorCoreTests
             Assert.True(Interactable("Canvas/TextureUI/SelectButton"));
             Assert.True(Interactable("Canvas/IdentifyTheFigureUI/AddButton"));
             Assert.Equal(new[] { "图片", "AR模板", "图片" }, clicked);
+            // Entry clicks alone (lock icons taken out): two template clicks in a row still restore.
+            foreach (GameObject go in HostApp.AllObjects())
+            {
+                Object.Destroy(go.GetComponent<ListenLock>());
+            }
+            HostApp.Run("frames 1");
+            HostApp.Run("click " + Entries + "AR模板");
+            HostApp.Run("click " + Entries + "AR模板");
+            HostApp.Run("click " + Entries + "图片");
+            foreach (string c in new[] { "TextureUI/SelectButton", "IdentifyTheFigureUI/AddButton", "VideoEditPanel/AddVideoButton", "SoundUI/SelectButton" })
+            {
+                Assert.True(Interactable("Canvas/" + c), c);
+            }
         }
         finally
         {
