@@ -5,14 +5,14 @@ using UnityEngine.UI;
 
 /// <summary>
 /// dragImage takes raycasts only while the pointer is over this element and the scroll wheel is
-/// moving. Otherwise it is switched off every physics step.
+/// moving. Otherwise it is switched off every frame.
 /// </summary>
 public class OnDrag : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
     private bool isInput;
     public Image dragImage;
 
-    void FixedUpdate()
+    void Update()
     {
         if (isInput)
         {

@@ -151,6 +151,10 @@ public class FoundationTests
         Assert.True(drag.raycastTarget);
         HostApp.Run("frames 1");
         Assert.False(drag.raycastTarget);
+        // A frame shorter than the physics step sees the scroll too.
+        Input.SetAxis("Mouse ScrollWheel", 0.1f);
+        Engine.Tick(0.01f);
+        Assert.True(drag.raycastTarget);
         HostApp.Run("mouse 100 100");
         HostApp.Run("call Input.SetAxis \"Mouse ScrollWheel\" 0.1");
         Assert.False(drag.raycastTarget);
