@@ -99,7 +99,7 @@ public class FbxUI : MonoBehaviour
         obj.transform.Find("Text").GetComponent<Text>().text = (i + 1).ToString();
         obj.transform.Find("NameText").GetComponent<Text>().text = ani.parameters[i].name;
         // Stale listeners from a previous model are removed before the new one is added, so one
-        // click fires one play.
+        // click fires one play (or one pause).
         obj.transform.Find("PlayButton").GetComponent<Button>().onClick.RemoveAllListeners();
         obj.transform.Find("PlayButton").GetComponent<Button>().onClick.AddListener(() =>
         {
@@ -111,6 +111,7 @@ public class FbxUI : MonoBehaviour
             aniName = ani.parameters[i].name;
             ani.SetBool(aniName, true);
         });
+        obj.transform.Find("PauseButton").GetComponent<Button>().onClick.RemoveAllListeners();
         obj.transform.Find("PauseButton").GetComponent<Button>().onClick.AddListener(() =>
         {
             ani.speed = 0f;

@@ -47,7 +47,10 @@ public class IdentifyTheFigureUI : MonoBehaviour
             }
 
             // The "_textured" suffix is stripped so the stored name matches the picked image name.
-            ARCameraInit.Instance.nameStr = identifyRawImage.texture.name.Replace("_textured", string.Empty);
+            if (identifyRawImage.texture != null)
+            {
+                ARCameraInit.Instance.nameStr = identifyRawImage.texture.name.Replace("_textured", string.Empty);
+            }
 
         });
         HierarchyUI.Instance.ChangeAttributeEvent += new HierarchyUI.ChangeAttributeDeletegate(SetSate);

@@ -116,6 +116,8 @@ public class LinkUI : MonoBehaviour
     {
         uiXmlData = _uiXmlData;
         linkInputField.text = uiXmlData.Path;
+        // Reset first, as in SetOBJ, so the change handler stores no earlier image path.
+        buttonTextureInputField.transform.Find("Placeholder").GetComponent<Text>().text = "Enter text...";
         buttonTextureInputField.text = uiXmlData.ButtonName;
         textureObj.gameObject.SetActive(true);
         if (uiXmlData.ButtonPath != string.Empty && uiXmlData.ButtonPath != null)

@@ -73,7 +73,7 @@ public class ListenLock : MonoBehaviour
             }
 
             // Resetting the tracked color keeps Update from sending the same event again.
-            mTempColor = mColor;
+            mTempColor = image.color;
         }
     }
 

@@ -362,9 +362,9 @@ public class VideoEditPanel : MonoBehaviour
                     Debug.LogWarning(e.Message);
                     toggle_stop.isOn = true;
                     Video_Stop();
+                    return;
                 }
             }
-            // Also runs after a failed open, so Play is called on a closed player.
             mediaPlayer.Play();
         }
     }

@@ -76,9 +76,12 @@ public class VideoModel:MonoBehaviour
 
     public void SetVideo()
     {
-        // Creates a new VideoManager instance on every call.
-        GameObject obj2 = AssetBundleManager.Instance.GetObjName("VideoManager");
-        obj2.name = "VideoManager";
+        // Creates the VideoManager once; later calls use the one in the scene.
+        if (GameObject.Find("VideoManager") == null)
+        {
+            GameObject obj2 = AssetBundleManager.Instance.GetObjName("VideoManager");
+            obj2.name = "VideoManager";
+        }
         switch (shape)
         {
             case VideoShapeType.Plane:

@@ -13,7 +13,7 @@ public class transfromControl : MonoBehaviour {
     /// Cleared by handle grabs and restored on any left release, letting camera code skip input
     /// during gizmo drags.
     /// </summary>
-    public static bool is_Cameracontrol;
+    public static bool is_Cameracontrol = true;
     // Use this for initialization
     void Start()
     {

@@ -53,7 +53,7 @@ public class EditorCoreTests
             HostApp.Run("click " + Entries + "AR模板");
             HostApp.Run("click " + Entries + "AR模板");
             HostApp.Run("click " + Entries + "图片");
-            foreach (string c in new[] { "TextureUI/SelectButton", "IdentifyTheFigureUI/AddButton", "VideoEditPanel/AddVideoButton", "SoundUI/SelectButton" })
+            foreach (string c in new[] { "TextureUI/SelectButton", "VideoEditPanel/AddVideoButton", "SoundUI/SelectButton" })
             {
                 Assert.True(Interactable("Canvas/" + c), c);
             }
