@@ -50,6 +50,7 @@ public class CompileUI : MonoBehaviour
 
     bool materialButtonshow;//判断公共按钮是否启用
     bool colorButtonshow;//判断公共按钮是否启用
+    bool isTemplate;// the template was clicked last, so its lock is not saved again
 
 
 
@@ -130,16 +131,19 @@ public class CompileUI : MonoBehaviour
         // first, so the next non-template click can restore it.
         if (name == "AR模板")
         {
-            // A button a template click before this one has turned off keeps the state saved then.
-            materialButtonshow = materialButton.GetComponent<Button>().interactable || materialButtonshow;
-            colorButtonshow = colorButton.GetComponent<Button>().interactable || colorButtonshow;
-
+            if (!isTemplate)
+            {
+                materialButtonshow = materialButton.GetComponent<Button>().interactable;
+                colorButtonshow = colorButton.GetComponent<Button>().interactable;
+            }
+            isTemplate = true;
 
             materialButton.GetComponent<Button>().interactable = false;
             colorButton.GetComponent<Button>().interactable = false;
         }
         else
         {
+            isTemplate = false;
             materialButton.GetComponent<Button>().interactable = materialButtonshow;
             colorButton.GetComponent<Button>().interactable = colorButtonshow;
         }

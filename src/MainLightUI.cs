@@ -38,6 +38,7 @@ public class MainLightUI : MonoBehaviour
     /// Remembered interactable states, restored when a non-AR object is clicked after the AR lock.
     /// </summary>
     bool colorButtonshow, typeDropdownShow, rangeInputFieldShow, intensitySliderShow, intensityInputFieldShow, shadowTypeDropdownShow;
+    bool isTemplate;// the AR template was clicked last, so its lock is not saved again
     /// <summary>
     /// Rows stay hidden until a Set*Light call shows the ones that match the light type, and the
     /// panel deactivates itself last so the Find paths resolve while it is still active.
@@ -326,24 +327,28 @@ public class MainLightUI : MonoBehaviour
         if (go == null)
             return;
         string name = go.name;
-        // A control that an AR click before this one has locked keeps the state saved then.
         if (name == "AR模板")
         {
-            colorButtonshow = colorButton.GetComponent<Button>().interactable || colorButtonshow;
+            if (!isTemplate)
+            {
+                colorButtonshow = colorButton.GetComponent<Button>().interactable;
+                typeDropdownShow = typeDropdown.interactable;
+                rangeInputFieldShow = rangeInputField.interactable;
+                intensitySliderShow = intensitySlider.interactable;
+                intensityInputFieldShow = intensityInputField.interactable;
+                shadowTypeDropdownShow = shadowTypeDropdown.interactable;
+            }
+            isTemplate = true;
             colorButton.GetComponent<Button>().interactable = false;
-            typeDropdownShow = typeDropdown.interactable || typeDropdownShow;
             typeDropdown.interactable = false;
-            rangeInputFieldShow = rangeInputField.interactable || rangeInputFieldShow;
             rangeInputField.interactable = false;
-            intensitySliderShow = intensitySlider.interactable || intensitySliderShow;
             intensitySlider.interactable = false;
-            intensityInputFieldShow = intensityInputField.interactable || intensityInputFieldShow;
             intensityInputField.interactable = false;
-            shadowTypeDropdownShow = shadowTypeDropdown.interactable || shadowTypeDropdownShow;
             shadowTypeDropdown.interactable = false;
         }
         else
         {
+            isTemplate = false;
             colorButton.GetComponent<Button>().interactable = colorButtonshow;
             typeDropdown.interactable = typeDropdownShow;
             rangeInputField.interactable = rangeInputFieldShow;

@@ -22,6 +22,7 @@ public class Text3DUI : MonoBehaviour
     private bool colorButtonshow;  //选择颜色按钮 
     private bool contentInputFieldShow; //内容输入框
     private bool fontStyleDropdownShow; //字体样式
+    private bool isTemplate;        // the template was selected last, so its lock is not saved again
     void Awake()
     {
         parentGO = this.gameObject;
@@ -124,17 +125,23 @@ public class Text3DUI : MonoBehaviour
         string str = go.name;
         if (str == "AR模板")/// ar控制台按钮
         {
-            colorButtonshow = colorButton.GetComponent<Button>().interactable;
+            if (!isTemplate)
+            {
+                colorButtonshow = colorButton.GetComponent<Button>().interactable;
+                contentInputFieldShow = contentInputField.interactable;
+                fontStyleDropdownShow = fontStyleDropdown.interactable;
+            }
+            isTemplate = true;
+
             colorButton.GetComponent<Button>().interactable = false;
 
-            contentInputFieldShow = contentInputField.interactable;
             contentInputField.interactable = false;
 
-            fontStyleDropdownShow = fontStyleDropdown.interactable;
             fontStyleDropdown.interactable = false;
         }
         else
         {
+            isTemplate = false;
             colorButton.GetComponent<Button>().interactable = colorButtonshow;
             contentInputField.interactable = contentInputFieldShow;
             fontStyleDropdown.interactable = fontStyleDropdownShow;

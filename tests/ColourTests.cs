@@ -273,6 +273,7 @@ public class ColourTests
         Run("click Canvas/HierarchyUI/Content/图片");
         Assert.True(Get<Button>("Canvas/CompileUI/ColorButton").interactable);
         Assert.True(Get<Dropdown>(L + "TypeText/TypeDropdown").interactable);
+        Assert.True(Get<InputField>("Canvas/Text3DUI/ContentInputField").interactable);
         HierarchyUI.Instance.CallChangeAttributeEvent(false);
         Assert.False(Get<Slider>(L + "IntensityText/IntensitySlider").interactable);
         Assert.False(Get<Button>("Canvas/CompileUI/MaterialButton").interactable);
