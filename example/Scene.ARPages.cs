@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Issue 5: the AR page (Canvas/ARUI) with a link button, a text button and a content page, the
+/// The AR page (Canvas/ARUI) with a link button, a text button and a content page, the
 /// link, text, content page and layout panels, and the page editor's container.
 /// </summary>
 public static partial class Scene

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Issue 6: the colour window, the material editor (CompileUI) with a model, the light editor with
+/// The colour window, the material editor (CompileUI) with a model, the light editor with
 /// three lights and their gizmos, the 3D text panel with its template, the highlight camera.
 /// </summary>
 public static partial class Scene

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Issue 4: the open project, the hierarchy entries with their locks, the editing root and the
+/// The open project, the hierarchy entries with their locks, the editing root and the
 /// template plane, the picker, the image plane and recognition image panels.
 /// </summary>
 public static partial class Scene

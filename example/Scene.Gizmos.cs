@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Issue 10: the rotate and scale gizmos on a target seen by the forward and top cameras, the
+/// The rotate and scale gizmos on a target seen by the forward and top cameras, the
 /// motion node editor (PositionNode) with the scene's objects by type, and a title with its drop-down.
 /// </summary>
 public static partial class Scene

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Issue 9: the goods store (EnvironmentObjUI with DataBase, closed until the menu button opens
+/// The goods store (EnvironmentObjUI with DataBase, closed until the menu button opens
 /// it): category grids, breadcrumbs, effect toggles, product slot, pager and payconfirm panel;
 /// "Scene" with update_viewport; the purchase dialog prefab; the view switch (UIScene).
 /// </summary>

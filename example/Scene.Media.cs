@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Issue 7: the sound and video panels, their templates, the "VideoManager" prefab of shape meshes,
+/// The sound and video panels, their templates, the "VideoManager" prefab of shape meshes,
 /// an object that starts the video when clicked, and the mp3 test player.
 /// </summary>
 public static partial class Scene

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Issue 3: the pager bar (arrows, page items, jump box, Go, total) and the three test buttons.
+/// The pager bar (arrows, page items, jump box, Go, total) and the three test buttons.
 /// </summary>
 public static partial class Scene
 {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The scene the host builds: HostApp.Start calls every static Build* method in name order, one file
 /// per area (Scene.Area.cs). This file holds the helpers, the Canvas, the EventSystem, the camera and
-/// what issue 2's scripts need.
+/// what the loader, show/hide, gridlines, model list and message box scripts need.
 /// </summary>
 public static partial class Scene
 {

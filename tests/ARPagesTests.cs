@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: link buttons, text buttons and content pages of the AR page, the layout panel, the
+// Link buttons, text buttons and content pages of the AR page, the layout panel, the
 // project XML read back by EditProjectUI.OpenXml, and the rules they rest on.
 [Collection("host")]
 public class ARPagesTests

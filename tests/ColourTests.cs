@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using VelleLix;
 using Xunit;
 
-// Issue 6: the colour window, the material editor (CompileUI), the light editor (MainLightUI), the
+// The colour window, the material editor (CompileUI), the light editor (MainLightUI), the
 // 3D text panel and the highlight, driven through the host.
 [Collection("host")]
 public class ColourTests

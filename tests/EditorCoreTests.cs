@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 4: hierarchy click and lock, the image plane panel, the recognition image panel, and the
+// Hierarchy click and lock, the image plane panel, the recognition image panel, and the
 // rules they rest on (lock colour polling, marker children, picker list, project XML and path list).
 [Collection("host")]
 public class EditorCoreTests

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 2: the resource loader, singletons, show/hide, IdentifyScript, GridlinesImage, OnDrag(3),
+// The resource loader, singletons, show/hide, IdentifyScript, GridlinesImage, OnDrag(3),
 // FbxUI, com_messagebox, myloopupdate_ui and transfromControl, driven through the host.
 [Collection("host")]
 public class FoundationTests

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 10: rotate and scale gizmos with undo, the motion node editor, the title drop-down.
+// Rotate and scale gizmos with undo, the motion node editor, the title drop-down.
 [Collection("host")]
 public class GizmoTests
 {

@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: the goods store against the store server stand-in (categories, pages, prices, download,
+// The goods store against the store server stand-in (categories, pages, prices, download,
 // buy, audition, VIP expiry) and the view switch.
 [Collection("host")]
 public class GoodsTests : IClassFixture<StoreServerFixture>

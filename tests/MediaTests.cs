@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 7: the sound panel, the video panel with its model and related object, the mp3 test, and
+// The sound panel, the video panel with its model and related object, the mp3 test, and
 // the rules they rest on (Unicode escapes, URL check, end-of-clip reset).
 [Collection("host")]
 public class MediaTests

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 3: the pager bar driven by the three test buttons, its arrows, page items, jump box and
+// The pager bar driven by the three test buttons, its arrows, page items, jump box and
 // Rest, and the windowing rules (ellipses at the start, middle and end; clamping).
 [Collection("host")]
 public class PagerTests
