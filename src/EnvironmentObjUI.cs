@@ -22,7 +22,7 @@ public class EnvironmentObjUI : MonoBehaviour
     public List<GameObject> goodsObjList = new List<GameObject>();
     [HideInInspector]
     public TurningNamespace.Turning turning;
-    private int op = -1;
+    private int requestState = -1;
     public int mCurrentPage = 1;
 
     /// <summary>
@@ -40,7 +40,7 @@ public class EnvironmentObjUI : MonoBehaviour
     /// <summary>
     /// 按钮名称
     /// </summary>
-    private string name;
+    private string buttonName;
     /// <summary>
     /// 初始化字符串
     /// </summary>
@@ -562,7 +562,7 @@ public class EnvironmentObjUI : MonoBehaviour
 
     public void ButtonEvent(string _name)
     {
-        name = _name;
+        buttonName = _name;
     }
 	
     /// <summary>
@@ -599,12 +599,12 @@ public class EnvironmentObjUI : MonoBehaviour
     {
         // This only waits one frame when another request is running. It does not queue or drop
         // this one, so two requests can still overlap.
-        if (op == 1)
+        if (requestState == 1)
         {
             yield return null;
         }
         Debug.Log("写入商品类\tSetGoodsCategory");
-        op = 1;
+        requestState = 1;
         foreach (var go in goodsObjList)
         {
             go.SetActive(false);
@@ -700,7 +700,7 @@ public class EnvironmentObjUI : MonoBehaviour
             Debug.Log(www.error);
 
         }
-        op = -1;
+        requestState = -1;
     }
 
     /// <summary>
