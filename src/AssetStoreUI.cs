@@ -44,7 +44,7 @@ public class AssetStoreUI : MonoBehaviour
     private Dictionary<string, GameObject> downTypeDic;
     private Dictionary<GameObject, string> _downTypeDic;
     private int totalPage;
-    private int categoryInt;
+    private int currentPage;
     private string token;
     private string downLoadName;
     private enum DownlondType
@@ -142,18 +142,18 @@ public class AssetStoreUI : MonoBehaviour
         #endregion  
         pageUpButton.onClick.AddListener(() =>
         {
-            if (categoryInt > 1)
+            if (currentPage > 1)
             {
-                tempPage = categoryInt - 1;
-                StartCoroutine(GetInitIE(categoryInt - 1));
+                tempPage = currentPage - 1;
+                StartCoroutine(GetInitIE(currentPage - 1));
             }
         });
         pageDownButton.onClick.AddListener(() =>
         {
-            if (categoryInt < totalPage)
+            if (currentPage < totalPage)
             {
-                tempPage = categoryInt + 1;
-                StartCoroutine(GetInitIE(categoryInt + 1));
+                tempPage = currentPage + 1;
+                StartCoroutine(GetInitIE(currentPage + 1));
             }
         });
         goButton.GetComponent<Button>().onClick.AddListener(() =>
@@ -320,15 +320,15 @@ public class AssetStoreUI : MonoBehaviour
             }
             else
             {
-                foreach (GameObject kvp in totalPageObjList)
+                foreach (GameObject go in totalPageObjList)
                 {
-                    if (kvp.transform.Find("Text").GetComponent<Text>().text == value.ToString())
+                    if (go.transform.Find("Text").GetComponent<Text>().text == value.ToString())
                     {
-                        kvp.GetComponent<Button>().interactable = false;
+                        go.GetComponent<Button>().interactable = false;
                     }
                     else
                     {
-                        kvp.GetComponent<Button>().interactable = true;
+                        go.GetComponent<Button>().interactable = true;
                     }
                 }
             }
@@ -376,15 +376,14 @@ public class AssetStoreUI : MonoBehaviour
                         assetStorePrefabObjList[i].transform.Find("IconImage").GetComponent<RawImage>().texture = _imageWWW.texture;
                     }
                 }
-                categoryInt = value;             //获得本页页码
+                currentPage = value;             //获得本页页码
                 assetStorePrefabObjList[i].SetActive(true);
                 assetStorePrefabObjList[i].transform.Find("NameText").GetComponent<Text>().text = jsons["data"][i]["sampleName"].ToString();
                 string url = jsons["data"][i]["uriPath"].ToString();
                 string resultUrl = jsons["data"][i]["url"] != null ? jsons["data"][i]["url"].ToString() : "http://www.templatestore.example";
                 string name = jsons["data"][i]["fileName"].ToString();
-                int sum = i;
                 byte[] _bytes = _imageWWW.bytes;          //获取图片字节流
-                GameObject butObj = assetStorePrefabObjList[sum].transform.Find("DownlondButton").gameObject;
+                GameObject butObj = assetStorePrefabObjList[i].transform.Find("DownlondButton").gameObject;
                 if (!_downTypeDic.ContainsKey(butObj))
                 {
                     _downTypeDic.Add(butObj, url);
@@ -409,7 +408,7 @@ public class AssetStoreUI : MonoBehaviour
                 AddOpenWebEvent(butObj, resultUrl);                              //为官网Button设置点击事件
             }
             loginTween.SetActive(false);                                       //取消加载动画
-            categoryInt = value;
+            currentPage = value;
             SetCurrentPage(value, totalPage, true);
             GetZiping();
         }
@@ -420,12 +419,12 @@ public class AssetStoreUI : MonoBehaviour
         SetPage(tempPage);
     }
     //为官网Button设置点击事件
-    public void AddOpenWebEvent(GameObject obj, string name)
+    public void AddOpenWebEvent(GameObject obj, string url)
     {
         obj.transform.parent.transform.Find("ParticularsButton").GetComponent<Button>().onClick.RemoveAllListeners();
         obj.transform.parent.transform.Find("ParticularsButton").GetComponent<Button>().onClick.AddListener(() =>
         {
-            OpenURL(name);
+            OpenURL(url);
         });
     }
     //为官网Button添加点击打开官网事件
