@@ -11,7 +11,7 @@ namespace ResourcesNamespace
         /// Only the from-memory loader is held; every switch below forwards the
         /// AssetBundleLoadFromMemory type alone to it.
         /// </summary>
-        private AssetBundle_LoadFromMemory mAssetBundle_LoadFromFile = new AssetBundle_LoadFromMemory();
+        private AssetBundle_LoadFromMemory mAssetBundle_LoadFromMemory = new AssetBundle_LoadFromMemory();
 
         #endregion
 
@@ -44,7 +44,7 @@ namespace ResourcesNamespace
                 case AssetbundlesLoadType.AssetBundleLoadFromMemory:
                     // The load type is passed on unchanged, so the inner loader sees the same enum
                     // value this switch matched.
-                    txt = mAssetBundle_LoadFromFile.GetTxt(localPath, path, name, type);
+                    txt = mAssetBundle_LoadFromMemory.GetTxt(localPath, path, name, type);
                     break;
 
                 case AssetbundlesLoadType.AssetBundleLoadFromMemoryAsync:
@@ -91,7 +91,7 @@ namespace ResourcesNamespace
 
                     break;
                 case AssetbundlesLoadType.AssetBundleLoadFromMemory:
-                    texture2D = mAssetBundle_LoadFromFile.GetTexture(localPath, path, name, type);
+                    texture2D = mAssetBundle_LoadFromMemory.GetTexture(localPath, path, name, type);
                     break;
 
                 case AssetbundlesLoadType.AssetBundleLoadFromMemoryAsync:
@@ -138,7 +138,7 @@ namespace ResourcesNamespace
 
                     break;
                 case AssetbundlesLoadType.AssetBundleLoadFromMemory:
-                    sprite = mAssetBundle_LoadFromFile.GetSprite(localPath, path, name, type);
+                    sprite = mAssetBundle_LoadFromMemory.GetSprite(localPath, path, name, type);
                     break;
 
                 case AssetbundlesLoadType.AssetBundleLoadFromMemoryAsync:
@@ -185,7 +185,7 @@ namespace ResourcesNamespace
 
                     break;
                 case AssetbundlesLoadType.AssetBundleLoadFromMemory:
-                    audioClip = mAssetBundle_LoadFromFile.GetAudioClip(localPath, path, name, type);
+                    audioClip = mAssetBundle_LoadFromMemory.GetAudioClip(localPath, path, name, type);
                     break;
 
                 case AssetbundlesLoadType.AssetBundleLoadFromMemoryAsync:
@@ -232,7 +232,7 @@ namespace ResourcesNamespace
 
                     break;
                 case AssetbundlesLoadType.AssetBundleLoadFromMemory:
-                    gameObject = mAssetBundle_LoadFromFile.GetPrefab(localPath, path, name, type);
+                    gameObject = mAssetBundle_LoadFromMemory.GetPrefab(localPath, path, name, type);
                     break;
 
                 case AssetbundlesLoadType.AssetBundleLoadFromMemoryAsync:
@@ -280,7 +280,7 @@ namespace ResourcesNamespace
 
                     break;
                 case AssetbundlesLoadType.AssetBundleLoadFromMemory:
-                    font = mAssetBundle_LoadFromFile.GetFont(localPath, path, name, type);
+                    font = mAssetBundle_LoadFromMemory.GetFont(localPath, path, name, type);
                     break;
 
                 case AssetbundlesLoadType.AssetBundleLoadFromMemoryAsync:
@@ -331,7 +331,7 @@ namespace ResourcesNamespace
 
                     break;
                 case AssetbundlesLoadType.AssetBundleLoadFromMemory:
-                    mAssetBundle_LoadFromFile.CleanCache(type);
+                    mAssetBundle_LoadFromMemory.CleanCache(type);
                     break;
 
                 case AssetbundlesLoadType.AssetBundleLoadFromMemoryAsync:
