@@ -44,10 +44,10 @@ namespace ResourcesNamespace
 
         public Sprite GetSprite(string localPath, string path, string name, AssetbundlesLoadType type)
         {
-            Texture2D _text = GetTexture(localPath, path, name, type);
-            if (_text != null)
+            Texture2D _texture = GetTexture(localPath, path, name, type);
+            if (_texture != null)
             {
-                return GetSprite(_text);
+                return GetSprite(_texture);
             }
             else
             {
