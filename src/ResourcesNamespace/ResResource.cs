@@ -84,11 +84,11 @@ namespace ResourcesNamespace
             while (!www.isDone)
             { }
 
-            string v = www.text;
+            string txt = www.text;
             // Disposed only after the text has been copied out, because text must be read before
             // Dispose.
             www.Dispose();
-            return v;
+            return txt;
         }
 
         /// <summary>
@@ -147,9 +147,9 @@ namespace ResourcesNamespace
             { }
 
             // The texture is taken before Dispose releases the request.
-            Texture2D v = www.texture;
+            Texture2D texture2D = www.texture;
             www.Dispose();
-            return v;
+            return texture2D;
         }
 
         /// <summary>
