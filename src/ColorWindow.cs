@@ -72,7 +72,7 @@ public class ColorWindow : MonoBehaviour
             }
             slider_s.transform.Find("v1").GetComponent<InputField>().text = arg0.ToString("f3") + string.Empty;
             // op 1 sets saturation; any other op sets value (brightness).
-            de1(arg0, 1);
+            SetPreviewHSV(arg0, 1);
         }
             );
         input_s = slider_s.transform.Find("v1").GetComponent<InputField>();
@@ -98,7 +98,7 @@ public class ColorWindow : MonoBehaviour
                 arg0 -= 0.001f;
             }
             slider_b.transform.Find("v1").GetComponent<InputField>().text = arg0.ToString("f3");
-            de1(arg0, 0);
+            SetPreviewHSV(arg0, 0);
         }
             );
         slider_b.transform.Find("v1").GetComponent<InputField>().onEndEdit.AddListener((arg0) => {
@@ -287,16 +287,16 @@ public class ColorWindow : MonoBehaviour
     /// Keeps the hue of the preview and replaces one HSV component, then writes the result back
     /// into the 0–255 fields, rounded. Example: an alpha of 0.5 gives 127.5, rounded to 128.
     /// </summary>
-    void de1(float arg0,int op)
+    void SetPreviewHSV(float value,int op)
     {
         float h, s, v;
         Color.RGBToHSV(previewImage.color, out h, out s, out v);
         if (op == 1)
         {
-            previewImage.color = new Color(Color.HSVToRGB(h, arg0, v).r, Color.HSVToRGB(h, arg0, v).g, Color.HSVToRGB(h, arg0, v).b, previewImage.color.a);
+            previewImage.color = new Color(Color.HSVToRGB(h, value, v).r, Color.HSVToRGB(h, value, v).g, Color.HSVToRGB(h, value, v).b, previewImage.color.a);
         }
         else {
-            previewImage.color = new Color(Color.HSVToRGB(h, s, arg0).r, Color.HSVToRGB(h, s, arg0).g, Color.HSVToRGB(h, s, arg0).b, previewImage.color.a);
+            previewImage.color = new Color(Color.HSVToRGB(h, s, value).r, Color.HSVToRGB(h, s, value).g, Color.HSVToRGB(h, s, value).b, previewImage.color.a);
         }
         // Rounded, so a typed value shows as typed.
         input_A.text = string.Empty + Mathf.RoundToInt(previewImage.color.a * 255);
