@@ -645,8 +645,7 @@ public class ColorWindow : MonoBehaviour
         input_R.text = string.Empty + (int)(col.r*255);
         input_G.text = string.Empty + (int)(col.g*255);
         input_B.text = string.Empty + (int)(col.b*255);
-        float a = col.a * 255;
-        input_A.text = string.Empty+(int)a;
+        input_A.text = string.Empty + (int)(col.a*255);
 
         previewImage.color = new Color(col.r, col.g, col.b, col.a);
         float h, s, v;
