@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class GridlinesImage : MonoBehaviour
 {
     static GameObject obj;
-    GameObject gameObj;
+    GameObject arUI;
     public static GridlinesImage Instance;
     // Use this for initialization
     void Awake()
@@ -20,20 +20,20 @@ public class GridlinesImage : MonoBehaviour
     {
         if (GameObject.Find("Canvas/ARUI") != null)
         {
-            gameObj = GameObject.Find("Canvas/ARUI").gameObject;
+            arUI = GameObject.Find("Canvas/ARUI").gameObject;
         }
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (gameObj==null)
+        if (arUI==null)
         {
             return;
         }
         // When the ARUI panel is hidden the selection is dropped, so the outline doesn't stay over
         // a hidden element.
-        if (!gameObj.activeSelf)
+        if (!arUI.activeSelf)
         {
             obj = null;
         }
