@@ -489,8 +489,7 @@ public class CompileUI : MonoBehaviour
         // single-expanded rule whichever branch ran.
         foreach (var item2 in item_objlist)
         {
-            GameObject go=item2.Key;
-            if (key!=go)
+            if (key!=item2.Key)
             {
                 item2.Key.transform.tag = "Untagged";
                 if (item2.Key.transform.Find("rota")!=null)
