@@ -619,19 +619,19 @@ public class CompileUI : MonoBehaviour
     /// </summary>
     private IEnumerator SetEmission(Material _mat)
     {
-        float flo = 0f;
+        float red = 0f;
         while (_mat != null)
         {
             yield return new WaitForSeconds(0.1f);
-            if (flo < 1f)
+            if (red < 1f)
             {
-                flo += 0.1f;
+                red += 0.1f;
             }
             else
             {
-                flo = 0f;
+                red = 0f;
             }
-            _mat.SetColor("_EmissionColor", new Color(flo, 0f, 0f));
+            _mat.SetColor("_EmissionColor", new Color(red, 0f, 0f));
         }
     }
 
