@@ -27,8 +27,8 @@ public class PositionNode : MonoBehaviour
     private static GameObject dataObj;
     private RenderTexture render;
     private GameObject go;
-    private GameObject obj1;
-    private GameObject obj2;
+    private GameObject startObj;
+    private GameObject previewObj;
     private Vector3 rotationV3_world;  //世界坐标
     private Vector3 rotationV3_local;  //局部坐标
     private float time_Value;         //时长
@@ -188,21 +188,21 @@ public class PositionNode : MonoBehaviour
 
         previewButton.onClick.AddListener(() =>
         {
-            // Each preview restarts from the untouched copy obj1, so repeated clicks do not start
+            // Each preview restarts from the untouched copy startObj, so repeated clicks do not start
             // from where the last tween ended.
-            obj2.transform.localPosition = obj1.transform.localPosition;
+            previewObj.transform.localPosition = startObj.transform.localPosition;
             if (null != positionObj && positionObj.activeSelf)
             {
                 // An active reference object overrides the typed coordinates with its local
                 // position under NodeParentObj.
                 rotationV3_local = positionObj.transform.localPosition;
-                obj2.transform.DOLocalMove(rotationV3_local, time_Value).
+                previewObj.transform.DOLocalMove(rotationV3_local, time_Value).
                     SetEase((Ease)Enum.Parse(typeof(Ease), Enum.GetName(typeof(type), easeDropdown.value)));
             }
             else
             {
                 Debug.Log("11=" + rotationV3_local);
-                obj2.transform.DOLocalMove(rotationV3_local, time_Value).
+                previewObj.transform.DOLocalMove(rotationV3_local, time_Value).
                     SetEase((Ease)Enum.Parse(typeof(Ease), Enum.GetName(typeof(type), easeDropdown.value)));
             }
 
@@ -312,7 +312,7 @@ public class PositionNode : MonoBehaviour
         // The same VectorData instance is shared with the node, so edits made earlier through
         // vectorData also reach the node.
         dataObj.GetComponent<Node>().data.vectorData = vectorData;
-        // Destroying NodeParentObj also removes obj1, obj2 and positionObj, which are all its
+        // Destroying NodeParentObj also removes startObj, previewObj and positionObj, which are all its
         // children.
         Destroy(nodeObj);
         gameObject.SetActive(false);
@@ -403,38 +403,36 @@ public class PositionNode : MonoBehaviour
 		// Set on every open, so local and world coordinates always differ by this 180 degree Y
 		// rotation.
 		nodeObj.transform.localRotation = Quaternion.Euler(0, 180, 0);
-        obj1 = Instantiate(go);
-        obj2 = Instantiate(go);
+        startObj = Instantiate(go);
+        previewObj = Instantiate(go);
 
-        GameObject aaa = obj1;
-        int t  = 16;
-        obj2.layer = t;
-        aaa.layer = t;
+        previewObj.layer = 16;
+        startObj.layer = 16;
 
-        foreach (var t1 in obj1.GetComponentsInChildren<Transform>())
+        foreach (var t in startObj.GetComponentsInChildren<Transform>())
         {
-            t1.gameObject.layer = 16;
+            t.gameObject.layer = 16;
         }
-        foreach (var t1 in obj2.GetComponentsInChildren<Transform>())
+        foreach (var t in previewObj.GetComponentsInChildren<Transform>())
         {
-            t1.gameObject.layer = 16;
+            t.gameObject.layer = 16;
         }
 
-        obj1.tag = obj2.tag = "nodeCamera";
-        obj1.transform.SetParent(nodeObj.transform);
-        obj2.transform.SetParent(nodeObj.transform);
-        // obj1 stays as the start pose and obj2 is the one that gets tweened.
-        obj1.transform.localPosition = obj2.transform.localPosition = go.transform.localPosition;
-        obj1.transform.localEulerAngles = obj2.transform.localEulerAngles = go.transform.localEulerAngles;
-        obj1.transform.localScale = obj2.transform.localScale = go.transform.localScale;
+        startObj.tag = previewObj.tag = "nodeCamera";
+        startObj.transform.SetParent(nodeObj.transform);
+        previewObj.transform.SetParent(nodeObj.transform);
+        // startObj stays as the start pose and previewObj is the one that gets tweened.
+        startObj.transform.localPosition = previewObj.transform.localPosition = go.transform.localPosition;
+        startObj.transform.localEulerAngles = previewObj.transform.localEulerAngles = go.transform.localEulerAngles;
+        startObj.transform.localScale = previewObj.transform.localScale = go.transform.localScale;
 
         // The initial fields show world position to four decimals, e.g. 1.5 becomes "1.5000".
         initialXInputField.text = go.transform.position.x.ToString("#0.0000");
         initialYInputField.text = go.transform.position.y.ToString("#0.0000");
         initialZInputField.text = go.transform.position.z.ToString("#0.0000");
 
-        obj1.SetActive(true);
-        obj2.SetActive(true);
+        startObj.SetActive(true);
+        previewObj.SetActive(true);
 
 
         // A node with no saved data starts in free mode at zero with duration 0 and the first
@@ -516,7 +514,7 @@ public class PositionNode : MonoBehaviour
                         // In follow mode, picks the entry whose direct child name contains the
                         // saved uuid. OnValueChanged then rebuilds the reference clone and
                         // overwrites the position fields with its world position.
-                        if (out_int == 2 && vectorData.rotation_uuid != null && (bool)child && child.name.Contains(vectorData.rotation_uuid))
+                        if (out_int == 2 && vectorData.rotation_uuid != null && child != null && child.name.Contains(vectorData.rotation_uuid))
                         {
                             positionObjDropdown.value = i;
                             OnValueChanged(i);
