@@ -29,7 +29,7 @@ public class scaleControl : MonoBehaviour
     Vector3 oldMousePos;
     Vector3 scale_screenPos;
     Vector3 dir;
-    Vector3 dir1;
+    Vector3 moveDir;
     float dot;
     float distance;
     float mouseDis;
@@ -38,8 +38,8 @@ public class scaleControl : MonoBehaviour
     float scale_zz;
     float mouse_X;
     float mouse_Y;
-    float value1;
-    float value2;
+    float ratio_yx;
+    float ratio_zx;
     bool first_bool = false;
     Vector3 first_scale;
 
@@ -209,8 +209,8 @@ public class scaleControl : MonoBehaviour
 
                 // The centre handle keeps proportions by scaling y and z at these multiples of x;
                 // an x scale of 0 makes these ratios infinite or NaN.
-                value1 = Mathf.Abs(target_obj.transform.localScale.y / target_obj.transform.localScale.x);
-                value2 = Mathf.Abs(target_obj.transform.localScale.z / target_obj.transform.localScale.x);
+                ratio_yx = Mathf.Abs(target_obj.transform.localScale.y / target_obj.transform.localScale.x);
+                ratio_zx = Mathf.Abs(target_obj.transform.localScale.z / target_obj.transform.localScale.x);
             }
 
             if( is_scale_x == true || is_scale_y == true || is_scale_z == true || is_scale_center == true) {
@@ -252,10 +252,10 @@ public class scaleControl : MonoBehaviour
 
         if (Input.GetMouseButton(0) && target_obj != null)
         {
-            dir1 = (Input.mousePosition - oldMousePos).normalized;
+            moveDir = (Input.mousePosition - oldMousePos).normalized;
             // dot is the cosine between grab direction and this frame's motion, so sideways motion
             // barely scales: 10 px at 60° adds 5 before lerping.
-            dot = Vector3.Dot(dir, dir1);
+            dot = Vector3.Dot(dir, moveDir);
             // Movement is measured from last frame's position, which is reset at the end of each
             // dragged frame.
             mouseDis = Vector3.Distance(Input.mousePosition, oldMousePos);
@@ -361,10 +361,10 @@ public class scaleControl : MonoBehaviour
                         first_scale = target_obj.transform.localScale;
                     }
 
-                    // y changes by value1 times x's change, e.g. with y/x = 2 a 0.1 step on x adds
+                    // y changes by ratio_yx times x's change, e.g. with y/x = 2 a 0.1 step on x adds
                     // 0.2 on y.
-                    target_obj.transform.localScale += new Vector3(0, mouse_X * value1, 0 );
-                    target_obj.transform.localScale += new Vector3(0, mouse_Y * value1, 0 );
+                    target_obj.transform.localScale += new Vector3(0, mouse_X * ratio_yx, 0 );
+                    target_obj.transform.localScale += new Vector3(0, mouse_Y * ratio_yx, 0 );
                 }
                 else
                 {
@@ -373,8 +373,8 @@ public class scaleControl : MonoBehaviour
                         first_scale = target_obj.transform.localScale;
                     }
 
-                    target_obj.transform.localScale -= new Vector3(0, mouse_X * value1, 0);
-                    target_obj.transform.localScale -= new Vector3(0, mouse_Y * value1, 0);
+                    target_obj.transform.localScale -= new Vector3(0, mouse_X * ratio_yx, 0);
+                    target_obj.transform.localScale -= new Vector3(0, mouse_Y * ratio_yx, 0);
                 }
 
                 if (scale_zz > 0)
@@ -384,8 +384,8 @@ public class scaleControl : MonoBehaviour
                         first_scale = target_obj.transform.localScale;
                     }
 
-                    target_obj.transform.localScale += new Vector3(0, 0, mouse_X * value2 );
-                    target_obj.transform.localScale += new Vector3(0, 0, mouse_Y * value2);
+                    target_obj.transform.localScale += new Vector3(0, 0, mouse_X * ratio_zx );
+                    target_obj.transform.localScale += new Vector3(0, 0, mouse_Y * ratio_zx);
                 }
                 else
                 {
@@ -394,8 +394,8 @@ public class scaleControl : MonoBehaviour
                         first_scale = target_obj.transform.localScale;
                     }
 
-                    target_obj.transform.localScale -= new Vector3(0, 0, mouse_X * value2);
-                    target_obj.transform.localScale -= new Vector3(0, 0, mouse_Y *value2);
+                    target_obj.transform.localScale -= new Vector3(0, 0, mouse_X * ratio_zx);
+                    target_obj.transform.localScale -= new Vector3(0, 0, mouse_Y *ratio_zx);
                 }
             }
 
