@@ -57,7 +57,7 @@ public class rotationControl : MonoBehaviour {
 
     bool first = false;
 
-    bool op = false;
+    bool ranOnce = false;
 
     // Use this for initialization
     void Start () {
@@ -138,13 +138,13 @@ public class rotationControl : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        // The first frame always runs because op is still false, so the gizmo is scaled and placed
+        // The first frame always runs because ranOnce is still false, so the gizmo is scaled and placed
         // once even when the target starts hidden.
-        if (op && showGameobj != null && !showGameobj.mShow) {
+        if (ranOnce && showGameobj != null && !showGameobj.mShow) {
             return;
         }
 
-        op = true;
+        ranOnce = true;
 
         // Clicks over UI never start or continue a rotation; a release over UI is also missed
         // here, so drag state survives until a later release off UI.

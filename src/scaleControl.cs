@@ -45,7 +45,7 @@ public class scaleControl : MonoBehaviour
 
     public ShowGameobj showGameobj;
 
-    bool op = false;
+    bool ranOnce = false;
 
     // Use this for initialization
     void Start()
@@ -117,12 +117,12 @@ public class scaleControl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (op && showGameobj != null && !showGameobj.mShow)
+        if (ranOnce && showGameobj != null && !showGameobj.mShow)
         {
             return;
         }
 
-        op = true;
+        ranOnce = true;
 
         if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject())
             return;
