@@ -267,38 +267,38 @@ public class VideoEditPanel : MonoBehaviour
     //生成视频
     public GameObject Create()
     {
-        GameObject t = Instantiate(createObj);
-        t.GetComponent<VideoModel>().id = Guid.NewGuid().ToString();
+        GameObject go = Instantiate(createObj);
+        go.GetComponent<VideoModel>().id = Guid.NewGuid().ToString();
         // Counter is static, so names keep counting up across panels and never reset; e.g. the
         // third video created is the table's "video" text followed by 3.
-        t.name = GetTable.GetAttribute("video") + (sum++);
+        go.name = GetTable.GetAttribute("video") + (sum++);
         // Empty child objects carry name:value tags (model, needsave, uuid, synchro) on their
         // names.
-        GameObject nofoundGameeoject = new GameObject();
-        nofoundGameeoject.name = "model:VideoObject.avi";
-        nofoundGameeoject.transform.SetParent(t.transform);
+        GameObject modelMarker = new GameObject();
+        modelMarker.name = "model:VideoObject.avi";
+        modelMarker.transform.SetParent(go.transform);
 
-        GameObject toLow = new GameObject();
-        toLow.name = "needsave:true";
-        toLow.transform.SetParent(t.transform);
+        GameObject needsaveMarker = new GameObject();
+        needsaveMarker.name = "needsave:true";
+        needsaveMarker.transform.SetParent(go.transform);
 
-        GameObject toLow2 = new GameObject();
-        toLow2.name = "uuid:" + t.GetComponent<VideoModel>().id;
-        toLow2.transform.SetParent(t.transform);
+        GameObject uuidMarker = new GameObject();
+        uuidMarker.name = "uuid:" + go.GetComponent<VideoModel>().id;
+        uuidMarker.transform.SetParent(go.transform);
 
-        GameObject toLow3 = new GameObject();
-        toLow3.name = "synchro:false";
-        toLow3.transform.SetParent(t.transform);
-        t.SetActive(true);
+        GameObject synchroMarker = new GameObject();
+        synchroMarker.name = "synchro:false";
+        synchroMarker.transform.SetParent(go.transform);
+        go.SetActive(true);
 
-        t.GetComponent<MeshRenderer>().enabled = true;
-        t.GetComponent<MeshCollider>().enabled = true;
-        ParentObj.Instance.SetParent(null, t);
-        t.transform.localPosition = Vector3.one;
-        t.transform.localScale = Vector3.one;
-        SetOBJ(t);
+        go.GetComponent<MeshRenderer>().enabled = true;
+        go.GetComponent<MeshCollider>().enabled = true;
+        ParentObj.Instance.SetParent(null, go);
+        go.transform.localPosition = Vector3.one;
+        go.transform.localScale = Vector3.one;
+        SetOBJ(go);
 
-        return t;
+        return go;
     }
     public void Trigger_Auto()
     {
