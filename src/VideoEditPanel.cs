@@ -92,8 +92,8 @@ public class VideoEditPanel : MonoBehaviour
         // without it.
         if (GameObject.Find("VideoManager") == null)
         {
-            GameObject obj2 = AssetBundleManager.Instance.GetObjName("VideoManager");
-            obj2.name = "VideoManager";
+            GameObject videoManager = AssetBundleManager.Instance.GetObjName("VideoManager");
+            videoManager.name = "VideoManager";
         }
 
         addVideoButton.onClick.AddListener(delegate()

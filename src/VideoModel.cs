@@ -79,8 +79,8 @@ public class VideoModel:MonoBehaviour
         // Creates the VideoManager once; later calls use the one in the scene.
         if (GameObject.Find("VideoManager") == null)
         {
-            GameObject obj2 = AssetBundleManager.Instance.GetObjName("VideoManager");
-            obj2.name = "VideoManager";
+            GameObject videoManager = AssetBundleManager.Instance.GetObjName("VideoManager");
+            videoManager.name = "VideoManager";
         }
         switch (shape)
         {
