@@ -340,7 +340,7 @@ public class VideoEditPanel : MonoBehaviour
                 //播放到这个物体上
                 applyToMesh_Target._mesh = videoObject.GetComponent<MeshRenderer>();
                 // Path, shape, loop and trigger are locked while a video is open.
-                DisableControls(false);
+                SetControlsInteractable(false);
                 isOpen = true;
                 operationVideoModel.isOpen = isOpen;
                 mediaPlayer.m_Loop = (toggle_loop.isOn);
@@ -409,7 +409,7 @@ public class VideoEditPanel : MonoBehaviour
             
                 // Controls are unlocked even when nothing is open; closing only happens if a video
                 // is open.
-                DisableControls(true);
+                SetControlsInteractable(true);
             if (isOpen)
             {
                 StartCoroutine(CloseVideo());
@@ -425,7 +425,7 @@ public class VideoEditPanel : MonoBehaviour
         isOpen = false;
         operationVideoModel.isOpen = isOpen;
     }
-    void DisableControls(bool active)
+    void SetControlsInteractable(bool active)
     {
         input_path.interactable = active;
         dropDown_shape.interactable = active;
@@ -512,7 +512,7 @@ public class VideoEditPanel : MonoBehaviour
         isPause = videoModel.isPause;
         if (isOpen)
         {
-            DisableControls(false);
+            SetControlsInteractable(false);
             toggle_play.isOn = true;
         }
         else
