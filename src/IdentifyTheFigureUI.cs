@@ -72,10 +72,9 @@ public class IdentifyTheFigureUI : MonoBehaviour
         {
             return;
         }
-        string v = go.name;
         // Selecting this item disables adding an image; selecting any other item restores the
         // state saved here.
-        if (v == "AR模板")
+        if (go.name == "AR模板")
         {
             if (!isTemplate)
             {

@@ -196,8 +196,7 @@ public class SoundUI : MonoBehaviour {
         {
             return;
         }
-        string str = go.name;
-        if (str == "AR模板")/// ar控制台按钮
+        if (go.name == "AR模板")/// ar控制台按钮
         {
             if (!isTemplate)
             {

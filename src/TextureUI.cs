@@ -77,11 +77,9 @@ public class TextureUI : MonoBehaviour
             return;
         }
 
-        string name = go.name;
-
         // Selecting "AR模板" locks both controls after saving their state; selecting any other
         // object restores that saved state.
-        if (name == "AR模板")
+        if (go.name == "AR模板")
         {
             if (!isTemplate)
             {

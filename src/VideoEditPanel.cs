@@ -186,10 +186,9 @@ public class VideoEditPanel : MonoBehaviour
         {
             return;
         }
-        string name = go.name;
         // Clicking this template object locks the controls, saving their state first; clicking
         // anything else restores the saved state.
-        if (name == "AR模板")
+        if (go.name == "AR模板")
         {
             if (!isTemplate)
             {
