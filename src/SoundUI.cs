@@ -27,7 +27,7 @@ public class SoundUI : MonoBehaviour {
     private bool volumeSliderShow;  //音量滑动条 
     private bool isTemplate;        // the template was selected last, so its lock is not saved again
 
-    private GameObject gooo;
+    private GameObject lastCreatedObj;
     /// <summary>
     /// Every child is looked up by its exact name under this panel, so renaming one in the scene
     /// makes Find return null and GetComponent throw here.
@@ -291,7 +291,7 @@ public class SoundUI : MonoBehaviour {
         GameObject go = GameObject.Instantiate(createObj);
         go.name = GetTable.GetAttribute("sounds") + (sum++);
 
-        gooo = go;
+        lastCreatedObj = go;
         // An empty path means a new sound has no file until one is picked.
         go.GetComponent<MusicPlayer>().path = string.Empty;
         
@@ -407,14 +407,14 @@ public class SoundUI : MonoBehaviour {
             foreach (System.Text.RegularExpressions.Match v in mc)
             {
                 string st = v.Value;
-                string t = st.Substring(2);
+                string hex = st.Substring(2);
 
                 byte[] bts = new byte[2];
 
-                int a = Convert.ToInt32(t.Substring(0, 2), 16);
-                int b = Convert.ToInt32(t.Substring(2), 16);
-                bts[0] = (byte)b;
-                bts[1] = (byte)a;
+                int high = Convert.ToInt32(hex.Substring(0, 2), 16);
+                int low = Convert.ToInt32(hex.Substring(2), 16);
+                bts[0] = (byte)low;
+                bts[1] = (byte)high;
 
                 text = text.Replace(st, System.Text.Encoding.Unicode.GetString(bts));
             }
