@@ -242,9 +242,9 @@ public class TextAndTextureUI : MonoBehaviour
     /// Assigning the slider fires its onValueChanged, which re-applies this same alpha and updates
     /// the percent label.
     /// </summary>
-    public void SetOBJ(GameObject _textureObj)
+    public void SetOBJ(GameObject _contentObj)
     {
-        contentObj = _textureObj;
+        contentObj = _contentObj;
         volumeSlider.value = contentObj.GetComponent<Image>().color.a;
     }
 }
