@@ -126,10 +126,9 @@ public class CompileUI : MonoBehaviour
     void SingleClickButtonObj(GameObject go)
     {
         if (go == null) return;
-        string name = go.name;
         // Template objects ("AR模板") turn both edit buttons off. The current enabled state is saved
         // first, so the next non-template click can restore it.
-        if (name == "AR模板")
+        if (go.name == "AR模板")
         {
             if (!isTemplate)
             {

@@ -326,8 +326,7 @@ public class MainLightUI : MonoBehaviour
     {
         if (go == null)
             return;
-        string name = go.name;
-        if (name == "AR模板")
+        if (go.name == "AR模板")
         {
             if (!isTemplate)
             {

@@ -122,8 +122,7 @@ public class Text3DUI : MonoBehaviour
         {
             return;
         }
-        string str = go.name;
-        if (str == "AR模板")/// ar控制台按钮
+        if (go.name == "AR模板")/// ar控制台按钮
         {
             if (!isTemplate)
             {

@@ -116,8 +116,6 @@ public class rotationControl : MonoBehaviour {
 
         if (go == null) return;
 
-        string name = go.name;
-
         if (target_obj != null)
         {
             ShowGameobj sd = null;

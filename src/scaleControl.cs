@@ -92,8 +92,6 @@ public class scaleControl : MonoBehaviour
 
         if (go == null) return;
 
-        string name = go.name;
-
         if (target_obj != null)
         {
             ShowGameobj sd = null;
